@@ -1,0 +1,33 @@
+using System;
+using MSLib;
+
+namespace CommonLib.Control
+{
+    [Serializable]
+    public class NTPInfo : BaseObj
+    {
+        public NTP_SERVER_STATUS m_nServerStatus;
+        public NTP_SET_MODE m_nSetMode;
+        public string m_strAddress;
+        public int m_nYear;
+        public int m_nMonth;
+        public int m_nDay;
+        public int m_nHour;
+        public int m_nMinute;
+        public int m_nSecond;
+        public int m_nUseSchedule;
+        public int m_nCycle;
+
+        /// <summary>
+        /// Resets only the mode, address, schedule and cycle; m_nServerStatus and the date and time
+        /// fields keep their values.
+        /// </summary>
+        public void Initialize()
+        {
+            m_nSetMode = NTP_SET_MODE.ADDRESS;
+            m_strAddress = "";
+            m_nUseSchedule = (int)SYSTEM_SCHEDULE.UNUSED;
+            m_nCycle = 3600;
+        }
+    }
+}
