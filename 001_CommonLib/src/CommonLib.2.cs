@@ -1,10 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using System.IO; //Path
-using System.Management; //MAC Address
 using System.Runtime.Serialization.Formatters.Binary;
-using Pip;
-using PipLibraryCs; //PipForm Global Flag
 
 using CommonLib.Control;
 

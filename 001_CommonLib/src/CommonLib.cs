@@ -74,7 +74,9 @@ namespace CommonLib
         SETUP = 0x40,
         SYSTEM = 1,
         USER = 0x80,
-        VIDEO_LOSS = 0x10
+        VIDEO_LOSS = 0x10,
+        SYSTEM_ALL = SYSTEM | NETWORK | MOTION | ALARM | VIDEO_LOSS | BACKUP | SETUP | IV | RECORD | AUDIO,
+        USER_ALL = USER
     }
 
     /// <summary>
@@ -86,6 +88,8 @@ namespace CommonLib
         ARCHIVE_DATA_MAN = 15,
         CLIENT_MAN = 3,
         DB_MAN = 6,
+        DBMS = DB_MAN,
+        MANTYPE_DB = DB_MAN,
         HEALTH_CHK_MAN = 11,
         LCD_MAN = 10,
         LICENSE_MAN = 7,
@@ -98,7 +102,8 @@ namespace CommonLib
         RECORD_SRV = 13,
         REMOTE_MAN = 2,
         RTSP_MAN = 12,
-        SYSTEM_MAN = 1
+        SYSTEM_MAN = 1,
+        MANTYPE_SYSTEM = SYSTEM_MAN
     }
 
     /// <summary>

@@ -204,4 +204,33 @@ namespace CommonLib
         EVENT,
         LOG,
     };
+    public enum NIC_DHCP
+    {
+        OFF = 0,
+        ON = 1,
+    };
+
+    public enum NIC_PPPOE
+    {
+        OFF = 0,
+        ON = 1,
+    };
+
+    public enum DDNS_SERVICE
+    {
+        OFF = 0,
+        ON = 1,
+    };
+
+    public enum IP_FILTER_OPTION
+    {
+        DISABLE = 0,
+        ENABLE = 1,
+    };
+
+    public enum SYSTEM_SCHEDULE
+    {
+        UNUSED = 0,
+        USED = 1,
+    };
 }

@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 
-namespace MSLib.Units
+namespace CommonLib.Units
 {
     [Serializable]
     public class Device : Unit

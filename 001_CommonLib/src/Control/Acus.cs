@@ -2,10 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Xml.Serialization;
 using System.IO; //Path
-using System.Management; //MAC Address
 using System.Runtime.Serialization.Formatters.Binary;
-using Pip;
-using PipLibraryCs; //PipForm Global Flag
 
 using CommonLib;
 using CommonLib.Control;

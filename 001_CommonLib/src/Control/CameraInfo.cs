@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using PipLibrary.Events;
 using System.Net.NetworkInformation;
 
 using CommonLib;
 using CommonLib.Network;
-using CommonLib.Extension;
 using CommonLib.IManager;
 
 namespace CommonLib.Control

@@ -133,6 +133,24 @@ namespace CommonLib.Control
         }
 
         /// <summary>
+        /// Inverse of ConvertTimeTToDateTime: seconds from 1970-01-01 UTC. A local or unspecified
+        /// time is taken as local time, a Utc one as it is.
+        /// </summary>
+        public static int ConvertDateTimeToTimeT(DateTime dtTime)
+        {
+            return (int)(dtTime.ToUniversalTime() - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds;
+        }
+
+        /// <summary>
+        /// The running program's name and version, e.g. "BackEnd_1.0.0.0".
+        /// </summary>
+        public static String GetVersion()
+        {
+            System.Reflection.Assembly asm = System.Reflection.Assembly.GetEntryAssembly() ?? System.Reflection.Assembly.GetExecutingAssembly();
+            return String.Format("{0}_{1}", CurProcess.ProcessName, asm.GetName().Version);
+        }
+
+        /// <summary>
         /// The result keeps Kind Utc but is shifted back by the local base offset. When bIsDSTOn is
         /// set, the shift also includes the local daylight delta for that year. Example: tTime 0 in
         /// a +09:00 zone without DST gives 1969-12-31 15:00.
