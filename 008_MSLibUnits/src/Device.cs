@@ -34,6 +34,11 @@ namespace CommonLib.Units
         public string       m_strDDNSID;                            // DDNS IP
         public string       m_strDisplayName;                       // Display Name
 
+        public int          m_nProtocolType;                        // Protocol Type
+        public string       m_strRemoteName;                        // Remote Name
+        public uint         m_nDeviceProtocolType;                  // Device Protocol Type
+        public string       m_strIPAddress;                         // IP Address
+
         /// <summary>
         /// Strings start empty rather than null. m_nPriority is not set here, so it stays 0.
         /// </summary>
@@ -63,6 +68,9 @@ namespace CommonLib.Units
 
             m_strDDNSID         = "";
             m_strDisplayName    = "";
+
+            m_strRemoteName     = "";
+            m_strIPAddress      = "";
         }
 
         public Device Copy()

@@ -12,6 +12,8 @@ namespace CommonLib
     {
         public uint m_nUID;
         public uint m_nParentLID;
+        /// <summary>The unit kind; the DB code reads it on BaseObj-typed list entries.</summary>
+        public UNIT_TYPE m_nType;
     }
 
     /// <summary>A request or its response: command, sequence number and the objects it carries.</summary>
@@ -37,6 +39,8 @@ namespace CommonLib
         public BaseObj m_qryObj;
         public List<BaseObj> m_lstQryObj;
         public string m_strFullPathDB;
+        /// <summary>Rows changed by a record-event update.</summary>
+        public int m_nUpdateCount;
 
         public RequestDBObj()
         {

@@ -96,6 +96,11 @@ namespace CommonLib.Control
         public uint m_ProfileMode;
         /// <summary>SensorResolution</summary>
         public SensorResolution m_SensorResolution;
+
+        public CodecInfo()
+        {
+            m_SensorResolution = new SensorResolution();
+        }
     }
     /// <summary>해상도 정보 데이터 struct</summary>
     [Serializable]

@@ -4,12 +4,11 @@ namespace CommonLib.Units
 {
     /// <summary>
     /// One node of the unit tree: its type, its place under a physical and a logical parent, its
-    /// name and status. m_nUID and m_nParentLID come from BaseObj.
+    /// name and status. m_nUID, m_nParentLID and m_nType come from BaseObj.
     /// </summary>
     [Serializable]
     public class Unit : BaseObj
     {
-        public UNIT_TYPE m_nType;
         public int m_nDepthP;
         public int m_nDepthL;
         public uint m_nParentPID;
@@ -21,6 +20,12 @@ namespace CommonLib.Units
         {
             m_strName = "";
             m_strDescription = "";
+        }
+
+        /// <summary>Sets the status as stored in the database.</summary>
+        public void SetUnitStatus(int nStatus)
+        {
+            m_nStatus = nStatus;
         }
     }
 }
