@@ -270,6 +270,27 @@ namespace CommonLib
         LAYOUT              = 6,
         CAMERA              = 4,
         SOLRALIX                 = 30,
+        UNDEF = NONE,
+        UT_CAMERA = CAMERA,
+        CAM_LOCAL = CAMERA,
+        VIDEO_CHANNEL = VIDEO,
+        ALARM_INPUT = ALARM_IN,
+        ALARM_OUTPUT = ALARM_OUT,
+        SCHEDULE_RECORD = SCHEDULE,
+        UT_SCHEDULE_RECORD = SCHEDULE,
+        UT_STORAGE_SERVER = STORAGE_SERVER,
+        UT_USER = USER,
+        UT_USER_GROUP = USER_GROUP,
+        UT_ARCHIVING_SCHEDULE = ARCHIVING_SCHEDULE,
+        UT_ROOT_NODE = SYSTEM_ROOT,
+        UT_ROOT_USERGROUP = USER_ROOT,
+        DEV_ANALOG_RECORDER = DVR,
+        UT_ROOT_DEVICE = 101,
+        UT_ROOT_STORAGE = 102,
+        DEV_RECORDING_SERVER = 103,
+        DEV_BACKUP_SERVER = 104,
+        DEV_REMOTE_STORAGE_SERVER = 105,
+        DEV_NVR = 106,
     }
 
     /// <summary>
@@ -299,6 +320,9 @@ namespace CommonLib
         /// Because -1 has all bits set, TEMP must not be OR-ed with the real flags.
         /// </summary>
         TEMP                     = -1,               ///< 임시 사용
+        // The DB stores a unit as online (CONNECT) or offline (NONE)
+        US_ONLINE = CONNECT,
+        US_OFFLINE = NONE,
     }
 
     public enum SERVER_MODE
@@ -510,6 +534,26 @@ namespace CommonLib
         FAIL                    = -1,
         ERROR                   = -2,
         NONE                    = 1, // compatibility with VMS
+        // DllDBMan: every success name is SUCCESS (callers test == 0); "could not connect" names FAIL,
+        // "the query threw" names ERROR
+        RET_SUCCESS = SUCCESS,
+        TYPE_OK = SUCCESS,
+        TP_SUCCESS = SUCCESS,
+        RESULT_SUCCESS = SUCCESS,
+        TYPE_FAIL = FAIL,
+        RET_FAIL = FAIL,
+        RET_SP_FALSE = FAIL,
+        TP_ERROR = FAIL,
+        RESULT_ERROR = FAIL,
+        RET_ERROR = ERROR,
+        RET_FATAL_ERROR = ERROR,
+        RET_SP_EXCEPTION = ERROR,
+        ERR_DB_QUERY = ERROR,
+        TP_ERROR_DB_ADO_EXCEPTION = ERROR,
+        RESULT_SYSTEM_ERROR = ERROR,
+        RET_NO_EXIST = -20,
+        TP_ERROR_DB_ALREADY_CONNECTED = -21,
+        TP_ERROR_DB_ALREADY_CLOSED = -22,
     }
 
     public enum UNIT_DEFAULT

@@ -123,6 +123,7 @@ namespace CommonLib
         FORMATTED,
         UNFORMATTED,
         FORMATTING,
+        FORMAT_SUCCESS = FORMATTED,
     };
 
     public enum DISK_STATUS
@@ -134,6 +135,7 @@ namespace CommonLib
         SYSTEM,
         ARCHIVE,
         RESTORE,
+        DS_RECOVERED = 20,
     };
 
     public enum DB_TYPE
@@ -144,6 +146,8 @@ namespace CommonLib
         MASTER = 1,
         STORAGE,
         LOG,
+        DB_TYPE_MASTER = MASTER,
+        DB_TYPE_STORAGE = STORAGE,
     };
 
     public enum DRIVE_TYPE
@@ -156,6 +160,7 @@ namespace CommonLib
         COMPACT_DISC,
         RAM_DISK,
         FIXED,
+        DT_NETWORK = NETWORK_DRIVE,
     };
 
     public enum DRIVE_INDEX
