@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Text;
 using CommonLib;
+using CommonLib.Control;
 using System.Diagnostics;
 
 

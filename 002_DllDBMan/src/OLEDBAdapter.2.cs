@@ -8,7 +8,6 @@ using System.Data.OleDb;
 using CommonLib;
 using CommonLib.Units;
 using CommonLib.Control;
-using CommonLib.EventFilter;
 
 namespace DllDBMan
 {

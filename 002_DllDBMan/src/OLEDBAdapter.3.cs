@@ -296,7 +296,7 @@ namespace DllDBMan
                 NIWOLEDBCommand command = new NIWOLEDBCommand(this.m_OleDbConnection, CommandType.StoredProcedure);
                 try
                 {
-                    base.GetUnitInsertSP(ref command, qryObj, mode);
+                    this.GetUnitInsertSP(ref command, qryObj, mode);
                     command.ExecuteNonQuery();
                     error = RET_TYPE.RET_SUCCESS;
                 }
@@ -330,7 +330,7 @@ namespace DllDBMan
                 NIWOLEDBCommand command = new NIWOLEDBCommand(this.m_OleDbConnection, CommandType.StoredProcedure);
                 try
                 {
-                    base.GetUnitInsertSP(ref command, qryObj, QUERY_MODE.INSERT_ARB);
+                    this.GetUnitInsertSP(ref command, qryObj, QUERY_MODE.INSERT_ARB);
                     command.ExecuteNonQuery();
                     // @@Identity is read on the same open connection, right after the insert. It
                     // must run before DisconnectDB, or the generated ID would not belong to this

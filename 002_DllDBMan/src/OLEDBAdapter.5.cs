@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.Data.SqlClient;
 using System.Data.OleDb;
 using CommonLib.Units;
 using CommonLib.Control;

@@ -1,10 +1,8 @@
 using System;
 using System.Data.OleDb;
 using CommonLib;
-using CommonLib.SQLControl;
 using CommonLib.Control;
 using CommonLib.Units;
-using CommonLib.Pool;
 
 namespace DllDBMan
 {

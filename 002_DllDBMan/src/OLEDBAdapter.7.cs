@@ -1,15 +1,12 @@
 using System;
 using System.Data.OleDb;
-using System.Data.SqlClient;
 
 using CommonLib;
 using CommonLib.Units;
-using CommonLib.Protocol;
 
 using MSLib;
 
 using CommonLib.Control;
-using CommonLib.Event;
 
 namespace DllDBMan
 {

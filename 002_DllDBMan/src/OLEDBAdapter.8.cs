@@ -7,11 +7,8 @@ using System.Timers;
 
 
 using CommonLib;
-using CommonLib.Error;
 using CommonLib.Units;
-using CommonLib.Function;
 using CommonLib.Control;
-using CommonLib.Config;
 
 
 namespace DllDBMan

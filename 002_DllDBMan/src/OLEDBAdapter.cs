@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Text;
 
 using System.Data.OleDb;
-using System.Data.Odbc;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
@@ -17,7 +16,7 @@ using MSLib.MSInfo;
 
 namespace DllDBMan
 {
-    class OLEDBAdapter : ADOManager
+    partial class OLEDBAdapter : ADOManager
     {
         /// <summary>
         /// Every query and the backup restore share this one connection; Connect(string) repoints
