@@ -6,6 +6,7 @@ using System.Data.OleDb;
 using System.Diagnostics;
 using System.IO;
 using System.Reflection;
+using System.Linq;
 
 using CommonLib.Units;
 
@@ -93,17 +94,22 @@ namespace DllDBMan
 
         /// <summary>
         /// Drops the current connection and points the shared connection at the given file; nothing
-        /// is opened here.
+        /// is opened here. A missing file is first created from the shipped schema.
         /// </summary>
         public override RET_TYPE CreateDBWithFullPath(string strDBFullPath)
         {
+            if (CreateDBFile(strDBFullPath, "MS_DB") != RET_TYPE.TP_SUCCESS)
+            {
+                return RET_TYPE.TP_ERROR;
+            }
             m_OleDbConnection.Dispose();
             m_OleDbConnection.ConnectionString = connectionString + strDBFullPath;
             return RET_TYPE.TP_SUCCESS;
         }
 
         /// <summary>
-        /// Once a connection string is set, later calls keep it regardless of the name passed.
+        /// Once a connection string is set, later calls keep it regardless of the name passed. A
+        /// missing database file is created from the shipped schema.
         /// </summary>
         public override RET_TYPE CreateDB(string strDBName)
         {
@@ -118,13 +124,18 @@ namespace DllDBMan
                 return RET_TYPE.TP_ERROR;
             }
 
+            if (CreateDBFile(strDBFullPath, strDBName) != RET_TYPE.TP_SUCCESS)
+            {
+                return RET_TYPE.TP_ERROR;
+            }
+
             m_OleDbConnection.ConnectionString = connectionString + strDBFullPath;
             return RET_TYPE.TP_SUCCESS;
         }
 
         /// <summary>
-        /// Builds "&lt;path&gt;system\&lt;version&gt;.mdb" from the ini entry matching the name.
-        /// Any other name leaves the version empty, giving "system\.mdb". MS_REC_DB does not change
+        /// Builds "&lt;path&gt;system/&lt;version&gt;.mdb" from the ini entry matching the name.
+        /// Any other name leaves the version empty, giving "system/.mdb". MS_REC_DB does not change
         /// m_dbType.
         /// </summary>
         private RET_TYPE GetDBFullPath(out string strDBFullPath, string strDBName)
@@ -148,35 +159,36 @@ namespace DllDBMan
                 strVersion = MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "RECDBVersion");
             }
 
-            strDBFullPath = strDBFullPath + "system\\" + strVersion + ".mdb";
+            strDBFullPath = strDBFullPath + "system/" + strVersion + ".mdb";
             return RET_TYPE.TP_SUCCESS;
         }
 
         /// <summary>
-        /// Restores the master or storage database from the newest backup in system\Backup that can
+        /// Restores the master or storage database from the newest backup in system/Backup that can
         /// still be opened. Relies on m_dbType having been set by GetDBFullPath; any type other
         /// than master is treated as storage.
         /// </summary>
         public override RET_TYPE RepairBackupFile()
         {
-            string backupPath = MSInfoManager.Path + "system\\Backup\\";
+            string backupPath = MSInfoManager.Path + "system/Backup/";
             string strOriPath = "";
             string MSMasterDBName = "MS_MASTER";
             string MSStorageDBName = "MS_STORAGE";
             if(m_dbType == DB_TYPE.DB_TYPE_MASTER)
             {
-                strOriPath = MSInfoManager.Path + "system\\"+ MSMasterDBName+".mdb";
+                strOriPath = MSInfoManager.Path + "system/"+ MSMasterDBName+".mdb";
             }
             else
             {                
-                strOriPath = MSInfoManager.Path + "system\\"+ MSStorageDBName+".mdb";
+                strOriPath = MSInfoManager.Path + "system/"+ MSStorageDBName+".mdb";
             }
 
             string strBackupPath = "";
             string strRepairedDate = "";
             DirectoryInfo info = new DirectoryInfo(backupPath);
             int currentRepaired = 0;
-            foreach (FileInfo fInfo in info.GetFiles())
+            // Visited by name, as NTFS lists them, so dates come in ascending order.
+            foreach (FileInfo fInfo in info.GetFiles().OrderBy(f => f.Name, StringComparer.Ordinal))
             {
                 // Backup names are expected as an 9-character prefix, one separator, then an
                 // 8-digit yyyyMMdd date, e.g. "MS_MASTER_20240105.mdb"; this first prefix slice is
@@ -190,7 +202,7 @@ namespace DllDBMan
                     string tempDate = fInfo.Name.Substring(12, 6);
                     int num = int.Parse(tempDate);
 
-                    // Keeps the newest date seen so far. Files are visited in directory order, so
+                    // Keeps the newest date seen so far. Files are visited in name order, so
                     // an older backup met after a newer one is skipped.
                     if (currentRepaired < num)
                     {
@@ -211,18 +223,21 @@ namespace DllDBMan
                         }
 
                         strRepairedDate = tempDate;
+                        // Closed again, so the next backup can be tried on the shared connection.
+                        Disconnect();
                     }
                 }
                 else if (m_dbType == DB_TYPE.DB_TYPE_STORAGE)
                 {
-                    // Same selection as for the master database, with the MS_STORAGE_ prefix.
-                    string tempDate = fInfo.Name.Substring(12, 6);
+                    // Same selection as for the master database, with the MS_STORAGE_ prefix,
+                    // one character longer: the date starts at 11, yyMMdd at 13.
+                    string tempDate = fInfo.Name.Substring(13, 6);
                     int num = int.Parse(tempDate);
 
                     if (currentRepaired < num)
                     {
                         currentRepaired = num;
-                        tempDate = fInfo.Name.Substring(10, 8);
+                        tempDate = fInfo.Name.Substring(11, 8);
                         strBackupPath = backupPath + "MS_STORAGE_" + tempDate + ".mdb";
                         RET_TYPE ret = Connect(strBackupPath);
                         if (ret != RET_TYPE.TP_SUCCESS)
@@ -232,6 +247,8 @@ namespace DllDBMan
                         }
 
                         strRepairedDate = tempDate;
+                        // Closed again, so the next backup can be tried on the shared connection.
+                        Disconnect();
                     }           
                 }
                
@@ -284,16 +301,16 @@ namespace DllDBMan
                 strVersion = MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "SSDBVersion");
             }
 
-            strPath = path + "system\\" + strVersion + ".mdb";
+            strPath = path + "system/" + strVersion + ".mdb";
             // The backup name is the version name plus today's date, e.g. version "MS_MASTER" on 5
             // Jan 2024 gives "MS_MASTER_20240105.mdb", which is the layout RepairBackupFile and
             // RemoveDBFile parse.
-            strBackupPath = path + "system\\Backup\\" + strVersion + "_" + DateTime.Now.ToString("yyyyMMdd") + ".mdb";
+            strBackupPath = path + "system/Backup/" + strVersion + "_" + DateTime.Now.ToString("yyyyMMdd") + ".mdb";
             FileInfo targetFile = new FileInfo(strBackupPath);
 
-            if (!System.IO.Directory.Exists(path + "system\\Backup"))
+            if (!System.IO.Directory.Exists(path + "system/Backup"))
             {
-                System.IO.Directory.CreateDirectory(path + "system\\Backup");
+                System.IO.Directory.CreateDirectory(path + "system/Backup");
             }
 
             // A copy already made today counts as success, so repeated calls on one day never
@@ -326,7 +343,7 @@ namespace DllDBMan
         /// </summary>
         private RET_TYPE RemoveDBFile(DateTime date)
         {
-            string backupPath = MSInfoManager.Path + "system\\Backup\\";
+            string backupPath = MSInfoManager.Path + "system/Backup/";
             string[] dbPaths = System.IO.Directory.GetFiles(backupPath);
 
             foreach (var dbPath in dbPaths)
@@ -370,9 +387,9 @@ namespace DllDBMan
             processInfo.FileName = "CompactMDB.exe";
             // The decrypted database password is handed to the compactor as its only argument.
             processInfo.Arguments = Encrypt.DecryptString(DEF_NETWORK.DATABASE_ENCRYPTED_PASSWORD);
-            // The working directory is the lower-cased assembly path with the DLL name removed,
-            // leaving the folder path with its trailing separator.
-            string proc = Assembly.GetExecutingAssembly().Location.ToLower().Replace("dlldbman.dll", "");
+            // The working directory is the assembly path with the DLL name (matched in any case)
+            // removed, leaving the folder path with its trailing separator.
+            string proc = Assembly.GetExecutingAssembly().Location.Replace("dlldbman.dll", "", StringComparison.OrdinalIgnoreCase);
             processInfo.WorkingDirectory = proc;
             processInfo.WindowStyle = ProcessWindowStyle.Hidden;
 

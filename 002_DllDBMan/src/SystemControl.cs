@@ -396,12 +396,12 @@ namespace DllDBMan
                     case QUERY_MODE.QM_COMPACT_DB_MASTER:
                         // The target path is plain concatenation, so MSInfoManager.Path must
                         // already end with a path separator.
-                        String strCompactTarget = MSInfoManager.Path + "System\\MS_MASTER.mdb";
+                        String strCompactTarget = MSInfoManager.Path + "system/MS_MASTER.mdb";
                         NVRUtil.OutputDebugString(2, this, string.Format("Compact DB Target : [{0}]", strCompactTarget));
                         enRetType = sqlMan.CompactDB(strCompactTarget);
                         break;
                     case QUERY_MODE.QM_COMPACT_DB_STORAGE:
-                        String strCompactTargetStorage = MSInfoManager.Path + "System\\MS_STORAGE.mdb";
+                        String strCompactTargetStorage = MSInfoManager.Path + "system/MS_STORAGE.mdb";
                         NVRUtil.OutputDebugString(2, this, string.Format("Compact DB Target : [{0}]", strCompactTargetStorage));
                         enRetType = sqlMan.CompactDB(strCompactTargetStorage);
                         break;
