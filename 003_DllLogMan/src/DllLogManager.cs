@@ -50,6 +50,7 @@ namespace DllLogMan
             m_LogQueueLock = new object();
             Thread logWriterThread = new Thread(LogWriterProc);
             logWriterThread.Priority = System.Threading.ThreadPriority.BelowNormal;
+            logWriterThread.IsBackground = true;
             logWriterThread.Start();
                     
             m_LogRecieveSocketList = new List<Socket>();
@@ -92,11 +93,18 @@ namespace DllLogMan
                 recieveEventArgs.UserToken = m_LogRecieveSocketList;
                 recieveEventArgs.Completed += Receive_Completed;
 
-                communicationSocket.ReceiveAsync(recieveEventArgs);
+                // A receive or accept finished at once raises no Completed event: hand it on here.
+                if (!communicationSocket.ReceiveAsync(recieveEventArgs))
+                {
+                    ThreadPool.QueueUserWorkItem(o => Receive_Completed(communicationSocket, recieveEventArgs));
+                }
             }
 
             e.AcceptSocket = null;
-            this.m_LogManagerSocket.AcceptAsync(e);
+            if (!this.m_LogManagerSocket.AcceptAsync(e))
+            {
+                ThreadPool.QueueUserWorkItem(o => Accept_Completed(m_LogManagerSocket, e));
+            }
         }
 
 
@@ -140,7 +148,10 @@ namespace DllLogMan
                     EnqueueLog(strLogQueue);
                     byte[] byteExam = new byte[10240]; // 10k 
                     e.SetBuffer(byteExam, 0, 10240);
-                    communicationSocket.ReceiveAsync(e);
+                    if (!communicationSocket.ReceiveAsync(e))
+                    {
+                        ThreadPool.QueueUserWorkItem(o => Receive_Completed(communicationSocket, e));
+                    }
                 }
                 else
                 {
