@@ -126,21 +126,23 @@ namespace BackEnd.Tests
             File.WriteAllText(strXml, "<log4net><appender name=\"x\" type=\"log4net.Appender.FileAppender\"><file value=\"" + s_strRepository + "xml.log\" />"
                 + "<lockingModel type=\"log4net.Appender.FileAppender+MinimalLock\" /><layout type=\"log4net.Layout.PatternLayout\"><conversionPattern value=\"XML %message%newline\" /></layout></appender>"
                 + "<root><level value=\"DEBUG\" /><appender-ref ref=\"x\" /></root></log4net>");
-            try
+            log4net.LogManager.ResetConfiguration(typeof(DllLogManager).Assembly);
+            Assert.NotNull(SendUntilLogged(n =>
             {
-                log4net.LogManager.ResetConfiguration(typeof(DllLogManager).Assembly);
-                Assert.NotNull(SendUntilLogged(n =>
-                {
-                    string strThird = Line("third " + n);
-                    Send(strThird);
-                    return "XML " + strThird + Environment.NewLine;
-                }, "xml"));
-            }
-            finally
+                string strThird = Line("third " + n);
+                Send(strThird);
+                return "XML " + strThird + Environment.NewLine;
+            }, "xml"));
+
+            // Without it, the next start is the built-in configuration again.
+            File.Delete(strXml);
+            log4net.LogManager.ResetConfiguration(typeof(DllLogManager).Assembly);
+            Assert.NotNull(SendUntilLogged(n =>
             {
-                File.Delete(strXml);
-                log4net.LogManager.ResetConfiguration(typeof(DllLogManager).Assembly);
-            }
+                string strFourth = Line("fourth " + n);
+                Send(strFourth);
+                return strFourth + Environment.NewLine;
+            }, strName));
         }
 
         [Fact]
