@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
+using DllDBMan;
 using DllLogMan;
 using MSLib.MSInfo;
 
@@ -70,13 +71,17 @@ namespace BackEnd
         /// <summary>Creates, wires and starts the storage server's managers.</summary>
         private static void StartStorage()
         {
-            // Later issues add here: DBManager on MS_SS_DB, StrgRecordMan, MediaMan and the hub
-            // StrgSystemMan, wired through AcceptInput and started.
+            // The DB manager on the storage database, made from the shipped schema when missing.
+            DBManager.GetInstance().DBName = "MS_SS_DB";
+            DBManager.GetInstance().StartService();
+            // Later issues add here: StrgRecordMan, MediaMan and the hub StrgSystemMan, wired
+            // through AcceptInput and started.
         }
 
         private static void StopStorage()
         {
-            // Later issues add here: StopService of the storage server's managers.
+            DBManager.GetInstance().StopService();
+            // Later issues add here: StopService of the storage server's other managers.
         }
 
         #endregion
