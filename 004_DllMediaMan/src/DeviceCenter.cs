@@ -125,7 +125,9 @@ namespace DllMediaMan
             req.m_nCommand = REQ_TYPE.MEDIA_OPEN;
             req.m_nSeqID = GetNextSeqID();
             req.m_lstData.Add(media_req);
-            return Req_MediaOpen(req);
+            int nRet = Req_MediaOpen(req);
+            NVRUtil.OutputDebugString(3, this, string.Format("DeviceCenter::Connect() : device {0} at {1}:{2} connected, live media {3}", device.m_nUID, device.m_strAddress, device.m_nDevicePort, media_req.m_nAgentMID));
+            return nRet;
         }
 
         /// <summary>Closes the device's media sessions, then its connection. -1 when it is not there.</summary>

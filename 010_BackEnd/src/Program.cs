@@ -4,7 +4,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
+using DllDBMan;
 using DllLogMan;
+using DllMediaMan;
 using MSLib.MSInfo;
 
 namespace BackEnd
@@ -72,11 +74,31 @@ namespace BackEnd
         {
             // Later issues add here: DBManager on MS_SS_DB, StrgRecordMan, MediaMan and the hub
             // StrgSystemMan, wired through AcceptInput and started.
+            DBManager.GetInstance().DBName = "MS_SS_DB";
+            DBManager.GetInstance().StartService();
+            StartMedia();
+        }
+
+        /// <summary>MediaMan takes the media of the devices the storage database names.</summary>
+        private static void StartMedia()
+        {
+            MediaMan.GetInstance().StartService();
+            RequestDBObj reqDevices = new RequestDBObj();
+            reqDevices.m_nCommand = REQ_TYPE.QUERY_DB;
+            reqDevices.m_nQryMode = QUERY_MODE.QM_SELECT_DEVICE_LIST;
+            DBManager.GetInstance().Request(reqDevices);
+            RequestObj reqConnect = new RequestObj();
+            reqConnect.m_nCommand = REQ_TYPE.DEVICE_CONNECT;
+            reqConnect.m_lstData.AddRange(reqDevices.m_lstData);
+            MediaMan.GetInstance().Request(reqConnect);
         }
 
         private static void StopStorage()
         {
             // Later issues add here: StopService of the storage server's managers.
+            MediaMan.GetInstance().StopService();
+            MediaMan.Release();
+            DBManager.GetInstance().StopService();
         }
 
         #endregion
