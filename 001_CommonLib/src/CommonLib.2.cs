@@ -270,6 +270,17 @@ namespace CommonLib
         LAYOUT              = 6,
         CAMERA              = 4,
         SOLRALIX                 = 30,
+        // DllMstrSysMan: a storage is a storage server, a user role a user group, a fixed camera an
+        // IP camera; the kinds nothing here holds yet are new numbers
+        STORAGE = STORAGE_SERVER,
+        USER_ROLE = USER_GROUP,
+        FIXED_CAMERA = IPCAM,
+        DISK_INFO = 121,
+        CAMERA_MAP = 122,
+        EVENT_ACTION = 123,
+        PTZ_CAMERA = 124,
+        DIDO = 125,
+        SENSOR_CAMERA = 126,
     }
 
     /// <summary>
@@ -299,6 +310,7 @@ namespace CommonLib
         /// Because -1 has all bits set, TEMP must not be OR-ed with the real flags.
         /// </summary>
         TEMP                     = -1,               ///< 임시 사용
+        CONNECTED = CONNECT,
     }
 
     public enum SERVER_MODE
@@ -510,6 +522,8 @@ namespace CommonLib
         FAIL                    = -1,
         ERROR                   = -2,
         NONE                    = 1, // compatibility with VMS
+        // DllMstrSysMan: a sync step that threw
+        ERROR_EXCEPTION = ERROR,
     }
 
     public enum UNIT_DEFAULT
@@ -677,6 +691,9 @@ namespace CommonLib
         NAS_ERROR_NO_NET_OR_BAD_PATH    = 76,
         NAS_ERROR_NO_NETWORK            = 77,
         NAS_ERROR_DEFAULT               = 78,
+        // DllMstrSysMan: events after a storage connected
+        EVENT_APPLY_CFG                 = 101,
+        EVENT_CONNECTED_USER_ADMIN      = 102,
     }
 
     /// <summary>
@@ -756,6 +773,15 @@ namespace CommonLib
         ARCHIVING_TASK                  = 69,
         ARCHIVING_SCHEDULE_CAMERA       = 70,
         NAS                             = 71,
+        // DllMstrSysMan: the lists and settings sent to a storage; the users and roles are the USER and
+        // USERGROUP subjects, the others new numbers
+        LOAD_CFG_USER_INFO              = USER,
+        LOAD_CFG_USER_ROLE_INFO         = USERGROUP,
+        LOAD_CFG_DISK_INFO              = 101,
+        SET_DISK_INFO_LIST              = 102,
+        SET_CAMERA_MAP_INFO_LIST        = 103,
+        RECONNECT_DEVICE                = 104,
+        GET_LICENSE                     = 105,
     }
 
     /// <summary>

@@ -781,6 +781,13 @@ namespace CommonLib
         UPDATE_ARB_DB = 0x88,
         UPDATE_BOOKMARK = 0x7e,
         UPDATE_OBJECT = 3,
-        WINDOWS_LOGON = 0x34
+        WINDOWS_LOGON = 0x34,
+        // DllMstrSysMan: a storage's connect request, a change of data, the storage's SSL setting;
+        // the settings lists sent to a storage and a device's stream count are new codes
+        CONNECT_STORAGE = STORAGE_CONNECT,
+        MODIFY_DATA = UPDATE_OBJECT,
+        SSL_CONFIG = STRG_SSL_CONFIG,
+        LOAD_CFG = 0xa0,
+        GET_ACTIVE_DEVICE_STREAM_CNT = 0xa1
     }
 }

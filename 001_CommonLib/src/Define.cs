@@ -134,6 +134,11 @@ namespace CommonLib
         SYSTEM,
         ARCHIVE,
         RESTORE,
+        // A disk that vanished while ADDING goes to the storage's removed-allocation mask and comes
+        // back ADDING: a disk allocated to recording. One that vanished while REMOVED goes to the
+        // removed-restore mask: a restore disk.
+        ADDING = RECORD,
+        REMOVED = RESTORE,
     };
 
     public enum DB_TYPE

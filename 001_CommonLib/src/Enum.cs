@@ -315,6 +315,7 @@ namespace CommonLib
         NETWORK_DISK_FAIL,          // 114
         AUDIO_ANALYTICS_OCCUR,       // 115
         FOG_DETECTION,               // 116
+        STORAGE_CONNECTED = STORAGE_CONNECT,
     }
 
     public enum IV_EVENT_TYPE

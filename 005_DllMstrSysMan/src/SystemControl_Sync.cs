@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using CommonLib;
 using CommonLib.Control;
-using CommonLib.Db;
 using CommonLib.Units;
 using CommonLib.IManager;
 

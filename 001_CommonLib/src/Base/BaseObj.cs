@@ -21,6 +21,8 @@ namespace CommonLib
     public class RequestObj : BaseObj
     {
         public REQ_TYPE m_nCommand;
+        /// <summary>What the command is about (the list or setting a LOAD_CFG carries, ...).</summary>
+        public SUB_REQ_TYPE m_nSubCommand;
         public int m_nSeqID;
         public uint m_nStorageUID;
         public List<BaseObj> m_lstData;

@@ -15,6 +15,8 @@ namespace CommonLib.Units
         public string m_strName;
         public int m_nStatus;
         public string m_strDescription;
+        /// <summary>The event a unit is sent with (STORAGE_CONNECTED when a storage is told it is connected).</summary>
+        public EVENT_TYPE m_nEventType;
 
         public Unit()
         {
@@ -26,6 +28,12 @@ namespace CommonLib.Units
         public void SetUnitStatus(int nStatus)
         {
             m_nStatus = nStatus;
+        }
+
+        /// <summary>Sets one UNIT_STATUS flag, keeping the others.</summary>
+        public void AddUnitStatus(UNIT_STATUS nStatus)
+        {
+            m_nStatus |= (int)nStatus;
         }
     }
 }
