@@ -123,6 +123,7 @@ namespace CommonLib
         FORMATTED,
         UNFORMATTED,
         FORMATTING,
+        FORMAT_SUCCESS = FORMATTED,
     };
 
     public enum DISK_STATUS
@@ -134,6 +135,7 @@ namespace CommonLib
         SYSTEM,
         ARCHIVE,
         RESTORE,
+        DS_RECOVERED = 20,
         // A disk that vanished while ADDING goes to the storage's removed-allocation mask and comes
         // back ADDING: a disk allocated to recording. One that vanished while REMOVED goes to the
         // removed-restore mask: a restore disk.
@@ -149,6 +151,8 @@ namespace CommonLib
         MASTER = 1,
         STORAGE,
         LOG,
+        DB_TYPE_MASTER = MASTER,
+        DB_TYPE_STORAGE = STORAGE,
     };
 
     public enum DRIVE_TYPE
@@ -161,6 +165,7 @@ namespace CommonLib
         COMPACT_DISC,
         RAM_DISK,
         FIXED,
+        DT_NETWORK = NETWORK_DRIVE,
     };
 
     public enum DRIVE_INDEX
