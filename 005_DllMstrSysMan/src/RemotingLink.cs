@@ -123,7 +123,18 @@ namespace DllMstrSysMan
                 {
                     NetworkStream stream = client.GetStream();
                     BaseObj obj = RemotingLink.ReadObject(stream) as BaseObj;
-                    int nRet = (obj == null) ? (int)RET_TYPE.ERROR : m_deleReceive(obj);
+                    int nRet = (int)RET_TYPE.ERROR;
+                    try
+                    {
+                        if (obj != null)
+                        {
+                            nRet = m_deleReceive(obj);
+                        }
+                    }
+                    catch (Exception ex)
+                    {
+                        NVRUtil.OutputDebugString(TRACE_LEVEL.ERROR, this, String.Format("RemotingListener: {0}", ex));
+                    }
                     stream.Write(BitConverter.GetBytes(nRet), 0, 4);
                 }
                 catch (Exception ex)
