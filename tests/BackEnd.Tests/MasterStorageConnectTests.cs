@@ -46,7 +46,7 @@ namespace BackEnd.Tests
                 "INSERT INTO [StorageServer] ([UID],[RemotePort],[PeerAddress01]) VALUES (1,{1},'127.0.0.1');" +
                 "INSERT INTO [StorageDisk] ([StorageUID],[Name],[DiskStatus]) VALUES (1,'D:',{2}),(1,'F:',{3}),(1,'G:',{4});" +
                 "INSERT INTO [Device] ([UID],[UnitCap]) VALUES (11,'0'),(15,'0');" +
-                "INSERT INTO [Camera] ([UID],[UnitCap],[IsActivation]) VALUES (12,'0',1);" +
+                "INSERT INTO [Camera] ([UID],[UnitCap],[ResolutionCap],[FrameRateCap],[QualityCap],[IsActivation]) VALUES (12,'0','0','0','0',1);" +
                 "INSERT INTO [User] ([UID],[Type]) VALUES (13,17),(14,18);",
                 nMasterPort, nStoragePort, (int)DISK_STATUS.RECORD, (int)DISK_STATUS.ADDING, (int)DISK_STATUS.REMOVED));
 
