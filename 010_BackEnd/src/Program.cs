@@ -4,7 +4,9 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
+using DllDBMan;
 using DllLogMan;
+using DllMstrSysMan;
 using MSLib.MSInfo;
 
 namespace BackEnd
@@ -17,6 +19,8 @@ namespace BackEnd
     public class Program
     {
         private static DllLogManager m_LogManager;
+        private static DBManager m_DBManager;
+        private static MstrSysManager m_MstrSysManager;
 
         public static int Main(string[] args)
         {
@@ -86,12 +90,19 @@ namespace BackEnd
         /// <summary>Creates, wires and starts the master server's managers.</summary>
         private static void StartMaster()
         {
-            // The master issue adds here: DBManager on MS_DB and the hub MstrSysManager.
+            m_MstrSysManager = new MstrSysManager();
+            m_DBManager = DBManager.GetInstance();
+            m_DBManager.DBName = "MS_DB";
+            m_DBManager.AcceptInput(m_MstrSysManager.GetInputSink());
+            m_MstrSysManager.AcceptInput(m_DBManager.m_lstInputSink[m_DBManager.m_lstInputSink.Count - 1]);
+            m_DBManager.StartService();
+            m_MstrSysManager.StartService();
         }
 
         private static void StopMaster()
         {
-            // The master issue adds here: StopService of the master server's managers.
+            m_MstrSysManager.StopService();
+            m_DBManager.StopService();
         }
 
         #endregion
