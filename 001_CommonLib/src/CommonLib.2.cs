@@ -291,6 +291,17 @@ namespace CommonLib
         DEV_BACKUP_SERVER = 104,
         DEV_REMOTE_STORAGE_SERVER = 105,
         DEV_NVR = 106,
+        // DllMstrSysMan: a storage is a storage server, a user role a user group, a fixed camera an
+        // IP camera; the kinds nothing here holds yet are new numbers
+        STORAGE = STORAGE_SERVER,
+        USER_ROLE = USER_GROUP,
+        FIXED_CAMERA = IPCAM,
+        DISK_INFO = 121,
+        CAMERA_MAP = 122,
+        EVENT_ACTION = 123,
+        PTZ_CAMERA = 124,
+        DIDO = 125,
+        SENSOR_CAMERA = 126,
     }
 
     /// <summary>
@@ -323,6 +334,7 @@ namespace CommonLib
         // The DB stores a unit as online (CONNECT) or offline (NONE)
         US_ONLINE = CONNECT,
         US_OFFLINE = NONE,
+        CONNECTED = CONNECT,
     }
 
     public enum SERVER_MODE
@@ -554,6 +566,8 @@ namespace CommonLib
         RET_NO_EXIST = -20,
         TP_ERROR_DB_ALREADY_CONNECTED = -21,
         TP_ERROR_DB_ALREADY_CLOSED = -22,
+        // DllMstrSysMan: a sync step that threw
+        ERROR_EXCEPTION = ERROR,
     }
 
     public enum UNIT_DEFAULT
@@ -721,6 +735,9 @@ namespace CommonLib
         NAS_ERROR_NO_NET_OR_BAD_PATH    = 76,
         NAS_ERROR_NO_NETWORK            = 77,
         NAS_ERROR_DEFAULT               = 78,
+        // DllMstrSysMan: events after a storage connected
+        EVENT_APPLY_CFG                 = 101,
+        EVENT_CONNECTED_USER_ADMIN      = 102,
     }
 
     /// <summary>
@@ -800,6 +817,15 @@ namespace CommonLib
         ARCHIVING_TASK                  = 69,
         ARCHIVING_SCHEDULE_CAMERA       = 70,
         NAS                             = 71,
+        // DllMstrSysMan: the lists and settings sent to a storage; the users and roles are the USER and
+        // USERGROUP subjects, the others new numbers
+        LOAD_CFG_USER_INFO              = USER,
+        LOAD_CFG_USER_ROLE_INFO         = USERGROUP,
+        LOAD_CFG_DISK_INFO              = 101,
+        SET_DISK_INFO_LIST              = 102,
+        SET_CAMERA_MAP_INFO_LIST        = 103,
+        RECONNECT_DEVICE                = 104,
+        GET_LICENSE                     = 105,
     }
 
     /// <summary>

@@ -943,5 +943,12 @@ namespace CommonLib
         TYPE_REQUEST_STARTSERVICE = SERVICE_START,
         TYPE_REQUEST_STOPSERVICE = SERVICE_STOP,
         TRANSFER_MEDIA_CLOSE = MEDIA_CLOSE,
+        // DllMstrSysMan: a storage's connect request, a change of data, the storage's SSL setting;
+        // the settings lists sent to a storage and a device's stream count are new codes
+        CONNECT_STORAGE = STORAGE_CONNECT,
+        MODIFY_DATA = UPDATE_OBJECT,
+        SSL_CONFIG = STRG_SSL_CONFIG,
+        LOAD_CFG = 0xa0,
+        GET_ACTIVE_DEVICE_STREAM_CNT = 0xa1
     }
 }
