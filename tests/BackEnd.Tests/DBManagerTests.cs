@@ -223,12 +223,16 @@ namespace BackEnd.Tests
         {
             using (DBInstall db = new DBInstall())
             {
-                // The first unit of a fresh database gets UID 1, the default admin's.
+                // The second unit of a fresh database gets UID 2, the default admin's; only the admin is reset.
+                User other = new User { m_nType = UNIT_TYPE.USER, m_strName = "operator", m_strPassword = "kept" };
+                Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_CREATE_USERGROUP, other));
                 User admin = new User { m_nType = UNIT_TYPE.USER, m_strName = "admin", m_strPassword = "changed" };
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_CREATE_USERGROUP, admin));
                 Assert.Equal(DEF_NETWORK.DEFAULT_ADMIN_UID, admin.m_nUID);
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_DELETE_INIT_DB));
-                Assert.Equal(DEF_NETWORK.DEFAULT_PASSWORD, DBInstall.Select<User>(QUERY_MODE.QM_SELECT_USER_GROUP_AND_USER_LIST).Single().m_strPassword);
+                List<User> users = DBInstall.Select<User>(QUERY_MODE.QM_SELECT_USER_GROUP_AND_USER_LIST);
+                Assert.Equal(DEF_NETWORK.DEFAULT_PASSWORD, users.Single(u => u.m_nUID == DEF_NETWORK.DEFAULT_ADMIN_UID).m_strPassword);
+                Assert.Equal("kept", users.Single(u => u.m_nUID != DEF_NETWORK.DEFAULT_ADMIN_UID).m_strPassword);
 
                 // By UID: the camera, its rows and its links.
                 Camera c = new Camera { m_nType = UNIT_TYPE.CAMERA, m_strName = "cam" };

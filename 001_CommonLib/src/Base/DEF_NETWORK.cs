@@ -10,7 +10,7 @@ namespace CommonLib
         public const int HEARTBEAT_TIME = 1000;
         public const int PEER_ADDRESS_COUNT = 4;
         public const uint LOCAL_STORAGE_UID = 1;
-        public const uint DEFAULT_ADMIN_UID = 1;
+        public const uint DEFAULT_ADMIN_UID = 2;
         public const string DEFAULT_PASSWORD = "admin";
         /// <summary>The stand-in database has no password, so there is nothing to hide here.</summary>
         public const string DATABASE_ENCRYPTED_PASSWORD = "";
