@@ -781,6 +781,7 @@ namespace CommonLib
         UPDATE_ARB_DB = 0x88,
         UPDATE_BOOKMARK = 0x7e,
         UPDATE_OBJECT = 3,
-        WINDOWS_LOGON = 0x34
+        WINDOWS_LOGON = 0x34,
+        REC_FIRST_INFO = 0x96
     }
 }

@@ -34,6 +34,8 @@ namespace DllStrgRecordMan
             {
                 nSendSockBufferSize = 131072;
                 nRecvSockBufferSize = 131072;
+                // A new link starts its heartbeat now, not at the last frame of the link before.
+                m_tHeartbeat = GetTickCount();
 
                 StrgRecordMan recMan = (StrgRecordMan)RecordMan;
                 // Waits up to ten seconds for the manager's cleanup signal before sending the

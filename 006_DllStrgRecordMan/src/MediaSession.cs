@@ -49,6 +49,8 @@ namespace DllStrgRecordMan
             {
                 nSendSockBufferSize = 262144;
                 nRecvSockBufferSize = 262144;
+                // A new link starts its heartbeat now, not at the last frame of the link before.
+                m_tHeartbeat = GetTickCount();
 
                 NVRUtil.OutputDebugString(4,
                     this, 

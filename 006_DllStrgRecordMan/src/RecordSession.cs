@@ -1,6 +1,5 @@
 using System.Net.Sockets;
 using System.Threading;
-using System.Runtime.Remoting.Metadata.W3cXsd2001;
 
 using NetServerLib;
 using CommonLib;
@@ -101,6 +100,14 @@ namespace DllStrgRecordMan
             m_nNextAddrIndex = (m_nNextAddrIndex + 1) % 65536;
             ReConnect();
             return false;
+        }
+
+        /// <summary>Ends the link for good: no reconnect follows.</summary>
+        public void Close()
+        {
+            m_hExitEvent.Set();
+            m_sessStat = SESSION_STAT.STAT_DISCONNECTING;
+            DisConnect();
         }
 
         public override void OnDisConnected()
