@@ -5,6 +5,7 @@ using System.Threading;
 using CommonLib;
 using CommonLib.Control;
 using DllLogMan;
+using DllStrgRecordMan;
 using MSLib.MSInfo;
 
 namespace BackEnd
@@ -17,6 +18,7 @@ namespace BackEnd
     public class Program
     {
         private static DllLogManager m_LogManager;
+        private static StrgRecordMan m_RecordMan;
 
         public static int Main(string[] args)
         {
@@ -72,11 +74,14 @@ namespace BackEnd
         {
             // Later issues add here: DBManager on MS_SS_DB, StrgRecordMan, MediaMan and the hub
             // StrgSystemMan, wired through AcceptInput and started.
+            m_RecordMan = new StrgRecordMan();
+            m_RecordMan.StartService();
         }
 
         private static void StopStorage()
         {
             // Later issues add here: StopService of the storage server's managers.
+            m_RecordMan.StopService();
         }
 
         #endregion
