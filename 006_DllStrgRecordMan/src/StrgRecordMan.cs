@@ -114,10 +114,10 @@ namespace DllStrgRecordMan
         /// <summary>A request from the system manager goes to the record service on the control session.</summary>
         public override int Request(RequestObj reqObj)
         {
-            KeepMediaReq(reqObj);
-
             if (m_ControlSession == null || !m_ControlSession.Send(reqObj))
                 return -1;
+
+            KeepMediaReq(reqObj);
             return 0;
         }
 
