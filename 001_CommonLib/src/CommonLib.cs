@@ -949,6 +949,7 @@ namespace CommonLib
         MODIFY_DATA = UPDATE_OBJECT,
         SSL_CONFIG = STRG_SSL_CONFIG,
         LOAD_CFG = 0xa0,
-        GET_ACTIVE_DEVICE_STREAM_CNT = 0xa1
+        GET_ACTIVE_DEVICE_STREAM_CNT = 0xa1,
+        REC_FIRST_INFO = 0x96
     }
 }

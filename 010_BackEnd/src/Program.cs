@@ -8,6 +8,7 @@ using DllDBMan;
 using DllLogMan;
 using DllMediaMan;
 using DllMstrSysMan;
+using DllStrgRecordMan;
 using MSLib.MSInfo;
 
 namespace BackEnd
@@ -22,6 +23,7 @@ namespace BackEnd
         private static DllLogManager m_LogManager;
         private static DBManager m_DBManager;
         private static MstrSysManager m_MstrSysManager;
+        private static StrgRecordMan m_RecordMan;
 
         public static int Main(string[] args)
         {
@@ -80,6 +82,8 @@ namespace BackEnd
             // AcceptInput and started.
             DBManager.GetInstance().DBName = "MS_SS_DB";
             DBManager.GetInstance().StartService();
+            m_RecordMan = new StrgRecordMan();
+            m_RecordMan.StartService();
             StartMedia();
         }
 
@@ -101,6 +105,7 @@ namespace BackEnd
         {
             MediaMan.GetInstance().StopService();
             MediaMan.Release();
+            m_RecordMan.StopService();
             DBManager.GetInstance().StopService();
         }
 
