@@ -714,6 +714,26 @@ namespace CommonLib
         MODE_SELECT_SERVER_ROOT = 0x319,
         MODE_SELECT_FAVORITE_GROUP_ROOT = 0x31a,
         MODE_SELECT_STORAGE_ROOT = 0x31b,
+        // DllStrgSystemMan (_DBHandler): the storage hub's modes, each the DB manager's mode of that meaning
+        StorageServer_INSERT = QM_CREATE_STORAGE_SERVER,
+        StorageServer_UPDATE = QM_UPDATE_STORAGE_INFO,
+        StorageServer_DELETE = QM_DELETE_STORAGE_SERVER,
+        StorageServer_SELECT = QM_SELECT_STORAGE_SERVER_LIST,
+        StorageServerDisk_INSERT = QM_INSERT_STORAGE_DISK_NETWORK_INFO,
+        StorageServerDisk_UPDATE = QM_UPDATE_STORAGE_DISK_NETWORK_INFO,
+        StorageServerDisk_DELETE = QM_DELETE_NETWORK_DISK_WITH_UID_NAME,
+        BOOKMARK_QUERY = QM_CREATE_BOOKMARK,
+        BOOKMARK_UPDATE = QM_UPDATE_BOOKMARK,
+        BOOKMARK_DELETE = QM_DELETE_BOOKMARK,
+        BOOKMARK_SELECT = QM_SELECT_BOOKMARK,
+        BOOKMARK_SELECT_ALL = QM_SELECT_BOOKMARK_ALL,
+        BOOKMARK_CAMERA_OID_UPDATE = QM_UPDATE_BOOKMARK_CAMERA_OID,
+        ARB_SELECT = QM_SELECT_ARB_LIST,
+        ARB_INSERT = QM_CREATE_ESB,
+        ARB_UPDATE = QM_UPDATE_ESB,
+        ARB_DELETE = QM_DELETE_ARB,
+        ARB_DELETE_ALL = QM_DELETE_ARB_ALL_TIMELINE,
+        COMPACT_DB_REPAIR = QM_REPAIR_BACKUP_DB,
     }
 
     public enum RAID_CONTROLLER_VENDOR
@@ -950,6 +970,8 @@ namespace CommonLib
         SSL_CONFIG = STRG_SSL_CONFIG,
         LOAD_CFG = 0xa0,
         GET_ACTIVE_DEVICE_STREAM_CNT = 0xa1,
-        REC_FIRST_INFO = 0x96
+        REC_FIRST_INFO = 0x96,
+        // DllStrgSystemMan: every request _DBHandler sends to the DB manager; its mode says what it does
+        INSERT = ADD_OBJECT
     }
 }

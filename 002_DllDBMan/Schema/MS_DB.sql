@@ -118,7 +118,7 @@ CREATE TABLE [StorageServer] (
 CREATE TABLE [Device] (
     [UID] INT PRIMARY KEY,
     [OID] TEXT NOT NULL DEFAULT '',
-    [UnitCap] TEXT NOT NULL DEFAULT '',
+    [UnitCap] TEXT NOT NULL DEFAULT '0',
     [VendorName] TEXT NOT NULL DEFAULT '',
     [ModelName] TEXT NOT NULL DEFAULT '',
     [Version] TEXT NOT NULL DEFAULT '',
@@ -140,7 +140,7 @@ CREATE TABLE [Device] (
 CREATE TABLE [Camera] (
     [UID] INT PRIMARY KEY,
     [OID] TEXT NOT NULL DEFAULT '',
-    [UnitCap] TEXT NOT NULL DEFAULT '',
+    [UnitCap] TEXT NOT NULL DEFAULT '0',
     [PtzCap] INT NOT NULL DEFAULT 0,
     [PlayCap] INT NOT NULL DEFAULT 0,
     [SpeedCap] INT NOT NULL DEFAULT 0,
@@ -166,9 +166,9 @@ CREATE TABLE [Camera] (
     [NormalCamResolution] INT NOT NULL DEFAULT 0,
     [NormalCamQuality] INT NOT NULL DEFAULT 0,
     [NormalCamFrameRate] INT NOT NULL DEFAULT 0,
-    [ResolutionCap] TEXT NOT NULL DEFAULT '',
-    [FrameRateCap] TEXT NOT NULL DEFAULT '',
-    [QualityCap] TEXT NOT NULL DEFAULT '',
+    [ResolutionCap] TEXT NOT NULL DEFAULT '0',
+    [FrameRateCap] TEXT NOT NULL DEFAULT '0',
+    [QualityCap] TEXT NOT NULL DEFAULT '0',
     [NormalRecFPS] INT NOT NULL DEFAULT 0,
     [NormalRecFrameType] INT NOT NULL DEFAULT 0,
     [EventRecFPS] INT NOT NULL DEFAULT 0,
@@ -204,13 +204,13 @@ CREATE TABLE [Camera] (
 CREATE TABLE [AlarmIn] (
     [UID] INT PRIMARY KEY,
     [OID] TEXT NOT NULL DEFAULT '',
-    [UnitCap] TEXT NOT NULL DEFAULT '',
+    [UnitCap] TEXT NOT NULL DEFAULT '0',
     [Preset] INT NOT NULL DEFAULT 0
 );
 CREATE TABLE [AlarmOut] (
     [UID] INT PRIMARY KEY,
     [OID] TEXT NOT NULL DEFAULT '',
-    [UnitCap] TEXT NOT NULL DEFAULT '',
+    [UnitCap] TEXT NOT NULL DEFAULT '0',
     [EventStatus] INT NOT NULL DEFAULT 0,
     [IsActivation] INT NOT NULL DEFAULT 0,
     [ActivationIndex] INT NOT NULL DEFAULT 0
@@ -218,7 +218,7 @@ CREATE TABLE [AlarmOut] (
 CREATE TABLE [Video] (
     [UID] INT PRIMARY KEY,
     [OID] TEXT NOT NULL DEFAULT '',
-    [UnitCap] TEXT NOT NULL DEFAULT '',
+    [UnitCap] TEXT NOT NULL DEFAULT '0',
     [ResolutionCap] INT NOT NULL DEFAULT 0,
     [FrameRateCap] INT NOT NULL DEFAULT 0,
     [QualityCap] INT NOT NULL DEFAULT 0,

@@ -357,6 +357,13 @@ namespace DllDBMan
                     case QUERY_MODE.QM_DELETE_NETWORK_DISK_WITH_UID_NAME:
                         enRetType = sqlMan.DeleteNetworkDiskWithSUIDName(reqDBObj.m_qryObj);
                         break;
+                    // 해당 StorageServer의 NetworkDisk 정보를 추가, 변경
+                    case QUERY_MODE.QM_INSERT_STORAGE_DISK_NETWORK_INFO:
+                        enRetType = sqlMan.InsertUnit(ref reqDBObj.m_qryObj, reqDBObj.m_nQryMode);
+                        break;
+                    case QUERY_MODE.QM_UPDATE_STORAGE_DISK_NETWORK_INFO:
+                        enRetType = sqlMan.UpdateUnit(reqDBObj.m_qryObj, reqDBObj.m_nQryMode);
+                        break;
 
                     case QUERY_MODE.QM_DELETE_ARB:
                         enRetType = sqlMan.DeleteARB(reqDBObj.m_qryObj);

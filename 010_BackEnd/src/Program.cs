@@ -9,6 +9,7 @@ using DllLogMan;
 using DllMediaMan;
 using DllMstrSysMan;
 using DllStrgRecordMan;
+using DllStrgSystemMan;
 using MSLib.MSInfo;
 
 namespace BackEnd
@@ -74,31 +75,38 @@ namespace BackEnd
 
         #region storage
 
-        /// <summary>Creates, wires and starts the storage server's managers.</summary>
+        /// <summary>Creates, wires and starts the storage server's managers around the hub StrgSystemMan.</summary>
         private static void StartStorage()
         {
-            // The DB manager on the storage database, made from the shipped schema when missing.
-            // Later issues add here: StrgRecordMan and the hub StrgSystemMan, wired through
-            // AcceptInput and started.
-            DBManager.GetInstance().DBName = "MS_SS_DB";
-            DBManager.GetInstance().StartService();
+            StrgSystemMan hub = StrgSystemMan.GetInstance();
+            m_DBManager = DBManager.GetInstance();
+            m_DBManager.DBName = "MS_SS_DB";
             m_RecordMan = new StrgRecordMan();
-            m_RecordMan.StartService();
-            StartMedia();
-        }
+            JoinStorage(hub, m_DBManager);
+            JoinStorage(hub, m_RecordMan);
+            JoinStorage(hub, MediaMan.GetInstance());
 
-        /// <summary>MediaMan takes the media of the devices the storage database names.</summary>
-        private static void StartMedia()
-        {
+            // The hub starts the DB manager (made from the shipped schema when missing).
+            hub.StartService();
+            m_RecordMan.StartService();
             MediaMan.GetInstance().StartService();
+
+            // MediaMan takes the media of the devices the storage database names.
             RequestDBObj reqDevices = new RequestDBObj();
             reqDevices.m_nCommand = REQ_TYPE.QUERY_DB;
             reqDevices.m_nQryMode = QUERY_MODE.QM_SELECT_DEVICE_LIST;
-            DBManager.GetInstance().Request(reqDevices);
+            hub.Request(reqDevices);
             RequestObj reqConnect = new RequestObj();
             reqConnect.m_nCommand = REQ_TYPE.DEVICE_CONNECT;
             reqConnect.m_lstData.AddRange(reqDevices.m_lstData);
-            MediaMan.GetInstance().Request(reqConnect);
+            hub.GetInput(MAN_TYPE.MEDIA_MAN).Request(reqConnect);
+        }
+
+        /// <summary>The manager gets the hub's input, and the hub the input the manager gave it.</summary>
+        private static void JoinStorage(StrgSystemMan hub, BaseMan man)
+        {
+            man.AcceptInput(hub.GetInputSink(man.ManType));
+            hub.AcceptInput(man.m_lstInputSink[man.m_lstInputSink.Count - 1]);
         }
 
         private static void StopStorage()
@@ -106,7 +114,7 @@ namespace BackEnd
             MediaMan.GetInstance().StopService();
             MediaMan.Release();
             m_RecordMan.StopService();
-            DBManager.GetInstance().StopService();
+            StrgSystemMan.GetInstance().StopService();
         }
 
         #endregion
