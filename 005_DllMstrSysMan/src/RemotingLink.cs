@@ -14,7 +14,7 @@ namespace DllMstrSysMan
     /// sender writes the object (a RequestObj or an EventObj) as a 4-byte length followed by its
     /// binary formatter bytes; the receiver hands it on and answers with the 4-byte result.
     /// </summary>
-    internal static class RemotingLink
+    public static class RemotingLink
     {
         /// <summary>Connect, send and answer timeout in milliseconds.</summary>
         public const int TIMEOUT = 10000;
@@ -71,7 +71,7 @@ namespace DllMstrSysMan
     /// The master's end of the link: takes the objects the storage servers send and answers each
     /// with the result of its handler.
     /// </summary>
-    internal class RemotingListener
+    public class RemotingListener
     {
         private TcpListener m_Listener;
         private Func<BaseObj, int> m_deleReceive;

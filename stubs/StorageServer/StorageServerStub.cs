@@ -10,21 +10,18 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
 using CommonLib.Units;
+using DllMstrSysMan;
 
 namespace StorageServerStub
 {
     public class StorageServerStub
     {
-        private const int TIMEOUT = 30000;
-
         private Dictionary<string, string> m_dicSetting = new Dictionary<string, string>();
-        private TcpListener m_Listener;
+        private RemotingListener m_Listener;
         private uint m_nUID;
 
         /// <summary>The requests the master sent, in the order they came.</summary>
@@ -60,12 +57,9 @@ namespace StorageServerStub
 
         public void Start(bool bAnnounce)
         {
-            m_Listener = new TcpListener(IPAddress.Parse(Setting("Address", "127.0.0.1")), Convert.ToInt32(Setting("RemotePort", "4508")));
-            m_Listener.Start();
-            Thread thread = new Thread(AcceptLoop);
-            thread.IsBackground = true;
-            thread.Start();
-            Print(String.Format("storage {0} listening on {1}", m_nUID, m_Listener.LocalEndpoint));
+            m_Listener = new RemotingListener();
+            m_Listener.Start(IPAddress.Parse(Setting("Address", "127.0.0.1")), Convert.ToInt32(Setting("RemotePort", "4508")), obj => (obj is RequestObj) ? OnRequest((RequestObj)obj) : -1);
+            Print(String.Format("storage {0} listening on {1}:{2}", m_nUID, Setting("Address", "127.0.0.1"), Setting("RemotePort", "4508")));
 
             if (bAnnounce)
             {
@@ -136,37 +130,6 @@ namespace StorageServerStub
             return storage;
         }
 
-        private void AcceptLoop()
-        {
-            try
-            {
-                while (true)
-                {
-                    TcpClient client = m_Listener.AcceptTcpClient();
-                    Thread thread = new Thread(() => Serve(client));
-                    thread.IsBackground = true;
-                    thread.Start();
-                }
-            }
-            catch (SocketException)
-            {
-            }
-            catch (ObjectDisposedException)
-            {
-            }
-        }
-
-        private void Serve(TcpClient client)
-        {
-            using (client)
-            {
-                NetworkStream stream = client.GetStream();
-                RequestObj reqObj = ReadObject(stream) as RequestObj;
-                int nRet = (reqObj == null) ? -1 : OnRequest(reqObj);
-                stream.Write(BitConverter.GetBytes(nRet), 0, 4);
-            }
-        }
-
         private int OnRequest(RequestObj reqObj)
         {
             string strData = "";
@@ -209,55 +172,17 @@ namespace StorageServerStub
             int nPort = Convert.ToInt32(Setting("MasterRemotePort", "4509"));
             try
             {
-                using (TcpClient client = new TcpClient())
+                int nRet = RemotingLink.Send(strAddress, nPort, obj);
+                lock (m_lstMasterResult)
                 {
-                    client.SendTimeout = TIMEOUT;
-                    client.ReceiveTimeout = TIMEOUT;
-                    client.Connect(strAddress, nPort);
-                    NetworkStream stream = client.GetStream();
-                    WriteObject(stream, obj);
-                    int nRet = BitConverter.ToInt32(ReadBytes(stream, 4), 0);
-                    lock (m_lstMasterResult)
-                    {
-                        m_lstMasterResult.Add(nRet);
-                    }
-                    Print(String.Format("to master {0}:{1}: {2}, answer {3}", strAddress, nPort, obj.GetType().Name, nRet));
+                    m_lstMasterResult.Add(nRet);
                 }
+                Print(String.Format("to master {0}:{1}: {2}, answer {3}", strAddress, nPort, obj.GetType().Name, nRet));
             }
             catch (Exception ex)
             {
                 Print(String.Format("to master {0}:{1}: {2}", strAddress, nPort, ex.Message));
             }
-        }
-
-        private static void WriteObject(Stream stream, object obj)
-        {
-            MemoryStream ms = new MemoryStream();
-            new BinaryFormatter().Serialize(ms, obj);
-            stream.Write(BitConverter.GetBytes((int)ms.Length), 0, 4);
-            stream.Write(ms.GetBuffer(), 0, (int)ms.Length);
-        }
-
-        private static object ReadObject(Stream stream)
-        {
-            int nLength = BitConverter.ToInt32(ReadBytes(stream, 4), 0);
-            return new BinaryFormatter().Deserialize(new MemoryStream(ReadBytes(stream, nLength)));
-        }
-
-        private static byte[] ReadBytes(Stream stream, int nCount)
-        {
-            byte[] buffer = new byte[nCount];
-            int nRead = 0;
-            while (nRead < nCount)
-            {
-                int n = stream.Read(buffer, nRead, nCount - nRead);
-                if (n <= 0)
-                {
-                    throw new EndOfStreamException();
-                }
-                nRead += n;
-            }
-            return buffer;
         }
 
         private void Print(string strLine)
