@@ -274,6 +274,8 @@ namespace DllDBMan
                     System.IO.File.Delete(strOriPath);
 
                 System.IO.File.Copy(strBackupPath, strOriPath);
+                // The backups were tried on the shared connection: point it at the restored file again.
+                m_OleDbConnection.ConnectionString = connectionString + strOriPath;
                 return RET_TYPE.TP_SUCCESS;
             }
 

@@ -61,7 +61,10 @@ namespace DllLogMan
             m_SocketAsyncEventArgs = new SocketAsyncEventArgs();
             m_SocketAsyncEventArgs.Completed += Accept_Completed;
             // accept             
-            this.m_LogManagerSocket.AcceptAsync(m_SocketAsyncEventArgs);
+            if (!this.m_LogManagerSocket.AcceptAsync(m_SocketAsyncEventArgs))
+            {
+                ThreadPool.QueueUserWorkItem(o => Accept_Completed(m_LogManagerSocket, m_SocketAsyncEventArgs));
+            }
         }
 
         ~DllLogManager()

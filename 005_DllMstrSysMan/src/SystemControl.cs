@@ -60,11 +60,11 @@ namespace DllMstrSysMan
             }
 
             // The master listens where its unit says (peer address, remote port); without a master
-            // unit, on every address at the default remote port.
+            // unit, on this machine at the default remote port.
             NetworkInfo netInfo = new NetworkInfo();
             netInfo.m_lstNicInfo = new List<NicInfo>();
             netInfo.Initialize();
-            IPAddress address = IPAddress.Any;
+            IPAddress address = IPAddress.Loopback;
             int nPort = netInfo.m_nReservedPort;
             List<Unit> lstMaster = new List<Unit>();
             GetUnitListFromObjlist(ref lstMaster, UNIT_TYPE.MASTER_SERVER);
@@ -73,7 +73,7 @@ namespace DllMstrSysMan
             {
                 if (master.m_lstPeerAddress.Count > 0 && !IPAddress.TryParse(master.m_lstPeerAddress[0], out address))
                 {
-                    address = IPAddress.Any;
+                    address = IPAddress.Loopback;
                 }
                 if (master.m_NetworkInfo.m_nReservedPort != 0)
                 {

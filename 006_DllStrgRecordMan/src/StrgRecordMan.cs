@@ -130,12 +130,14 @@ namespace DllStrgRecordMan
             else if (medObj.m_nMediaType == MEDIA_TYPE.METADATA)
                 type = ObjectConvert.MEDIA_SESSION_TYPE.METADATA;
 
+            MediaSession mediaSession;
             lock (m_lstMediaSession)
             {
-                MediaSession mediaSession = m_lstMediaSession.Find(s => s.MediaSessType == type);
-                if (mediaSession == null || mediaSession.Send(medObj) == -1)
-                    return -1;
+                mediaSession = m_lstMediaSession.Find(s => s.MediaSessType == type);
             }
+            // Sent outside the lock, so a stuck link cannot keep the heartbeat from dropping it.
+            if (mediaSession == null || mediaSession.Send(medObj) == -1)
+                return -1;
             return 0;
         }
 

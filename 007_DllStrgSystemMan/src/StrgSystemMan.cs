@@ -16,9 +16,6 @@ namespace DllStrgSystemMan
      * *****************************************************************************/
     public class StrgSystemMan : BaseMan
     {
-        /// <summary>Request returns this for a command the hub does not serve.</summary>
-        private const int RET_NOT_SERVED = -2;
-
         private static readonly StrgSystemMan m_StrgSystemMan = new StrgSystemMan();
         private Dictionary<MAN_TYPE, IManInput> m_dicInput = new Dictionary<MAN_TYPE, IManInput>();
 
@@ -33,12 +30,13 @@ namespace DllStrgSystemMan
         }
 
         /// <summary>
-        /// The input given to a joined manager of type manType: its requests, responses and events
-        /// come here, and its media is passed on by where it came from.
+        /// The input given to a joined manager of type manType: its requests and responses (the
+        /// record service's control objects) are served as requests, its events come here, and its
+        /// media is passed on by where it came from.
         /// </summary>
         public IManInputSink GetInputSink(MAN_TYPE manType)
         {
-            return new ManInputSink(MAN_TYPE.SYSTEM_MAN, new DeleRequest(this.Request), new DeleOnResponse(this.OnResponse),
+            return new ManInputSink(MAN_TYPE.SYSTEM_MAN, new DeleRequest(this.Request), new DeleOnResponse(this.Request),
                 new DeleOnEvent(this.OnEvent), new DeleOnMedia(medObj => OnMedia(manType, medObj)));
         }
 
@@ -89,7 +87,7 @@ namespace DllStrgSystemMan
 
         /*************************************************************
          * API Name  : Request
-         * Return    : Zero => success, -1 => fail, RET_NOT_SERVED => not a command of this hub
+         * Return    : Zero => success, -1 => fail or not a command of this hub
          * Description : 북마크, ARB, 스토리지 서버/네트워크 디스크 변경과 DB 요청(압축 포함)은 _DBHandler로,
          *               미디어 열기/닫기는 미디어 매니저로 전달한다.
          *************************************************************/
@@ -142,7 +140,7 @@ namespace DllStrgSystemMan
                     return mediaInput == null ? -1 : mediaInput.Request(reqObj);
 
                 default:
-                    return RET_NOT_SERVED;
+                    return -1;
             }
         }
 
@@ -176,24 +174,6 @@ namespace DllStrgSystemMan
                 if (nObjRet != 0)
                     nRet = -1;
             }
-            return nRet;
-        }
-
-        /// <summary>
-        /// A control object from the record service: a request this hub serves is served and goes
-        /// back to the record service with its result.
-        /// </summary>
-        public int OnResponse(RequestObj resObj)
-        {
-            int nRet = Request(resObj);
-            if (nRet == RET_NOT_SERVED)
-            {
-                NVRUtil.OutputDebugString(3, this, string.Format("[OnResponse] {0} not served", resObj.m_nCommand));
-                return -1;
-            }
-            IManInput recordInput = GetInput(MAN_TYPE.RECORD_MAN);
-            if (recordInput != null)
-                recordInput.Request(resObj);
             return nRet;
         }
 

@@ -15,11 +15,6 @@ namespace System.Data.OleDb
             m_Reader = reader;
         }
 
-        internal SqliteDataReader SqliteReader
-        {
-            get { return m_Reader; }
-        }
-
         public bool Read()
         {
             return m_Reader.Read();

@@ -75,24 +75,6 @@ namespace StorageServerStub
             m_Listener.Stop();
         }
 
-        /// <summary>Waits until the master has sent a request that matches, or the time is up.</summary>
-        public bool WaitFor(Predicate<RequestObj> match, int nTimeout)
-        {
-            DateTime tEnd = DateTime.Now.AddMilliseconds(nTimeout);
-            while (DateTime.Now < tEnd)
-            {
-                lock (m_lstReceived)
-                {
-                    if (m_lstReceived.Exists(match))
-                    {
-                        return true;
-                    }
-                }
-                Thread.Sleep(20);
-            }
-            return false;
-        }
-
         /// <summary>This storage as its settings and its disks make it.</summary>
         public StorageServer BuildStorage()
         {

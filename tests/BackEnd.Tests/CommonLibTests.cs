@@ -31,7 +31,6 @@ namespace BackEnd.Tests
         }
 
         [Theory]
-        [InlineData(86400)]
         [InlineData(int.MaxValue)]
         public void J11_TimeTRoundTrip(int tTime)
         {

@@ -61,20 +61,23 @@ namespace BackEnd.Tests
             return req.m_lstData.Cast<T>().ToList();
         }
 
-        public static object Sql(string strFile, string strSQL)
+        /// <summary>Runs SQL on a database file; the values bind to @p0, @p1, ...</summary>
+        public static object Sql(string strFile, string strSQL, params object[] aValue)
         {
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + strFile + ";Pooling=False"))
             {
                 conn.Open();
                 SqliteCommand cmd = conn.CreateCommand();
                 cmd.CommandText = strSQL;
+                for (int i = 0; i < aValue.Length; i++)
+                    cmd.Parameters.AddWithValue("@p" + i, aValue[i]);
                 return cmd.ExecuteScalar();
             }
         }
 
-        public object Sql(string strSQL)
+        public object Sql(string strSQL, params object[] aValue)
         {
-            return Sql(m_strDB, strSQL);
+            return Sql(m_strDB, strSQL, aValue);
         }
 
         public void Dispose()
@@ -266,7 +269,7 @@ namespace BackEnd.Tests
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_CREATE_CAMERA, ok));
                 Assert.Equal("ok", DBInstall.Select<Camera>(QUERY_MODE.QM_SELECT_CAMERA_LIST).Single().m_strName);
                 Assert.Empty(DBInstall.Select<Device>(QUERY_MODE.QM_SELECT_DEVICE_LIST));
-                Assert.Equal(0L, db.Sql("SELECT COUNT(*) FROM Unit WHERE UID IN (60, " + un.m_nUID + ")"));
+                Assert.Equal(0L, db.Sql("SELECT COUNT(*) FROM Unit WHERE UID IN (60, @p0)", (int)un.m_nUID));
 
                 // Delete all empties the unit tables.
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_DELETE_ALL_DATA));

@@ -4,6 +4,7 @@ using System.IO;
 using System.Reflection;
 using System.Threading;
 using CommonLib;
+using CommonLib.Units;
 using DllDBMan;
 using Xunit;
 
@@ -76,7 +77,7 @@ namespace BackEnd.Tests
                 foreach (int nDays in new[] { 3, 2 })
                 {
                     File.Copy(db.m_strDB, Dated(strBackup, strName, nDays));
-                    DBInstall.Sql(Dated(strBackup, strName, nDays), "INSERT INTO Unit (UID, Name) VALUES (1, 'day" + nDays + "')");
+                    DBInstall.Sql(Dated(strBackup, strName, nDays), "INSERT INTO Unit (UID, Name) VALUES (1, @p0)", "day" + nDays);
                 }
                 File.WriteAllText(Dated(strBackup, strName, 1), "not a database");
                 File.WriteAllText(db.m_strPath + "system/" + strName + ".mdb", "broken");
@@ -84,6 +85,9 @@ namespace BackEnd.Tests
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_REPAIR_BACKUP_DB));
                 Assert.False(File.Exists(Dated(strBackup, strName, 1)));
                 Assert.Equal("day2", DBInstall.Sql(db.m_strPath + "system/" + strName + ".mdb", "SELECT Name FROM Unit"));
+                // Later writes go to the restored file, not to the backup last tried.
+                Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_CREATE_ALARM_IN, new AlarmIn { m_nType = UNIT_TYPE.ALARM_IN, m_strName = "after" }));
+                Assert.Equal(1L, DBInstall.Sql(db.m_strPath + "system/" + strName + ".mdb", "SELECT COUNT(*) FROM Unit WHERE Name = 'after'"));
             }
         }
 

@@ -161,6 +161,8 @@ namespace BackEnd.Tests
             Assert.Equal(new bool[] { true, true, false, false, false, false },
                 new bool[] { File.Exists(s_strRepository + "gb1"), File.Exists(s_strRepository + "gb2"), File.Exists(s_strRepository + "gb3"),
                     File.Exists(s_strRepository + "gb4"), File.Exists(s_strRepository + "gb5"), File.Exists(s_strRepository + "old.log") });
+            File.Delete(s_strRepository + "gb1");
+            File.Delete(s_strRepository + "gb2");
         }
     }
 }

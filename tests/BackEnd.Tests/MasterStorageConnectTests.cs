@@ -40,15 +40,15 @@ namespace BackEnd.Tests
             m_strDB = m_strDir + "system/MS_MASTER.mdb";
             DBManager db = DBManager.GetInstance();
             db.StartServiceEx(m_strDB);
-            Sql(String.Format(
+            DBInstall.Sql(m_strDB,
                 "INSERT INTO [Unit] ([UID],[Type],[ParentPID],[Name]) VALUES (10,15,0,'master'),(1,16,0,'storage'),(11,3,1,'device'),(12,4,11,'camera'),(15,3,1,'idle device'),(13,17,14,'admin'),(14,18,0,'admins');" +
-                "INSERT INTO [MasterServer] ([UID],[MacAddress],[RemotePort],[PeerAddress]) VALUES (10,'AA:BB:CC:DD:EE:01',{0},'127.0.0.1');" +
-                "INSERT INTO [StorageServer] ([UID],[RemotePort],[PeerAddress01]) VALUES (1,{1},'127.0.0.1');" +
-                "INSERT INTO [StorageDisk] ([StorageUID],[Name],[DiskStatus]) VALUES (1,'D:',{2}),(1,'F:',{3}),(1,'G:',{4});" +
+                "INSERT INTO [MasterServer] ([UID],[MacAddress],[RemotePort],[PeerAddress]) VALUES (10,'AA:BB:CC:DD:EE:01',@p0,'127.0.0.1');" +
+                "INSERT INTO [StorageServer] ([UID],[RemotePort],[PeerAddress01]) VALUES (1,@p1,'127.0.0.1');" +
+                "INSERT INTO [StorageDisk] ([StorageUID],[Name],[DiskStatus]) VALUES (1,'D:',@p2),(1,'F:',@p3),(1,'G:',@p4);" +
                 "INSERT INTO [Device] ([UID],[UnitCap]) VALUES (11,'0'),(15,'0');" +
                 "INSERT INTO [Camera] ([UID],[UnitCap],[ResolutionCap],[FrameRateCap],[QualityCap],[IsActivation]) VALUES (12,'0','0','0','0',1);" +
                 "INSERT INTO [User] ([UID],[Type]) VALUES (13,17),(14,18);",
-                nMasterPort, nStoragePort, (int)DISK_STATUS.RECORD, (int)DISK_STATUS.ADDING, (int)DISK_STATUS.REMOVED));
+                nMasterPort, nStoragePort, (int)DISK_STATUS.RECORD, (int)DISK_STATUS.ADDING, (int)DISK_STATUS.REMOVED);
 
             m_Master = new MstrSysManager();
             db.AcceptInput(m_Master.GetInputSink());
@@ -65,6 +65,7 @@ namespace BackEnd.Tests
             {
                 m_Storage.Stop();
             }
+            Directory.Delete(m_strDir, true);
         }
 
         [Theory]
@@ -170,17 +171,6 @@ namespace BackEnd.Tests
             lock (m_Storage.m_lstReceived)
             {
                 return m_Storage.m_lstReceived.FindAll(r => r.m_nCommand == nCommand);
-            }
-        }
-
-        private void Sql(string strSql)
-        {
-            using (SqliteConnection conn = new SqliteConnection("Data Source=" + m_strDB + ";Pooling=False"))
-            {
-                conn.Open();
-                SqliteCommand cmd = conn.CreateCommand();
-                cmd.CommandText = strSql;
-                cmd.ExecuteNonQuery();
             }
         }
 

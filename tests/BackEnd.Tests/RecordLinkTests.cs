@@ -299,7 +299,7 @@ namespace BackEnd.Tests
                     byte[] a = Frame("VNP", 2, ObjectConvert.ObjectToBytes(new RequestObj { m_nCommand = REQ_TYPE.MEDIA_OPEN }));
                     byte[] b = Frame("VNP", 2, ObjectConvert.ObjectToBytes(new RequestObj { m_nCommand = REQ_TYPE.MEDIA_CLOSE }));
                     peer.Send(a.Concat(b.Take(5)).ToArray());
-                    Thread.Sleep(50);
+                    Assert.True(RecordLinkTests.Hub.Wait(() => hub.m_lstResponse.Count == 1));
                     peer.Send(b.Skip(5).Take(20).ToArray());
                     Thread.Sleep(50);
                     Assert.Single(hub.m_lstResponse);

@@ -107,7 +107,6 @@ namespace BackEnd.Tests
                 Assert.Equal(0L, db.Sql("SELECT COUNT(*) FROM NetworkDisk"));
                 Assert.Equal(0, hub.Request(Req(REQ_TYPE.DELETE_OBJECT, s)));
                 Assert.Equal(0L, db.Sql("SELECT COUNT(*) FROM StorageServer"));
-                Assert.Equal(-2, hub.Request(Req(REQ_TYPE.PTZ_CONTROL)));
             }
         }
 

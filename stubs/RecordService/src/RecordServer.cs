@@ -21,7 +21,6 @@ namespace RecordService
 
         private TcpListener m_ControlListener;
         private TcpListener m_MediaListener;
-        private Thread m_HeartBeatThread;
         private ManualResetEvent m_hStopEvent = new ManualResetEvent(false);
         private uint m_nFrameSequence = 0;
 
@@ -46,13 +45,13 @@ namespace RecordService
         /// <summary>Listens on both ports (0: any free port) and sends a heartbeat every HEARTBEAT_TIME.</summary>
         public void Start(int nControlPort, int nMediaPort)
         {
-            m_ControlListener = new TcpListener(IPAddress.Any, nControlPort);
+            m_ControlListener = new TcpListener(IPAddress.Loopback, nControlPort);
             m_ControlListener.Start();
-            m_MediaListener = new TcpListener(IPAddress.Any, nMediaPort);
+            m_MediaListener = new TcpListener(IPAddress.Loopback, nMediaPort);
             m_MediaListener.Start();
             StartThread(() => AcceptProc(m_ControlListener, false));
             StartThread(() => AcceptProc(m_MediaListener, true));
-            m_HeartBeatThread = StartThread(HeartBeatProc);
+            StartThread(HeartBeatProc);
         }
 
         public void Stop()
