@@ -32,6 +32,8 @@ namespace DllDBMan
             try
             {
                 Directory.CreateDirectory(System.IO.Path.GetDirectoryName(strDBFullPath));
+                // The folder of the daily backups, which repair reads.
+                Directory.CreateDirectory(MSLib.MSInfo.MSInfoManager.Path + "system/Backup");
                 new ADOX.Catalog().Create(connectionString + strDBFullPath);
 
                 conn.ConnectionString = connectionString + strDBFullPath;

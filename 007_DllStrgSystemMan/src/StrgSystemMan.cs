@@ -138,6 +138,14 @@ namespace DllStrgSystemMan
                 case REQ_TYPE.MEDIA_CLOSE:
                     IManInput mediaInput = GetInput(MAN_TYPE.MEDIA_MAN);
                     return mediaInput == null ? -1 : mediaInput.Request(reqObj);
+                case REQ_TYPE.REC_FIRST_INFO:
+                    // The record service's first info lists the media it has asked for: they are
+                    // opened (again, after the link dropped and closed them).
+                    RequestObj reqOpen = new RequestObj();
+                    reqOpen.m_nCommand = REQ_TYPE.MEDIA_OPEN;
+                    reqOpen.m_nSeqID = reqObj.m_nSeqID;
+                    reqOpen.m_lstData.AddRange(reqObj.m_lstData);
+                    return Request(reqOpen);
 
                 default:
                     return -1;

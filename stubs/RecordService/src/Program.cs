@@ -37,7 +37,7 @@ namespace RecordService
                 if (strLine.Trim() == "quit")
                     break;
                 if (strLine.Trim() != "" && !server.Command(strLine))
-                    Console.WriteLine("commands: req REQ_TYPE [videoUID ...] | event EVENT_TYPE | frame videoUID length | heartbeat on|off | drop | quit");
+                    Console.WriteLine("commands: req REQ_TYPE [videoUID[@deviceUID] ...] | event EVENT_TYPE | frame videoUID length | heartbeat on|off | drop | quit");
             }
             if (strLine == null)
                 Thread.Sleep(Timeout.Infinite);

@@ -78,7 +78,7 @@ namespace RecordService
         }
 
         /// <summary>
-        /// req REQ_TYPE [videoUID ...] | event EVENT_TYPE | frame videoUID length | heartbeat on|off | drop.
+        /// req REQ_TYPE [videoUID[@deviceUID] ...] | event EVENT_TYPE | frame videoUID length | heartbeat on|off | drop.
         /// False when the line is no command.
         /// </summary>
         public bool Command(string strLine)
@@ -91,7 +91,13 @@ namespace RecordService
                     RequestObj reqObj = new RequestObj();
                     reqObj.m_nCommand = (REQ_TYPE)Enum.Parse(typeof(REQ_TYPE), words[1]);
                     for (int i = 2; i < words.Length; i++)
-                        reqObj.m_lstData.Add(NewMediaReq(Convert.ToUInt32(words[i])));
+                    {
+                        string[] aUID = words[i].Split('@');
+                        MediaReq mediaReq = NewMediaReq(Convert.ToUInt32(aUID[0]));
+                        if (aUID.Length > 1)
+                            mediaReq.m_nParentUID = Convert.ToUInt32(aUID[1]);
+                        reqObj.m_lstData.Add(mediaReq);
+                    }
                     KeepMediaReq(reqObj);
                     SendControl(reqObj);
                 }
