@@ -268,14 +268,14 @@ namespace DllDBMan
             // The live file is only replaced when the chosen backup is still present; the old file
             // is deleted first because File.Copy without overwrite throws when the target exists.
             FileInfo resTargetFile = new FileInfo(strBackupPath);
+            // The backups were tried on the shared connection: point it at the live file again.
+            m_OleDbConnection.ConnectionString = connectionString + strOriPath;
             if (resTargetFile.Exists)
             {
                 if(System.IO.File.Exists(strOriPath))
                     System.IO.File.Delete(strOriPath);
 
                 System.IO.File.Copy(strBackupPath, strOriPath);
-                // The backups were tried on the shared connection: point it at the restored file again.
-                m_OleDbConnection.ConnectionString = connectionString + strOriPath;
                 return RET_TYPE.TP_SUCCESS;
             }
 

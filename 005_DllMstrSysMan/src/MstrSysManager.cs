@@ -24,7 +24,7 @@ namespace DllMstrSysMan
         public MstrSysManager()
         {
             m_nManType = MAN_TYPE.SYSTEM_MAN;
-            m_ISysManSink = new ManInputSink(MAN_TYPE.SYSTEM_MAN, new DeleRequest(this.Request), new DeleOnResponse(this.OnResponse), new DeleOnEvent(this.OnEvent), new DeleOnMedia(this.OnMedia));
+            m_ISysManSink = new ManInputSink(MAN_TYPE.SYSTEM_MAN, new DeleRequest(this.Request), null, new DeleOnEvent(this.OnEvent), null);
             m_SystemControl = new SystemControl(this);
         }
 
@@ -89,20 +89,9 @@ namespace DllMstrSysMan
             return m_SystemControl.Request(reqObj);
         }
 
-        /// <summary>The DB manager answers in its Request, so responses carry nothing more here.</summary>
-        public int OnResponse(RequestObj resObj)
-        {
-            return 0;
-        }
-
         public int OnEvent(EventObj evtObj)
         {
             return m_SystemControl.OnEvent(evtObj);
-        }
-
-        public int OnMedia(MediaObj medObj)
-        {
-            return 0;
         }
     }
 }

@@ -2,10 +2,10 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
-using System.Runtime.Serialization.Formatters.Binary;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
+using NetServerLib;
 
 namespace DllMstrSysMan
 {
@@ -38,31 +38,21 @@ namespace DllMstrSysMan
 
         public static void WriteObject(Stream stream, object obj)
         {
-            MemoryStream ms = new MemoryStream();
-            new BinaryFormatter().Serialize(ms, obj);
-            stream.Write(BitConverter.GetBytes((int)ms.Length), 0, 4);
-            stream.Write(ms.GetBuffer(), 0, (int)ms.Length);
+            byte[] buffer = ObjectConvert.ObjectToBytes(obj);
+            stream.Write(BitConverter.GetBytes(buffer.Length), 0, 4);
+            stream.Write(buffer, 0, buffer.Length);
         }
 
         public static object ReadObject(Stream stream)
         {
-            int nLength = BitConverter.ToInt32(ReadBytes(stream, 4), 0);
-            return new BinaryFormatter().Deserialize(new MemoryStream(ReadBytes(stream, nLength)));
+            byte[] buffer = ReadBytes(stream, BitConverter.ToInt32(ReadBytes(stream, 4), 0));
+            return ObjectConvert.BytesToObject(buffer, 0, buffer.Length);
         }
 
         private static byte[] ReadBytes(Stream stream, int nCount)
         {
             byte[] buffer = new byte[nCount];
-            int nRead = 0;
-            while (nRead < nCount)
-            {
-                int n = stream.Read(buffer, nRead, nCount - nRead);
-                if (n <= 0)
-                {
-                    throw new EndOfStreamException();
-                }
-                nRead += n;
-            }
+            stream.ReadExactly(buffer);
             return buffer;
         }
     }

@@ -129,12 +129,12 @@ namespace DllMstrSysMan
             RequestObj reqObj = obj as RequestObj;
             if (reqObj != null)
             {
-                return m_MstrSysManager.Request(reqObj);
+                return Request(reqObj);
             }
             EventObj evtObj = obj as EventObj;
             if (evtObj != null)
             {
-                return m_MstrSysManager.OnEvent(evtObj);
+                return OnEvent(evtObj);
             }
             return (int)RET_TYPE.ERROR;
         }
@@ -224,16 +224,7 @@ namespace DllMstrSysMan
         /// <summary>The storage server with that UID in the object list, or null.</summary>
         private StorageServer GetStorageFromObjlist(uint nUID)
         {
-            List<Unit> lstStorage = new List<Unit>();
-            GetUnitListFromObjlist(ref lstStorage, UNIT_TYPE.STORAGE);
-            foreach (Unit unit in lstStorage)
-            {
-                if (unit.m_nUID == nUID)
-                {
-                    return unit as StorageServer;
-                }
-            }
-            return null;
+            return GetUnitFromObjlist(nUID) as StorageServer;
         }
         #endregion
 
@@ -321,12 +312,7 @@ namespace DllMstrSysMan
         /// </summary>
         private RET_TYPE SendEventWithResponse(RequestObj reqObj, BaseObj obj, EVENT_TYPE nEventType)
         {
-            Unit unit = obj as Unit;
-            if (unit == null)
-            {
-                return RET_TYPE.ERROR;
-            }
-            return SendObjectEvent(unit, nEventType, reqObj.m_nSeqID, SUB_EVENT_TYPE.NONE);
+            return SendObjectEvent(obj as Unit, nEventType, reqObj.m_nSeqID, SUB_EVENT_TYPE.NONE);
         }
 
         /// <summary>

@@ -4,6 +4,7 @@ using System.Runtime.InteropServices;
 using System.Threading;
 using CommonLib;
 using CommonLib.Control;
+using CommonLib.IManager;
 using DllDBMan;
 using DllLogMan;
 using DllMediaMan;
@@ -82,9 +83,9 @@ namespace BackEnd
             m_DBManager = DBManager.GetInstance();
             m_DBManager.DBName = "MS_SS_DB";
             m_RecordMan = new StrgRecordMan();
-            JoinStorage(hub, m_DBManager);
-            JoinStorage(hub, m_RecordMan);
-            JoinStorage(hub, MediaMan.GetInstance());
+            Join(hub, hub.GetInputSink(m_DBManager.ManType), m_DBManager);
+            Join(hub, hub.GetInputSink(m_RecordMan.ManType), m_RecordMan);
+            Join(hub, hub.GetInputSink(MAN_TYPE.MEDIA_MAN), MediaMan.GetInstance());
 
             // The hub starts the DB manager (made from the shipped schema when missing).
             hub.StartService();
@@ -103,9 +104,9 @@ namespace BackEnd
         }
 
         /// <summary>The manager gets the hub's input, and the hub the input the manager gave it.</summary>
-        private static void JoinStorage(StrgSystemMan hub, BaseMan man)
+        public static void Join(BaseMan hub, IManInputSink hubSink, BaseMan man)
         {
-            man.AcceptInput(hub.GetInputSink(man.ManType));
+            man.AcceptInput(hubSink);
             hub.AcceptInput(man.m_lstInputSink[man.m_lstInputSink.Count - 1]);
         }
 
@@ -127,8 +128,7 @@ namespace BackEnd
             m_MstrSysManager = new MstrSysManager();
             m_DBManager = DBManager.GetInstance();
             m_DBManager.DBName = "MS_DB";
-            m_DBManager.AcceptInput(m_MstrSysManager.GetInputSink());
-            m_MstrSysManager.AcceptInput(m_DBManager.m_lstInputSink[m_DBManager.m_lstInputSink.Count - 1]);
+            Join(m_MstrSysManager, m_MstrSysManager.GetInputSink(), m_DBManager);
             m_DBManager.StartService();
             m_MstrSysManager.StartService();
         }

@@ -4,7 +4,6 @@
 // database file (*.mdb) in each folder named "system" at or below the folder it is started in,
 // leaving the backups in system/Backup as they are; the stand-in databases have no password.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using Microsoft.Data.Sqlite;
 
@@ -15,14 +14,7 @@ namespace CompactMDB
         public static int Main(string[] args)
         {
             string strStart = Directory.GetCurrentDirectory();
-            List<string> lstSystem = new List<string>();
-            if (Directory.Exists(Path.Combine(strStart, "system")))
-                lstSystem.Add(Path.Combine(strStart, "system"));
-            foreach (string strDir in Directory.GetDirectories(strStart, "*", SearchOption.AllDirectories))
-            {
-                if (Path.GetFileName(strDir) == "system" && !lstSystem.Contains(strDir))
-                    lstSystem.Add(strDir);
-            }
+            string[] lstSystem = Directory.GetDirectories(strStart, "system", SearchOption.AllDirectories);
 
             int nFailed = 0;
             foreach (string strSystem in lstSystem)

@@ -51,8 +51,7 @@ namespace BackEnd.Tests
                 nMasterPort, nStoragePort, (int)DISK_STATUS.RECORD, (int)DISK_STATUS.ADDING, (int)DISK_STATUS.REMOVED);
 
             m_Master = new MstrSysManager();
-            db.AcceptInput(m_Master.GetInputSink());
-            m_Master.AcceptInput(db.m_lstInputSink[db.m_lstInputSink.Count - 1]);
+            Program.Join(m_Master, m_Master.GetInputSink(), db);
 
             File.WriteAllText(m_strDir + "StorageServer.ini", String.Format("[Storage]\nUID=1\nName=storage\nAddress=127.0.0.1\nRemotePort={0}\nMasterAddress=127.0.0.1\nMasterRemotePort={1}\nDisks=D={2};E={2}\n", nStoragePort, nMasterPort, m_strDir));
             m_Storage = new StorageServerStub.StorageServerStub(m_strDir + "StorageServer.ini");

@@ -19,9 +19,7 @@ namespace BackEnd.Tests
         private static StrgSystemMan Hub()
         {
             StrgSystemMan hub = StrgSystemMan.GetInstance();
-            DBManager db = DBManager.GetInstance();
-            db.AcceptInput(hub.GetInputSink(db.ManType));
-            hub.AcceptInput(db.m_lstInputSink[db.m_lstInputSink.Count - 1]);
+            Program.Join(hub, hub.GetInputSink(MAN_TYPE.DB_MAN), DBManager.GetInstance());
             return hub;
         }
 
