@@ -409,8 +409,8 @@ namespace DllDBMan
         }
 
         /// <summary>
-        /// Compacts one database file through the JRO COM engine into "&lt;path&gt;Temp", then
-        /// swaps it in place of the original.
+        /// Compacts one database file through the JRO COM engine (its stand-in where the COM class
+        /// is absent) into "&lt;path&gt;Temp", then swaps it in place of the original.
         /// </summary>
         public override RET_TYPE CompactDB(string strDBFullPath)
         {
@@ -421,7 +421,7 @@ namespace DllDBMan
 
             try
             {
-                jro = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine"));
+                jro = Activator.CreateInstance(Type.GetTypeFromProgID("JRO.JetEngine") ?? typeof(JRO.JetEngine));
 
                 // Both source and target need the full provider string with password, or Jet
                 // cannot open the protected file or create the copy.
@@ -447,7 +447,7 @@ namespace DllDBMan
                 // The elapsed time is logged even on failure, although the message still says OK.
                 DateTime dtFinish = System.DateTime.Now;
                 NVRUtil.OutputDebugString(4, this, string.Format("CompactAccessDB OK time[{0}]", ((dtFinish.Ticks - dtStart.Ticks) / 10000)));
-                if (jro != null)
+                if (jro != null && System.Runtime.InteropServices.Marshal.IsComObject(jro))
                     System.Runtime.InteropServices.Marshal.ReleaseComObject(jro);
                 jro = null;
             }

@@ -109,21 +109,34 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void CompactionFallsBackToRepair()
+        public void CompactionKeepsEveryRow_FailedCompactionFallsBackToRepair()
         {
             using (DBInstall db = new DBInstall())
             {
                 StrgSystemMan hub = Hub();
-                // Per-file compaction (Jet's COM engine) cannot run here, so the storage database is
-                // restored from its newest backup instead.
+                string strLive = db.m_strPath + "system/MS_STORAGE.mdb";
+                File.Copy(db.m_strDB, strLive, true);
                 string strBackup = db.m_strPath + "system/Backup/";
                 Directory.CreateDirectory(strBackup);
                 string strCopy = strBackup + "MS_STORAGE_" + DateTime.Now.ToString("yyyyMMdd") + ".mdb";
-                File.Copy(db.m_strDB, strCopy);
-                DBInstall.Sql(strCopy, "INSERT INTO Unit (UID, Name) VALUES (7, 'backup')");
+                File.Copy(strLive, strCopy);
+                DBInstall.Sql(strCopy, "INSERT INTO Unit (UID, Name) VALUES (@p0, @p1)", 7, "backup");
+                // Written after the backup, and a deleted row that leaves free pages behind.
+                DBInstall.Sql(strLive, "INSERT INTO Unit (UID, Name) VALUES (@p0, @p1)", 8, "after");
+                DBInstall.Sql(strLive, "INSERT INTO Unit (UID, Name) VALUES (@p0, @p1)", 9, new string('x', 1 << 20));
+                DBInstall.Sql(strLive, "DELETE FROM Unit WHERE UID = @p0", 9);
+                long lBefore = new FileInfo(strLive).Length;
+
                 RequestDBObj compact = new RequestDBObj { m_nCommand = REQ_TYPE.QUERY_DB, m_nQryMode = QUERY_MODE.COMPACT_DB };
                 Assert.Equal(0, hub.Request(compact));
-                Assert.Equal("backup", DBInstall.Sql(db.m_strPath + "system/MS_STORAGE.mdb", "SELECT Name FROM Unit WHERE UID = 7"));
+                Assert.Equal(new object[] { "after", 0L }, new object[] { DBInstall.Sql(strLive, "SELECT Name FROM Unit WHERE UID = 8"), DBInstall.Sql(strLive, "SELECT COUNT(*) FROM Unit WHERE UID = 7") });
+                Assert.True(new FileInfo(strLive).Length < lBefore);
+                Assert.False(File.Exists(strLive + "Temp"));
+
+                // A file that does not open is not compacted: it is restored from its newest backup.
+                File.WriteAllText(strLive, "not a database");
+                Assert.Equal(0, hub.Request(compact));
+                Assert.Equal("backup", DBInstall.Sql(strLive, "SELECT Name FROM Unit WHERE UID = 7"));
             }
         }
     }
