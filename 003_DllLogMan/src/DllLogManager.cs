@@ -363,36 +363,19 @@ namespace DllLogMan
 
         private bool IsEnoughSpace(int logDiskMinSizeGB)
         {
-            string driverLetter = MSInfoManager.Path.Substring(0, 2);
-
-            foreach (DriveInfo driveInfo in DriveInfo.GetDrives())
-            {
-                string rootDirectory = driveInfo.RootDirectory.Name.Substring(0, 2);
-                if (driverLetter.ToLower() == rootDirectory.ToLower())
-                {
-                    long logDiskCurrentFreeSpace = driveInfo.AvailableFreeSpace / 1024 / 1024 / 1024;
-                    EnqueueLog(string.Format("### {0} LogManager::IsEnoughSpace() logDiskMinSizeGB[{1}] diskFreeSpace[{2}]", DateTime.Now, logDiskMinSizeGB, logDiskCurrentFreeSpace));
-                    return (logDiskCurrentFreeSpace > logDiskMinSizeGB);
-                }
-            }
-            return false;
+            DriveInfo driveInfo = getCurrentDriveInfo();
+            long logDiskCurrentFreeSpace = driveInfo.AvailableFreeSpace / 1024 / 1024 / 1024;
+            EnqueueLog(string.Format("### {0} LogManager::IsEnoughSpace() logDiskMinSizeGB[{1}] diskFreeSpace[{2}]", DateTime.Now, logDiskMinSizeGB, logDiskCurrentFreeSpace));
+            return (logDiskCurrentFreeSpace > logDiskMinSizeGB);
         }
 
+        /// <summary>
+        /// The drive that holds the install folder: on Windows the drive of its letter, elsewhere
+        /// the file system the folder is on.
+        /// </summary>
         private DriveInfo getCurrentDriveInfo()
         {
-            DriveInfo tempDriveInfo = null;
-
-            string driverLetter = MSInfoManager.Path.Substring(0, 2);
-
-            foreach (DriveInfo driveInfo in DriveInfo.GetDrives())
-            {
-                string rootDirectory = driveInfo.RootDirectory.Name.Substring(0, 2);
-                if (driverLetter.ToLower() == rootDirectory.ToLower())
-                {
-                    tempDriveInfo = driveInfo;
-                }
-            }
-            return tempDriveInfo;
+            return new DriveInfo(MSInfoManager.Path);
         }
 
         private void LogWriterProc()

@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text;
 using System.Threading;
 using CommonLib;
@@ -15,7 +16,8 @@ namespace BackEnd.Tests
     /// <summary>
     /// J2 and J3: the log manager binds DEFAULT_LOG_PORT for the life of the process, so it is
     /// started once, on a temp install folder: LogSaveDays 7, LogSaveMaxSize 4 GB, LogSaveMinSize
-    /// 3 GB; Log/Repository holds old.log (10 days old) and gb1..gb5 (1.25 GB sparse, 1..5 days old).
+    /// 3 GB, LogSaveDiskMinSize 0; Log/Repository holds old.log (10 days old) and gb1..gb5 (1.25 GB
+    /// sparse, 1..5 days old).
     /// </summary>
     [Collection("Settings")]
     public class LogManagerTests
@@ -146,7 +148,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J3_FilesPastLogSaveDaysAndOverMaxSizeDeleted()
+        public void J3_FilesPastLogSaveDays_OverMaxSize_OnLowDiskDeleted()
         {
             MSInfoManager.Path = s_strRoot;
             DllLogManager logManager = s_LogManager.Value;
@@ -161,8 +163,20 @@ namespace BackEnd.Tests
             Assert.Equal(new bool[] { true, true, false, false, false, false },
                 new bool[] { File.Exists(s_strRepository + "gb1"), File.Exists(s_strRepository + "gb2"), File.Exists(s_strRepository + "gb3"),
                     File.Exists(s_strRepository + "gb4"), File.Exists(s_strRepository + "gb5"), File.Exists(s_strRepository + "old.log") });
-            File.Delete(s_strRepository + "gb1");
-            File.Delete(s_strRepository + "gb2");
+
+            // LogSaveDiskMinSize above this disk's free space: the minute's check (its timer's
+            // callback) deletes the oldest logs that are not today's, gb2 then gb1, and keeps today's.
+            File.WriteAllText(s_strRoot + "MSInfo.ini", "[Log]\nLogSaveDays=7\nLogSaveMaxSize=4\nLogSaveMinSize=3\nLogSaveDiskMinSize=1000000000\n");
+            typeof(DllLogManager).GetMethod("LogEnoughTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(logManager, new object[] { null });
+            string strName = NVRUtil.GetVersion();
+            Assert.Equal(new bool[] { false, false, true },
+                new bool[] { File.Exists(s_strRepository + "gb1"), File.Exists(s_strRepository + "gb2"),
+                    File.Exists(s_strRepository + strName + "_" + DateTime.Now.ToString("yyyy-MM-dd") + ".0") });
+            Assert.True(RecordLinkTests.Hub.Wait(() => ReadLogs(strName).Contains("file[gb1]")));
+            string strLog = ReadLogs(strName);
+            Assert.InRange(strLog.IndexOf("Proceed disk size"), 0, strLog.IndexOf("file[gb2]"));
+            Assert.InRange(strLog.IndexOf("file[gb2]"), 0, strLog.IndexOf("file[gb1]"));
+            Assert.DoesNotContain("LogEnoughTimer() - ", strLog);
         }
     }
 }
