@@ -10,12 +10,9 @@ namespace DllMediaMan
     {
         /// <summary>
         /// Recording time of a frame from its camera timestamp (ms), as CalibrateRecTimeMeta does:
-        /// anchor second plus the timestamp's step from the anchor plus m_nCalibrationValue. The
-        /// anchor is taken at nRecTime (the second the frame came in) on the first frame, after
-        /// TimeChanged, when bReset is set, when the timestamp goes backwards, when the replay
-        /// sequence moved on from replaySequencePre, or when the result is 2 s or more away from
-        /// nRecTime. Every DIFF_CHECK_PERIOD seconds the drift from nRecTime is taken into
-        /// m_nCalibrationValue. A frame of an older replay sequence is dropped (false).
+        /// the timestamp's step from an anchor second taken at nRecTime (the second the frame came
+        /// in), corrected for drift every DIFF_CHECK_PERIOD seconds. A frame of an older replay
+        /// sequence is dropped (false).
         /// </summary>
         [return: MarshalAs(UnmanagedType.U1)]
         public bool CalibrateRecTime(uint nRecTime, uint nTimeStamp, ref uint nRecTimeHigh, ref uint nRecTimeLow, uint uid, MEDIA_TYPE mediaType, uint replaySequencePre, uint replaySequence, [MarshalAs(UnmanagedType.U1)] bool bReset)

@@ -159,10 +159,6 @@ namespace DllStrgRecordMan
                 foreach (IManInputSink sink in m_lstInputSink)
                     sink.OnEvent((EventObj)obj);
             }
-            else if (obj is MediaObj)
-            {
-                OnReceive_MediaObject((MediaObj)obj);
-            }
         }
 
         public void OnReceive_MediaObject(MediaObj mediaObj)

@@ -31,8 +31,8 @@ namespace DllStrgSystemMan
 
         /// <summary>
         /// The input given to a joined manager of type manType: its requests and responses (the
-        /// record service's control objects) are served as requests, its events come here, and its
-        /// media is passed on by where it came from.
+        /// record service's control objects) are served as requests, its events come here, and the
+        /// media manager's media goes on to the record service.
         /// </summary>
         public IManInputSink GetInputSink(MAN_TYPE manType)
         {
@@ -201,10 +201,10 @@ namespace DllStrgSystemMan
             return Request(reqObj);
         }
 
-        /// <summary>Media from the cameras goes to the record service, media from the record service to the cameras.</summary>
+        /// <summary>Media from the cameras (the media manager) goes to the record service.</summary>
         public int OnMedia(MAN_TYPE manFrom, MediaObj medObj)
         {
-            IManInputSink target = GetInput(manFrom == MAN_TYPE.MEDIA_MAN ? MAN_TYPE.RECORD_MAN : MAN_TYPE.MEDIA_MAN) as IManInputSink;
+            IManInputSink target = manFrom == MAN_TYPE.MEDIA_MAN ? GetInput(MAN_TYPE.RECORD_MAN) as IManInputSink : null;
             if (target == null || target.m_deleOnMedia == null)
                 return -1;
             return target.m_deleOnMedia(medObj);

@@ -22,7 +22,6 @@ namespace BackEnd
     /// </summary>
     public class Program
     {
-        private static DllLogManager m_LogManager;
         private static DBManager m_DBManager;
         private static MstrSysManager m_MstrSysManager;
         private static StrgRecordMan m_RecordMan;
@@ -43,7 +42,7 @@ namespace BackEnd
             using PosixSignalRegistration sigTerm = PosixSignalRegistration.Create(PosixSignal.SIGTERM, ctx => { ctx.Cancel = true; evtStop.Set(); });
 
             // The log manager comes first: it collects the lines every part sends through NVRUtil.OutputDebugString.
-            m_LogManager = new DllLogManager();
+            new DllLogManager();
             NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, null, string.Format("BackEnd {0} starting, install folder {1}, version {2}", strProgram, MSInfoManager.Path, NVRUtil.GetVersion()));
 
             if (strProgram == "storage")

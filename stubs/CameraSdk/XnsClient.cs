@@ -1,9 +1,6 @@
-// Stand-in for the camera SDK's device connection (XnsClient: connect, open and close media,
-// disconnect, frame callbacks) and for the camera at the other end (XnsCamera): a plain camera
-// that, once a media stream is opened on it, sends numbered I and P video frames (GOP), audio
-// and metadata with running camera timestamps. Each frame goes to the callbacks in a header the
-// SDK allocated (the receiver frees it with Module1.delete); the frame bytes are the SDK's and
-// valid only during the callback.
+// Stand-in for the camera SDK's device connection (XnsClient) and the camera at the other end
+// (XnsCamera). A frame goes to the callbacks in a header the SDK allocated (the receiver frees it
+// with Module1.delete); its bytes are valid only during the callback.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -101,12 +98,10 @@ public unsafe class XnsClient
 }
 
 /// <summary>
-/// The camera at one address. Each open stream sends, every m_nFrameInterval ms, video frame
-/// n = 1, 2, ... (an I-frame every m_nIFrameInterval frames, P-frames between, announcing
-/// m_nGOPSize), then an audio frame; a metadata frame goes before every m_nMetaDataInterval-th
-/// video frame, starting with the first. Timestamps run in ms from the stream's start; the clock
-/// is true local time plus m_nClockOffset seconds. Frame m_nLostSequence is lost on the way.
-/// Every payload starts with the frame's sequence number (4 bytes, little endian).
+/// The camera at one address. Each open stream sends video frame n = 1, 2, ... (an I-frame every
+/// m_nIFrameInterval frames) and an audio frame every m_nFrameInterval ms, and a metadata frame
+/// before every m_nMetaDataInterval-th video frame; frame m_nLostSequence is lost on the way. A
+/// payload starts with the frame's sequence number (4 bytes, little endian).
 /// </summary>
 public class XnsCamera
 {
@@ -122,15 +117,6 @@ public class XnsCamera
     public uint m_nLostSequence = 0;
 
     private Dictionary<uint, XnsClient> m_mapStream = new Dictionary<uint, XnsClient>();
-
-    /// <summary>Puts a camera at an address, replacing the one there.</summary>
-    public static void Place(string strAddress, int nPort, XnsCamera camera)
-    {
-        lock (m_mapCamera)
-        {
-            m_mapCamera[strAddress + ":" + nPort] = camera;
-        }
-    }
 
     /// <summary>The camera at an address; a plain camera is put there when none is.</summary>
     public static XnsCamera At(string strAddress, int nPort)

@@ -1,7 +1,6 @@
 // Stand-in for ADOX.Catalog (Microsoft ADO Ext. for DDL, Windows only), which creates a new, empty
 // Jet database file; here an empty SQLite database file at the connection string's data source.
 using System;
-using System.Data;
 using System.Data.OleDb;
 using System.IO;
 using Microsoft.Data.Sqlite;

@@ -1,11 +1,6 @@
 // Stand-in for a storage server as the master commands it (DllMstrSysMan's RequestToRemoting):
-// it listens on its remote port for the master's requests, one TCP connection per message (a
-// 4-byte length, the binary formatter bytes of the object, answered by a 4-byte result). On the
-// master's CONNECT_STORAGE it sends the master a CONNECT_STORAGE request with its own
-// StorageServer: the UID the master gave it, name, model, address and port from its settings and
-// the disks its settings name, measured on this machine. On start it announces itself to the
-// master with a STORAGE_CONNECTED event. It keeps (and prints) every other request it gets: the
-// settings lists, the SSL configuration, the device reconnects.
+// it answers the master's CONNECT_STORAGE with its own storage, built from its settings, and
+// keeps and prints every request it gets.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -28,7 +23,6 @@ namespace StorageServerStub
         public List<RequestObj> m_lstReceived = new List<RequestObj>();
         /// <summary>The master's answers to this storage's connect request and event.</summary>
         public List<int> m_lstMasterResult = new List<int>();
-        public int m_nUseSSL = -1;
 
         /// <summary>Reads the [Storage] section of the settings file.</summary>
         public StorageServerStub(string strSettingFile)
@@ -140,10 +134,6 @@ namespace StorageServerStub
                 Thread thread = new Thread(() => SendToMaster(reqConnect));
                 thread.IsBackground = true;
                 thread.Start();
-            }
-            else if (reqObj.m_nCommand == REQ_TYPE.SSL_CONFIG && reqObj.m_lstData.Count > 0 && reqObj.m_lstData[0] is SSLConfig)
-            {
-                m_nUseSSL = ((SSLConfig)reqObj.m_lstData[0]).use_ssl;
             }
             return 0;
         }

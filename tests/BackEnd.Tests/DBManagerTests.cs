@@ -61,9 +61,10 @@ namespace BackEnd.Tests
             return req.m_lstData.Cast<T>().ToList();
         }
 
-        /// <summary>Runs SQL on a database file; the values bind to @p0, @p1, ...</summary>
-        public static object Sql(string strFile, string strSQL, params object[] aValue)
+        /// <summary>Runs SQL on a database file; the values bind to @p0, @p1, ... Returns each row's first column.</summary>
+        public static List<object> Rows(string strFile, string strSQL, params object[] aValue)
         {
+            List<object> lstRow = new List<object>();
             using (SqliteConnection conn = new SqliteConnection("Data Source=" + strFile + ";Pooling=False"))
             {
                 conn.Open();
@@ -71,8 +72,19 @@ namespace BackEnd.Tests
                 cmd.CommandText = strSQL;
                 for (int i = 0; i < aValue.Length; i++)
                     cmd.Parameters.AddWithValue("@p" + i, aValue[i]);
-                return cmd.ExecuteScalar();
+                using (SqliteDataReader reader = cmd.ExecuteReader())
+                {
+                    while (reader.Read())
+                        lstRow.Add(reader.GetValue(0));
+                }
             }
+            return lstRow;
+        }
+
+        /// <summary>The first column of the first row, null when there is none.</summary>
+        public static object Sql(string strFile, string strSQL, params object[] aValue)
+        {
+            return Rows(strFile, strSQL, aValue).FirstOrDefault();
         }
 
         public object Sql(string strSQL, params object[] aValue)

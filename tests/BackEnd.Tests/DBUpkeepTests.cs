@@ -1,5 +1,4 @@
 using System;
-using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Threading;
@@ -27,15 +26,6 @@ namespace BackEnd.Tests
             sysCtrl.GetType().GetMethod("OnTimer", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(sysCtrl, new object[] { null });
         }
 
-        /// <summary>The manager's own timer may have taken the tick: wait for it, bounded.</summary>
-        private static void WaitFor(Func<bool> cond)
-        {
-            Stopwatch sw = Stopwatch.StartNew();
-            while (!cond() && sw.ElapsedMilliseconds < 5000)
-                Thread.Sleep(20);
-            Assert.True(cond());
-        }
-
         private static string Dated(string strBackup, string strName, int nDaysAgo)
         {
             return strBackup + strName + "_" + DateTime.Now.AddDays(-nDaysAgo).ToString("yyyyMMdd") + ".mdb";
@@ -54,7 +44,8 @@ namespace BackEnd.Tests
                 File.WriteAllText(Dated(strBackup, "MS_STORAGE", 6), "recent");
 
                 HourPassed();
-                WaitFor(() => File.Exists(Dated(strBackup, "MS_MASTER", 0)) && File.Exists(Dated(strBackup, "MS_STORAGE", 0)) && !File.Exists(Dated(strBackup, "MS_STORAGE", 8)));
+                // The manager's own timer may have taken the tick: wait for it, bounded.
+                Assert.True(RecordLinkTests.Hub.Wait(() => File.Exists(Dated(strBackup, "MS_MASTER", 0)) && File.Exists(Dated(strBackup, "MS_STORAGE", 0)) && !File.Exists(Dated(strBackup, "MS_STORAGE", 8))));
                 Assert.True(File.Exists(Dated(strBackup, "MS_STORAGE", 6)));
 
                 File.WriteAllText(Dated(strBackup, "MS_STORAGE", 0), "today's");

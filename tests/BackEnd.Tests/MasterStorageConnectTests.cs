@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
-using System.Threading;
 using CommonLib;
 using CommonLib.Units;
 using DllDBMan;
 using DllMstrSysMan;
-using Microsoft.Data.Sqlite;
 using MSLib.MSInfo;
 using Xunit;
 
@@ -124,7 +123,7 @@ namespace BackEnd.Tests
             }
             Assert.Equal(new List<string> { REQ_TYPE.LOAD_CFG + "/" + SUB_REQ_TYPE.LOAD_CFG_USER_INFO + "/13", REQ_TYPE.LOAD_CFG + "/" + SUB_REQ_TYPE.LOAD_CFG_USER_ROLE_INFO + "/14",
                 REQ_TYPE.GET_ACTIVE_DEVICE_STREAM_CNT + "/" + SUB_REQ_TYPE.RECONNECT_DEVICE + "/11", REQ_TYPE.SSL_CONFIG + "/" + SUB_REQ_TYPE.NONE + "/0" }, lstSeen);
-            Assert.Equal(1, m_Storage.m_nUseSSL);
+            Assert.Equal(1, ((SSLConfig)m_Storage.m_lstReceived[3].m_lstData[0]).use_ssl);
         }
 
         [Fact]
@@ -151,18 +150,11 @@ namespace BackEnd.Tests
         /// <summary>The master's answer to the storage's connect request or event.</summary>
         private int WaitMasterResult()
         {
-            for (int i = 0; i < 300; i++)
+            Assert.True(RecordLinkTests.Hub.Wait(() => { lock (m_Storage.m_lstMasterResult) return m_Storage.m_lstMasterResult.Count > 0; }, 15000));
+            lock (m_Storage.m_lstMasterResult)
             {
-                lock (m_Storage.m_lstMasterResult)
-                {
-                    if (m_Storage.m_lstMasterResult.Count > 0)
-                    {
-                        return m_Storage.m_lstMasterResult[0];
-                    }
-                }
-                Thread.Sleep(50);
+                return m_Storage.m_lstMasterResult[0];
             }
-            return int.MinValue;
         }
 
         private List<RequestObj> Received(REQ_TYPE nCommand)
@@ -175,21 +167,7 @@ namespace BackEnd.Tests
 
         private List<string> Rows(string strSql)
         {
-            List<string> lstRow = new List<string>();
-            using (SqliteConnection conn = new SqliteConnection("Data Source=" + m_strDB + ";Pooling=False"))
-            {
-                conn.Open();
-                SqliteCommand cmd = conn.CreateCommand();
-                cmd.CommandText = strSql;
-                using (SqliteDataReader reader = cmd.ExecuteReader())
-                {
-                    while (reader.Read())
-                    {
-                        lstRow.Add(reader.GetValue(0).ToString());
-                    }
-                }
-            }
-            return lstRow;
+            return DBInstall.Rows(m_strDB, strSql).Select(o => o.ToString()).ToList();
         }
 
         private static int FreePort()

@@ -19,10 +19,11 @@ public class MediaManTests
     static readonly ManInputSink s_hub = new ManInputSink(MAN_TYPE.SYSTEM_MAN, null, null, null, m => { s_media.Enqueue(m); return 0; });
     static MediaManTests() { MediaMan.GetInstance().AcceptInput(s_hub); MediaMan.GetInstance().StartService(); }
 
-    static uint Connect(uint uid, XnsCamera cam, UNIT_TYPE type = UNIT_TYPE.IPCAM)
+    /// <summary>Sets up the camera at the device's address, then connects the device.</summary>
+    static uint Connect(uint uid, Action<XnsCamera> setCamera, UNIT_TYPE type = UNIT_TYPE.IPCAM)
     {
         int port = 20000 + (int)uid;
-        XnsCamera.Place("127.0.0.1", port, cam);
+        setCamera(XnsCamera.At("127.0.0.1", port));
         Device dev = new Device { m_nUID = uid, m_nType = type, m_strAddress = "127.0.0.1", m_nDevicePort = port };
         dev.m_byteOID[0] = (byte)OID_HEADER.OID_CAM; dev.m_byteOID[9] = (byte)uid;
         RequestObj req = new RequestObj { m_nCommand = REQ_TYPE.DEVICE_CONNECT };
@@ -58,7 +59,7 @@ public class MediaManTests
     [Fact]
     public void J9_FramesComeOutAsMediaObjWithRecordingTimes_MetadataWaitsForVideo()
     {
-        uint mid = Connect(1, new XnsCamera { m_nFrameInterval = 10, m_nGOPSize = 10, m_nIFrameInterval = 10, m_nMetaDataInterval = 4 });
+        uint mid = Connect(1, c => { c.m_nFrameInterval = 10; c.m_nGOPSize = 10; c.m_nIFrameInterval = 10; c.m_nMetaDataInterval = 4; });
         try
         {
             List<MediaObj> video = Take(mid, MEDIA_TYPE.VIDEO, l => l.Count >= 12);
@@ -87,7 +88,7 @@ public class MediaManTests
     [InlineData(false, 3600)]   // camera-clock mode: the camera's clock, an hour ahead
     public void J9_TimestampAndCameraClockModes(bool timestampMode, int expectedOffset)
     {
-        uint mid = Connect(2, new XnsCamera { m_nFrameInterval = 10, m_bTimestampMode = timestampMode, m_nClockOffset = 3600 });
+        uint mid = Connect(2, c => { c.m_nFrameInterval = 10; c.m_bTimestampMode = timestampMode; c.m_nClockOffset = 3600; });
         try
         {
             List<MediaObj> video = Take(mid, MEDIA_TYPE.VIDEO, l => l.Count >= 5);
@@ -101,7 +102,7 @@ public class MediaManTests
     [InlineData(10, 5, new uint[] { 5, 6, 7, 8, 9, 10 })]  // frame 5 lost: the P-frames after the gap go too
     public void J9_BadFrameSequencesAreDropped(uint iFrameInterval, uint lost, uint[] dropped)
     {
-        uint mid = Connect(3, new XnsCamera { m_nFrameInterval = 5, m_nGOPSize = 10, m_nIFrameInterval = iFrameInterval, m_nLostSequence = lost });
+        uint mid = Connect(3, c => { c.m_nFrameInterval = 5; c.m_nGOPSize = 10; c.m_nIFrameInterval = iFrameInterval; c.m_nLostSequence = lost; });
         try
         {
             List<MediaObj> video = Take(mid, MEDIA_TYPE.VIDEO, l => l.Any(m => Seq(m.m_lstFrameData[0]) >= 14));
@@ -114,8 +115,8 @@ public class MediaManTests
     [Fact]
     public void J9_MediaSessionsCloseOneAtATimeOrAll()
     {
-        XnsCamera cam1 = new XnsCamera(), cam2 = new XnsCamera();
-        uint mid1 = Connect(4, cam1), mid2 = Connect(5, cam2);
+        XnsCamera cam1 = null, cam2 = null;
+        uint mid1 = Connect(4, c => cam1 = c), mid2 = Connect(5, c => cam2 = c);
         // A media open from the hub opens a second stream on device 4.
         RequestObj open = new RequestObj { m_nCommand = REQ_TYPE.MEDIA_OPEN };
         MediaReq req = new MediaReq { m_nParentUID = 4, m_nUID = 40, m_nVideoUID = 41, m_nStreamType = STREAM_TYPE.LIVE };

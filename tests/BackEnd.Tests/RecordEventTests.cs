@@ -3,7 +3,6 @@ using System.Linq;
 using CommonLib;
 using CommonLib.Control;
 using DllDBMan;
-using Microsoft.Data.Sqlite;
 using Xunit;
 
 namespace BackEnd.Tests
