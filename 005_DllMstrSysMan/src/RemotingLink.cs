@@ -103,6 +103,10 @@ namespace DllMstrSysMan
             catch (ObjectDisposedException)
             {
             }
+            catch (InvalidOperationException)
+            {
+                // Stop came before the first accept.
+            }
         }
 
         private void Serve(TcpClient client)
