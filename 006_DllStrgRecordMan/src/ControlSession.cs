@@ -81,6 +81,9 @@ namespace DllStrgRecordMan
                     return false;
                 }
 
+                if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+                    return false;
+
                 if (packet.RecvLength < (nHeaderSize + (int)header.HeaderCRC))
                 {
                     if(packet.Length < (nHeaderSize + (int)header.HeaderCRC))

@@ -9,8 +9,8 @@ using System.Linq;
 namespace DllStrgRecordMan
 {
     /// <summary>
-    /// Registry of media requests keyed by video id. All access except ToList is under a lock on
-    /// the dictionary; id 0 is never stored.
+    /// Registry of media requests keyed by video id. All access is under a lock on the
+    /// dictionary; id 0 is never stored.
     /// </summary>
     public class MediaCenter : BaseObj
     {
@@ -18,12 +18,12 @@ namespace DllStrgRecordMan
 
         public MediaCenter() : base() { }
 
-        /// <summary>
-        /// Copies the values without taking the lock, so it can race with writers.
-        /// </summary>
         public List<MediaReq> ToList()
         {
-            return m_lstUnit.Values.ToList();
+            lock (m_lstUnit)
+            {
+                return m_lstUnit.Values.ToList();
+            }
         }
 
         public MediaReq GetUnit(UInt32 nUID)

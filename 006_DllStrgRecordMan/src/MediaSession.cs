@@ -220,7 +220,11 @@ namespace DllStrgRecordMan
                 }
 
                 // HeaderCRC holds the payload length, not a checksum. The receive buffer is grown
-                // to fit the whole frame before waiting for more bytes.
+                // to fit the whole frame before waiting for more bytes, up to MAX_PAYLOAD; a longer
+                // one is not framed, and the session ends the link once its buffer is full.
+                if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+                    return false;
+
                 if (packet.RecvLength < (nHeaderSize + (int)header.HeaderCRC))
                 {
                     if (packet.Length < (nHeaderSize + (int)header.HeaderCRC))

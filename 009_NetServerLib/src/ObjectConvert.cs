@@ -49,7 +49,8 @@ namespace NetServerLib
 
         /// <summary>
         /// A frame is a VNP_HEADER plus HeaderCRC payload bytes. False while the header is short,
-        /// the delimiter is wrong or the payload is not all in (the buffer is grown to hold it);
+        /// the delimiter is wrong, the payload is over MAX_PAYLOAD or not all in (the buffer is
+        /// grown to hold it);
         /// true with PacketLength set when the whole frame is in.
         /// </summary>
         public static bool CheckRecvPacket(RecvPacket packet)
@@ -70,6 +71,9 @@ namespace NetServerLib
             {
                 return false;
             }
+
+            if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+                return false;
 
             int nFrameLength = nHeaderSize + (int)header.HeaderCRC;
             if (packet.RecvLength < nFrameLength)

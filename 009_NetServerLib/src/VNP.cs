@@ -20,6 +20,9 @@ namespace NetServerLib
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct VNP_HEADER
     {
+        /// <summary>The largest payload a frame may declare; a longer one is not framed.</summary>
+        public const UInt32 MAX_PAYLOAD = 16 * 1024 * 1024;
+
         [MarshalAs(UnmanagedType.ByValArray, SizeConst = 3)]
         public byte[] delimeter;
         public byte majorversion;

@@ -238,6 +238,19 @@ namespace BackEnd.Tests
         }
 
         [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void J12_PayloadOverTheMaximumIsNotFramed(bool bMedia)
+        {
+            byte[] header = Frame("VNP", 2, new byte[0]);
+            BitConverter.GetBytes(VNP_HEADER.MAX_PAYLOAD + 1).CopyTo(header, 6);
+            RecvPacket packet = Packet(header, header.Length);
+
+            Assert.False(bMedia ? new MediaProbe(null).Done(packet) : new ControlProbe().Done(packet));
+            Assert.Equal(64, packet.Length);
+        }
+
+        [Theory]
         [InlineData(10, 0, true)]
         [InlineData(6, 4, true)]
         [InlineData(11, 0, false)]  // frame length past the frame
@@ -280,6 +293,7 @@ namespace BackEnd.Tests
             NetworkInfo netInfo = new NetworkInfo();
             netInfo.m_lstNicInfo = new List<NicInfo> { new NicInfo { m_strIPAddress = "127.0.0.1" } };
             recMan.m_MediaCenter.UpdateUnit(new MediaReq { m_nVideoUID = 3 });
+            MediaSession media = new MediaSession(recMan, ObjectConvert.MEDIA_SESSION_TYPE.VIDEO);
             try
             {
                 recMan.m_ControlSession.Connect(netInfo, ((IPEndPoint)listener.LocalEndpoint).Port);
@@ -293,6 +307,11 @@ namespace BackEnd.Tests
                     for (int n = 0; n < body.Length;)
                         n += peer.Receive(body, n, body.Length - n, SocketFlags.None);
                     Assert.Equal(REQ_TYPE.REC_FIRST_INFO, ((RequestObj)ObjectConvert.BytesToObject(body, 0, body.Length)).m_nCommand);
+                    // connected and nothing received yet: the heartbeat counts from the connect
+                    Assert.False(recMan.m_ControlSession.IsExpiredHeartBeat());
+                    media.Connect(netInfo, ((IPEndPoint)listener.LocalEndpoint).Port);
+                    using (listener.AcceptSocket())
+                        Assert.True(RecordLinkTests.Hub.Wait(() => media.IsConnected && !media.IsExpiredHeartBeat()));
 
                     // two frames in one write, the second cut in three pieces
                     byte[] a = Frame("VNP", 2, ObjectConvert.ObjectToBytes(new RequestObj { m_nCommand = REQ_TYPE.MEDIA_OPEN }));
@@ -313,6 +332,7 @@ namespace BackEnd.Tests
             finally
             {
                 recMan.m_ControlSession.Close();
+                media.Close();
                 listener.Stop();
             }
         }
