@@ -42,12 +42,12 @@ namespace DllLogMan
             strLogFileName = NVRUtil.GetVersion();
             flushTimer = new Timer(LogEnoughTimer);
             checkTimer = new Timer(LogRollingTimer);
-            flushTimer.Change(0, FLUSH_PERIOD);
-            checkTimer.Change(0, CHECK_PERIOD);
 
             dirInfo = new DirectoryInfo(MSInfoManager.Path + "Log/Repository");
             m_strLogQueue = new Queue<string>();
             m_LogQueueLock = new object();
+            flushTimer.Change(0, FLUSH_PERIOD);
+            checkTimer.Change(0, CHECK_PERIOD);
             Thread logWriterThread = new Thread(LogWriterProc);
             logWriterThread.Priority = System.Threading.ThreadPriority.BelowNormal;
             logWriterThread.IsBackground = true;
@@ -88,7 +88,10 @@ namespace DllLogMan
             Socket communicationSocket = e.AcceptSocket;
             if (m_LogRecieveSocketList != null)
             {
-                m_LogRecieveSocketList.Add(communicationSocket);
+                lock (m_LogRecieveSocketList)
+                {
+                    m_LogRecieveSocketList.Add(communicationSocket);
+                }
 
                 SocketAsyncEventArgs recieveEventArgs = new SocketAsyncEventArgs();
                 m_byteRecieveData = new byte[10240]; // 10k
@@ -122,7 +125,7 @@ namespace DllLogMan
                     
                     byte[] data = e.Buffer as byte[];
                     string strData = Encoding.Unicode.GetString(data);
-                    string strLogQueue = strData.Trim('\0');
+                    string strLogQueue = (e.UserToken as string) + strData.Trim('\0');
                     while (true)
                     {
                         int nIdx = strLogQueue.IndexOf("-End.");
@@ -148,7 +151,13 @@ namespace DllLogMan
                         EnqueueLog(strLog);
                         strLogQueue = strLogQueue.Substring(nIdx + titleStr.Length);
                     }
-                    EnqueueLog(strLogQueue);
+                    // A line whose end marker has not come yet waits for the next receive.
+                    if (strLogQueue.Contains("-End."))
+                    {
+                        EnqueueLog(strLogQueue);
+                        strLogQueue = "";
+                    }
+                    e.UserToken = strLogQueue;
                     byte[] byteExam = new byte[10240]; // 10k 
                     e.SetBuffer(byteExam, 0, 10240);
                     if (!communicationSocket.ReceiveAsync(e))
@@ -159,9 +168,15 @@ namespace DllLogMan
                 else
                 {
                     //소켓이 끊어진 경우
-                    communicationSocket.Disconnect(false);
+                    if (communicationSocket.Connected)
+                    {
+                        communicationSocket.Disconnect(false);
+                    }
                     communicationSocket.Dispose();
-                    m_LogRecieveSocketList.Remove(communicationSocket);
+                    lock (m_LogRecieveSocketList)
+                    {
+                        m_LogRecieveSocketList.Remove(communicationSocket);
+                    }
                     EnqueueLog("[" + DateTime.Now.ToString() + "]\t\t\t" + " LogManager::LogDataRecieve ERROR! :: Socket Disconnected");
                 }
             }
