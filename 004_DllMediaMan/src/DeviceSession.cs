@@ -304,8 +304,8 @@ namespace DllMediaMan
 						bFound = true;
 						break;
 					}
-					++nFind;
 				}
+				++nFind;
 			}
 
 			if (bFound)
@@ -352,8 +352,9 @@ namespace DllMediaMan
 
 		/// <summary>
 		/// The bool is marshalled as one byte for native callers. Only the first entry whose OID
-		/// header is a device class decides the answer. An unknown OID falls back to this session's
-		/// m_nUID. False comes back when neither lookup finds a unit or there are no entries.
+		/// header is a device class and whose unit is a Device decides the answer. An unknown OID
+		/// falls back to this session's m_nUID. False comes back when neither lookup finds a unit
+		/// or there are no entries.
 		/// </summary>
 		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool IsIpcam(xns_objects_tag* pXnsObjs)
@@ -393,7 +394,7 @@ namespace DllMediaMan
 									}
 								}
 
-								unitDevice = ((Device)unit);
+								unitDevice = unit as Device;
 								if (unitDevice != null)
 								{
 									return CommonLib.Units.UnitUtil.IsIPCam(unitDevice);

@@ -170,14 +170,16 @@ public class MediaManTests
         Device dev = Dev((byte)OID_HEADER.OID_NVR, 7, UNIT_TYPE.IPCAM, "a");
         Camera cam = new Camera { m_nUID = 8 };
         cam.m_byteOID[0] = (byte)OID_HEADER.OID_CAM;
+        session.AddObject(new Unit { m_nUID = 5 });   // a type without an OID, held as it is
         session.AddObject(dev);
         session.AddObject(cam);
         session.AddObject(Dev((byte)OID_HEADER.OID_NVR, 7, UNIT_TYPE.IPCAM, "b"));   // same OID: replaced
-        Assert.Equal(2, session.m_lstUnit.Count);
+        Assert.Equal(3, session.m_lstUnit.Count);
         Assert.Equal("b", session.GetObject(dev.m_byteOID).m_strName);
         Assert.Equal(0, session.UpdateObject(Dev((byte)OID_HEADER.OID_NVR, 7, UNIT_TYPE.IPCAM, "c")));
         Assert.Equal("c", ((Device)session.GetObject(7u)).m_strName);
-        Assert.Same(session.m_lstUnit[1], session.GetObject(cam.m_byteOID));
+        Assert.Equal(new uint[] { 5, 7, 8 }, session.m_lstUnit.Select(u => u.m_nUID));
+        Assert.Same(session.m_lstUnit[2], session.GetObject(cam.m_byteOID));
         Assert.Equal(-1, session.UpdateObject(Dev((byte)OID_HEADER.OID_NVR, 9, UNIT_TYPE.IPCAM)));
 
         xns_object_tag* objs = stackalloc xns_object_tag[2];
@@ -186,6 +188,9 @@ public class MediaManTests
         Assert.True(session.IsIpcam(&list));
         objs[1].m_OID[9] = 99;   // unknown OID: the session's own device by m_nUID
         Assert.True(session.IsIpcam(&list));
+        DeviceSession camSession = new DeviceSession { m_nUID = 8 };   // its UID names a camera
+        camSession.AddObject(cam);
+        Assert.False(camSession.IsIpcam(&list));
         session.UpdateObject(Dev((byte)OID_HEADER.OID_NVR, 7, UNIT_TYPE.DVR));
         Assert.False(session.IsIpcam(&list));
 
