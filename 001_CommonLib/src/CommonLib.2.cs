@@ -826,6 +826,7 @@ namespace CommonLib
         SET_CAMERA_MAP_INFO_LIST        = 103,
         RECONNECT_DEVICE                = 104,
         GET_LICENSE                     = 105,
+        SET_EVENT_ACTION_INFO_LIST      = 106,
     }
 
     /// <summary>

@@ -640,7 +640,7 @@ namespace DllMstrSysMan
                 RequestObj reqObj = new RequestObj();
                 reqObj.m_nSeqID = m_MstrSysManager.GetNextSeqID();
                 reqObj.m_nCommand = REQ_TYPE.LOAD_CFG;
-                reqObj.m_nSubCommand = SUB_REQ_TYPE.SET_CAMERA_MAP_INFO_LIST;
+                reqObj.m_nSubCommand = SUB_REQ_TYPE.SET_EVENT_ACTION_INFO_LIST;
                 reqObj.m_nStorageUID = unit.m_nUID;
                 foreach (Unit eventAction in lstEventActions)
                 {
