@@ -226,8 +226,8 @@ namespace DllStrgSystemMan
             return ret;
         }
         /// <summary>
-        /// Always returns 0, even when Request fails; callers learn the outcome only from the list
-        /// they get back.
+        /// Returns 0 when the request succeeds and -1 otherwise; the caller gets the result list
+        /// either way.
         /// </summary>
         public static int SelectBookmark(RequestObj ReqObj)
         {
@@ -241,7 +241,7 @@ namespace DllStrgSystemMan
 
             IManager.IManInput pInput = StrgSystemMan.GetInstance().GetInput(MAN_TYPE.DBMS);
 
-            pInput.Request(reqDBObj);
+            int ret = pInput.Request(reqDBObj) == 0 ? 0 : -1;
 
             // The caller's list is emptied and then replaced by the result list's reference, so
             // the caller ends up sharing reqDBObj.m_lstData rather than holding a copy.
@@ -249,7 +249,7 @@ namespace DllStrgSystemMan
             ReqObj.m_lstData = reqDBObj.m_lstData;
 
 
-            return 0;
+            return ret;
         }
         public static int SelectAllBookmark(RequestObj ReqObj)
         {
@@ -261,16 +261,16 @@ namespace DllStrgSystemMan
 
             IManager.IManInput pInput = StrgSystemMan.GetInstance().GetInput(MAN_TYPE.DBMS);
 
-            pInput.Request(reqDBObj);
+            int ret = pInput.Request(reqDBObj) == 0 ? 0 : -1;
 
             ReqObj.m_lstData.Clear();
             ReqObj.m_lstData = reqDBObj.m_lstData;
 
-            return 0;
+            return ret;
         }
         /// <summary>
         /// The whole RequestObj is sent as the query object, unlike the other bookmark calls, which
-        /// send only m_lstData[0]. The Request result is ignored and 0 is returned.
+        /// send only m_lstData[0].
         /// </summary>
         public static int UpdateBookmarkCameraOID(RequestObj ReqObj)
         {
@@ -284,9 +284,9 @@ namespace DllStrgSystemMan
 
             IManager.IManInput pInput = StrgSystemMan.GetInstance().GetInput(MAN_TYPE.DBMS);
 
-            pInput.Request(reqDBObj);
+            int ret = pInput.Request(reqDBObj) == 0 ? 0 : -1;
 
-            return 0;
+            return ret;
         }
 
         /// <summary>
