@@ -498,7 +498,7 @@ namespace DllDBMan
                         if (archivingTask != null)
                         {
                             //--- scheduleTask 삭제
-                            cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [ArchivingScheduleTask] WHERE [ScheduleUID] = {0};", p.m_nUID));
+                            cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [ArchivingScheduleTask] WHERE [TaskUID] = {0};", p.m_nUID));
                         }
                     }
 

@@ -351,6 +351,9 @@ namespace BackEnd.Tests
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_UPDATE_ARCHIVING_SHCEDULE_INFO, sch2));
                 ArchivingSchedule sch3 = DBInstall.Select<ArchivingSchedule>(QUERY_MODE.QM_SELECT_ARCHIVING_SCHEDULE).Single();
                 Assert.Equal(new object[] { false, "4", 1 }, new object[] { sch3.m_ArchivingOverWriteFlag, string.Join(",", sch3.m_ArchivingCameraUIDList), sch3.m_ArchivingTaskList.Count });
+                // A task deleted by UID takes its schedule link with it.
+                Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_DELETE_SCHEDULE_RECORD, task));
+                Assert.Equal(0L, db.Sql("SELECT COUNT(*) FROM ArchivingScheduleTask"));
             }
         }
     }
