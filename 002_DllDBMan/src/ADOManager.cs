@@ -535,9 +535,10 @@ namespace DllDBMan
         }
 
         /// <summary>
-        /// Reads 336 single characters as decimal digits, one byte each. Any non-digit character,
-        /// or a string shorter than 336 characters, throws. byteTTable must already be allocated
-        /// with at least 336 bytes.
+        /// Reads 336 single characters as hex digits, one byte each, as the writer above stores
+        /// them (0 to 9, then A to F for 10 to 15). Any non-hex character, or a string shorter
+        /// than 336 characters, throws. byteTTable must already be allocated with at least 336
+        /// bytes.
         /// </summary>
         protected RET_TYPE ConvertstrTTableTobyteTTable(ref byte[] byteTTable, string strTTable)
         {
@@ -545,7 +546,7 @@ namespace DllDBMan
             {
                 for (int i = 0; i < 336; ++i)
                 {
-                    byteTTable[i] = byte.Parse(strTTable.Substring(i,1));
+                    byteTTable[i] = byte.Parse(strTTable.Substring(i,1), System.Globalization.NumberStyles.HexNumber);
                 }
             }
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using CommonLib;
 using CommonLib.Control;
 using CommonLib.Units;
@@ -170,6 +171,20 @@ namespace BackEnd.Tests
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_UPDATE_ALARM_IN_INFO, ai));
                 Assert.Equal(8, DBInstall.Select<AlarmIn>(QUERY_MODE.QM_SELECT_ALARM_IN_LIST).Single().m_nPreset);
             }
+        }
+
+        [Fact]
+        public void TimeTableRoundTrips()
+        {
+            // A record time table, one byte a half-hour slot, written to its stored text and read back.
+            object sysCtrl = typeof(DBManager).GetField("m_sysCtrl", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            object adapter = sysCtrl.GetType().GetField("m_ADOMan", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null);
+            byte[] table = Enumerable.Range(0, 336).Select(n => (byte)(n % 16)).ToArray();
+            object[] write = { "", table };
+            adapter.GetType().GetMethod("ConvertbyteTTableTostrTTable", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(adapter, write);
+            object[] read = { new byte[336], write[0] };
+            adapter.GetType().GetMethod("ConvertstrTTableTobyteTTable", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(adapter, read);
+            Assert.Equal(table, read[0]);
         }
 
         [Fact]
