@@ -290,7 +290,7 @@ namespace DllDBMan
             
             if (reqObj.m_nCommand == REQ_TYPE.TYPE_REQUEST_STARTSERVICE)
             {
-                StartService();
+                nRet = StartService();
             }
             else if(reqObj.m_nCommand == REQ_TYPE.TYPE_REQUEST_STOPSERVICE)
             {
