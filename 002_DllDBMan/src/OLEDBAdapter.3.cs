@@ -286,10 +286,14 @@ namespace DllDBMan
         {
             RET_TYPE error = RET_TYPE.RET_FAIL;
             // Only plain INSERT of a Unit on MS_DB gets a freshly computed UID. Other modes keep
-            // the UID already set on the object.
+            // the UID already set on the object. A failed lookup fails the insert.
             if (((qryObj is Unit) && (mode == QUERY_MODE.INSERT)) && (base.DBName == "MS_DB"))
             {
-                SelectNextUID(out ((Unit) qryObj).m_nUID);
+                RET_TYPE nextUID = SelectNextUID(out ((Unit) qryObj).m_nUID);
+                if (nextUID != RET_TYPE.RET_SUCCESS)
+                {
+                    return nextUID;
+                }
             }
             if (ConnectDB(this.m_OleDbConnection) == RET_TYPE.RET_SUCCESS)
             {
