@@ -783,8 +783,7 @@ namespace DllDBMan
         
         /// <summary>
         /// The group is inserted in two steps, then one link row is added per authorised camera
-        /// UID. The results of the link inserts are not checked, so the method returns success even
-        /// if some links are missing.
+        /// UID. The first failed link insert stops the loop and fails the method.
         /// </summary>
         private RET_TYPE CreateUserGroup(ref RequestDBObj reqDBObj)
         {
@@ -799,7 +798,10 @@ namespace DllDBMan
                         BaseObj objUserGroupCamera = new Unit();
                         objUserGroupCamera.m_nParentLID = objUserGroup.m_nUID;
                         objUserGroupCamera.m_nUID = objUserGroup.m_lstAuthCameraUID[i];
-                        m_ADOMan.InsertUnit(ref objUserGroupCamera, QUERY_MODE.QM_INSERT_USERGROUP_CAMERA);
+                        if (m_ADOMan.InsertUnit(ref objUserGroupCamera, QUERY_MODE.QM_INSERT_USERGROUP_CAMERA) != RET_TYPE.RET_SUCCESS)
+                        {
+                            return RET_TYPE.RET_FATAL_ERROR;
+                        }
                     }
                 }
                 return RET_TYPE.RET_SUCCESS;
@@ -971,8 +973,7 @@ namespace DllDBMan
         /// <summary>
         /// Linked alarm-ins are replaced by deleting all of the camera's links and re-inserting
         /// them from m_lstLinkedAlarmInUID. If the mode-specific update or the delete fails, no
-        /// links are written, yet the method still returns success because the common index update
-        /// succeeded.
+        /// links are written and the method fails.
         /// </summary>
         private RET_TYPE UpdateCamera(ref RequestDBObj reqDBObj)
         {
@@ -997,9 +998,10 @@ namespace DllDBMan
                             }
                         }
                     }
+                    return RET_TYPE.RET_SUCCESS;
                 }
 
-                return RET_TYPE.RET_SUCCESS;
+                return RET_TYPE.RET_FATAL_ERROR;
             }
 
             return RET_TYPE.RET_FATAL_ERROR;
@@ -1008,7 +1010,8 @@ namespace DllDBMan
         /// <summary>
         /// Schedule lines are replaced the same way: all lines under the schedule are deleted, then
         /// every line in the eight day slots is inserted again. The first failed insert stops the
-        /// loop and leaves the schedule only partly restored.
+        /// loop and leaves the schedule only partly restored. A failed mode update or line delete
+        /// fails the method.
         /// </summary>
         private RET_TYPE UpdateSchedule(ref RequestDBObj reqDBObj)
         {
@@ -1034,9 +1037,10 @@ namespace DllDBMan
                             }
                         }
                     }
+                    return RET_TYPE.RET_SUCCESS;
                 }
 
-                return RET_TYPE.RET_SUCCESS;
+                return RET_TYPE.RET_FATAL_ERROR;
             }
 
             return RET_TYPE.RET_FATAL_ERROR;
@@ -1074,9 +1078,7 @@ namespace DllDBMan
                             objUserGroupCamera.m_nParentLID = objUserGroup.m_nUID;
                             objUserGroupCamera.m_nUID = objUserGroup.m_lstAuthCameraUID[i];
 
-                            // UIDs below 1 are skipped without inserting a link. The second return
-                            // below also gives success when the group update or link delete
-                            // failed.
+                            // UIDs below 1 are skipped without inserting a link.
                             if (objUserGroup.m_lstAuthCameraUID[i] >= 1 &&
                                 m_ADOMan.InsertUnit(ref objUserGroupCamera, QUERY_MODE.QM_INSERT_USERGROUP_CAMERA) != RET_TYPE.RET_SUCCESS)
                             {
@@ -1087,15 +1089,15 @@ namespace DllDBMan
                     return RET_TYPE.RET_SUCCESS;
                 }
 
-                return RET_TYPE.RET_SUCCESS;
+                return RET_TYPE.RET_FATAL_ERROR;
             }
 
             return RET_TYPE.RET_FATAL_ERROR;
         }
 
         /// <summary>
-        /// Camera and task links are deleted and re-inserted without checking any result, so the
-        /// return value reflects only the two unit updates.
+        /// Camera and task links are deleted and re-inserted; the first failed delete or insert
+        /// fails the method.
         /// </summary>
         private RET_TYPE UpdateArchivingSchedule(ref RequestDBObj reqDBObj)
         {
@@ -1106,16 +1108,25 @@ namespace DllDBMan
                     ArchivingSchedule pObjSchedule = reqDBObj.m_qryObj as ArchivingSchedule;
                     if (pObjSchedule != null)
                     {
-                        m_ADOMan.DeleteArchivingScheduleCamera(reqDBObj.m_qryObj);
-                        m_ADOMan.DeleteArchivingScheduleTask(reqDBObj.m_qryObj);
+                        if (m_ADOMan.DeleteArchivingScheduleCamera(reqDBObj.m_qryObj) != RET_TYPE.RET_SUCCESS ||
+                            m_ADOMan.DeleteArchivingScheduleTask(reqDBObj.m_qryObj) != RET_TYPE.RET_SUCCESS)
+                        {
+                            return RET_TYPE.RET_FATAL_ERROR;
+                        }
                         foreach (uint lstCameraUID in pObjSchedule.m_ArchivingCameraUIDList)
                         {
-                            m_ADOMan.InsertArchivingScheduleCamera(pObjSchedule.m_nUID, lstCameraUID);
+                            if (m_ADOMan.InsertArchivingScheduleCamera(pObjSchedule.m_nUID, lstCameraUID) != RET_TYPE.RET_SUCCESS)
+                            {
+                                return RET_TYPE.RET_FATAL_ERROR;
+                            }
                         }
 
                         foreach (ArchivingTask lstTaskUID in pObjSchedule.m_ArchivingTaskList)
                         {
-                            m_ADOMan.InsertArchivingScheduleTask(pObjSchedule.m_nUID, lstTaskUID.m_nUID);
+                            if (m_ADOMan.InsertArchivingScheduleTask(pObjSchedule.m_nUID, lstTaskUID.m_nUID) != RET_TYPE.RET_SUCCESS)
+                            {
+                                return RET_TYPE.RET_FATAL_ERROR;
+                            }
                         }
                     }
 
