@@ -936,10 +936,10 @@ namespace DllDBMan
                         CommonLib.Control.ARBInfo p = qryObj as CommonLib.Control.ARBInfo;
 
                         // The # delimiters mark an Access date literal. H gives the 24-hour clock,
-                        // so 9:05 pm is written as 21:05:00. The ':' in a custom format string is
-                        // replaced by the current culture's time separator.
+                        // so 9:05 pm is written as 21:05:00. The invariant culture keeps the ':' time
+                        // separator whatever the current culture's is.
                         cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [AutoRecoveryBackup] WHERE [DisConnTime] <= #{0}#  ;",
-                            p.m_tDisConnTime.ToString("yyyy-MM-dd H:mm:ss")));
+                            p.m_tDisConnTime.ToString("yyyy-MM-dd H:mm:ss", System.Globalization.CultureInfo.InvariantCulture)));
 
                         ret = RET_TYPE.SUCCESS;
                     }
