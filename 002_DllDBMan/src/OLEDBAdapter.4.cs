@@ -642,6 +642,16 @@ namespace DllDBMan
                         }
                         cmd.CommandTextExecuteNonQuery(columnListString);
 
+                        // A storage server's disks go with it, as in DeleteUnitWithUID.
+                        if (type == UNIT_TYPE.STORAGE_SERVER)
+                        {
+                            OleDbParameter param = new OleDbParameter("@StorageUID", OleDbType.Integer);
+                            param.Value = (int)uidList[i];
+                            cmd.Parameters.Add(param);
+                            cmd.CommandTextExecuteNonQuery("DELETE FROM [StorageDisk] WHERE [StorageUID] = ?;");
+                            cmd.Parameters.Clear();
+                        }
+
                         // Schedule records are handled outside the switch, and their row is
                         // deleted before the main [Unit] delete.
                         if (type == UNIT_TYPE.SCHEDULE_RECORD)
