@@ -356,7 +356,7 @@ namespace DllDBMan
                 string strFileDate = dbPath.Substring(idx - 8, 8);
                 DateTime fileDate = DateTime.ParseExact(strFileDate, "yyyyMMdd", null);
 
-                DateTime weekBeforeDate = date.AddDays(-7);
+                DateTime weekBeforeDate = date.Date.AddDays(-7);
                 if (DateTime.Compare(fileDate, weekBeforeDate) < 0)
                 {
                     try
