@@ -398,6 +398,7 @@ namespace DllDBMan
             process.StartInfo = processInfo;
             process.Start();
             process.WaitForExit();
+            process.Dispose();
 
             DateTime dtFinish = System.DateTime.Now;
             // Tick difference divided by 10000 gives milliseconds, e.g. 25,000,000 ticks is 2500
@@ -757,6 +758,7 @@ namespace DllDBMan
                             cmd2.CommandTextExecuteNonQuery(strSQL);
                             strSQL = string.Format("DELETE FROM [Unit] WHERE [UID] = {0};", camera.m_nParentPID);
                             cmd2.CommandTextExecuteNonQuery(strSQL);
+                            cmd2.Dispose();
 
                             OutputDebugString(1, "SelectCameraList", string.Format("Delete UnActivatedCamera from Database!!  deviceUID[{0}] Name[{1}] CameraUID[{2}]", camera.m_nParentPID, camera.m_strName, camera.m_nUID));
                         }
