@@ -227,10 +227,11 @@ namespace DllDBMan
                         Disconnect();
                     }
                 }
-                else if (m_dbType == DB_TYPE.DB_TYPE_STORAGE)
+                else if (m_dbType == DB_TYPE.DB_TYPE_STORAGE && fInfo.Name.StartsWith(MSStorageDBName + "_"))
                 {
                     // Same selection as for the master database, with the MS_STORAGE_ prefix,
-                    // one character longer: the date starts at 11, yyMMdd at 13.
+                    // one character longer: the date starts at 11, yyMMdd at 13. The master
+                    // database's backups in the same folder are passed over.
                     string tempDate = fInfo.Name.Substring(13, 6);
                     int num = int.Parse(tempDate);
 

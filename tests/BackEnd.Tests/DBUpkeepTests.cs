@@ -71,6 +71,7 @@ namespace BackEnd.Tests
                     DBInstall.Sql(Dated(strBackup, strName, nDays), "INSERT INTO Unit (UID, Name) VALUES (1, @p0)", "day" + nDays);
                 }
                 File.WriteAllText(Dated(strBackup, strName, 1), "not a database");
+                File.Copy(db.m_strDB, Dated(strBackup, strName == "MS_MASTER" ? "MS_STORAGE" : "MS_MASTER", 1));
                 File.WriteAllText(db.m_strPath + "system/" + strName + ".mdb", "broken");
 
                 Assert.Equal(0, DBInstall.Req(QUERY_MODE.QM_REPAIR_BACKUP_DB));
