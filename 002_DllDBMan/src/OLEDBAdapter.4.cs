@@ -498,7 +498,7 @@ namespace DllDBMan
                         if (archivingTask != null)
                         {
                             //--- scheduleTask 삭제
-                            cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [ArchivingScheduleTask] WHERE [ScheduleUID] = {0};", p.m_nUID));
+                            cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [ArchivingScheduleTask] WHERE [TaskUID] = {0};", p.m_nUID));
                         }
                     }
 
@@ -641,6 +641,16 @@ namespace DllDBMan
                                 break;
                         }
                         cmd.CommandTextExecuteNonQuery(columnListString);
+
+                        // A storage server's disks go with it, as in DeleteUnitWithUID.
+                        if (type == UNIT_TYPE.STORAGE_SERVER)
+                        {
+                            OleDbParameter param = new OleDbParameter("@StorageUID", OleDbType.Integer);
+                            param.Value = (int)uidList[i];
+                            cmd.Parameters.Add(param);
+                            cmd.CommandTextExecuteNonQuery("DELETE FROM [StorageDisk] WHERE [StorageUID] = ?;");
+                            cmd.Parameters.Clear();
+                        }
 
                         // Schedule records are handled outside the switch, and their row is
                         // deleted before the main [Unit] delete.
@@ -936,10 +946,10 @@ namespace DllDBMan
                         CommonLib.Control.ARBInfo p = qryObj as CommonLib.Control.ARBInfo;
 
                         // The # delimiters mark an Access date literal. H gives the 24-hour clock,
-                        // so 9:05 pm is written as 21:05:00. The ':' in a custom format string is
-                        // replaced by the current culture's time separator.
+                        // so 9:05 pm is written as 21:05:00. The invariant culture keeps the ':' time
+                        // separator whatever the current culture's is.
                         cmd.CommandTextExecuteNonQuery(string.Format("DELETE FROM [AutoRecoveryBackup] WHERE [DisConnTime] <= #{0}#  ;",
-                            p.m_tDisConnTime.ToString("yyyy-MM-dd H:mm:ss")));
+                            p.m_tDisConnTime.ToString("yyyy-MM-dd H:mm:ss", System.Globalization.CultureInfo.InvariantCulture)));
 
                         ret = RET_TYPE.SUCCESS;
                     }

@@ -227,10 +227,11 @@ namespace DllDBMan
                         Disconnect();
                     }
                 }
-                else if (m_dbType == DB_TYPE.DB_TYPE_STORAGE)
+                else if (m_dbType == DB_TYPE.DB_TYPE_STORAGE && fInfo.Name.StartsWith(MSStorageDBName + "_"))
                 {
                     // Same selection as for the master database, with the MS_STORAGE_ prefix,
-                    // one character longer: the date starts at 11, yyMMdd at 13.
+                    // one character longer: the date starts at 11, yyMMdd at 13. The master
+                    // database's backups in the same folder are passed over.
                     string tempDate = fInfo.Name.Substring(13, 6);
                     int num = int.Parse(tempDate);
 
@@ -356,7 +357,7 @@ namespace DllDBMan
                 string strFileDate = dbPath.Substring(idx - 8, 8);
                 DateTime fileDate = DateTime.ParseExact(strFileDate, "yyyyMMdd", null);
 
-                DateTime weekBeforeDate = date.AddDays(-7);
+                DateTime weekBeforeDate = date.Date.AddDays(-7);
                 if (DateTime.Compare(fileDate, weekBeforeDate) < 0)
                 {
                     try
@@ -398,6 +399,7 @@ namespace DllDBMan
             process.StartInfo = processInfo;
             process.Start();
             process.WaitForExit();
+            process.Dispose();
 
             DateTime dtFinish = System.DateTime.Now;
             // Tick difference divided by 10000 gives milliseconds, e.g. 25,000,000 ticks is 2500
@@ -757,6 +759,7 @@ namespace DllDBMan
                             cmd2.CommandTextExecuteNonQuery(strSQL);
                             strSQL = string.Format("DELETE FROM [Unit] WHERE [UID] = {0};", camera.m_nParentPID);
                             cmd2.CommandTextExecuteNonQuery(strSQL);
+                            cmd2.Dispose();
 
                             OutputDebugString(1, "SelectCameraList", string.Format("Delete UnActivatedCamera from Database!!  deviceUID[{0}] Name[{1}] CameraUID[{2}]", camera.m_nParentPID, camera.m_strName, camera.m_nUID));
                         }
