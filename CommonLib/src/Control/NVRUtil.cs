@@ -193,7 +193,6 @@ namespace CommonLib.Control
         {
             StackTrace stackTrace = null;
             String strFileName = null;
-            Exception e = null;
 
             try
             {
@@ -217,23 +216,22 @@ namespace CommonLib.Control
 
                 if (obj == null)
                 {
-                    MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, "NULL", (int)nLevel);
-                    MSLib.Diagnostics.SOLRALIXDebug.WriteDebugLine(strDebugMsg, sServiceName, "NULL", (int)nLevel);
+                    MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, "NULL", nLevel);
+                    MSLib.Diagnostics.SOLRALIXDebug.WriteDebugLine(strDebugMsg, sServiceName, "NULL", nLevel);
                 }
                 else
                 { 
                     
-                    MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, obj.GetType().ToString().Split('.')[0], (int)nLevel);
-                    MSLib.Diagnostics.SOLRALIXDebug.WriteDebugLine(strDebugMsg, sServiceName, obj.GetType().ToString().Split('.')[0], (int)nLevel);
+                    MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, obj.GetType().ToString().Split('.')[0], nLevel);
+                    MSLib.Diagnostics.SOLRALIXDebug.WriteDebugLine(strDebugMsg, sServiceName, obj.GetType().ToString().Split('.')[0], nLevel);
                 }
             }
             catch (System.Exception ex)
             {
                 // If logging itself throws, the exception text is written at level 4 under
                 // category "NULL".
-                e = ex;
-                strDebugMsg = ("LogErr/CommonLib:::" + e.ToString() + ":::" + e.Message + "::::" + e.StackTrace);
-                MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, "NULL", (int)4);
+                strDebugMsg = ("LogErr/CommonLib:::" + ex.ToString() + ":::" + ex.Message + "::::" + ex.StackTrace);
+                MSLib.Diagnostics.SOLRALIXDebug.WriteLine(strDebugMsg, sServiceName, "NULL", 4);
             }
         }
 
@@ -245,7 +243,7 @@ namespace CommonLib.Control
         public static void OutputDebugString(String strDebugMsg)
         {
             // Default level 5 with no source object.
-            OutputDebugString((int)5, null, null, strDebugMsg);
+            OutputDebugString(5, null, null, strDebugMsg);
         }
 
         public static String GetLogCam()
@@ -267,11 +265,10 @@ namespace CommonLib.Control
         {
             if (strFilePath == null)
             {
-                OutputDebugString((int)5, null, null, strLog);
+                OutputDebugString(5, null, null, strLog);
                 return;
             }
 
-            Exception e = null;
             StreamWriter fileWriter = null;
             try
             {
@@ -285,8 +282,7 @@ namespace CommonLib.Control
             }
             catch (System.Exception ex)
             {
-                e = ex;
-                OutputDebugString( e.Message);
+                OutputDebugString( ex.Message);
             }
             finally
             {
