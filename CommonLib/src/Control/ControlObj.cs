@@ -36,15 +36,14 @@ namespace CommonLib.Control
             m_strMACAddress = "00:00:00:00:00:00";
             m_nUseDHCP = 0;
             m_strIPAddress = "0.0.0.0";
-            string str = "";
-            m_strSubnetMask = str;
-            m_strGateway = str;
+            m_strSubnetMask = "";
+            m_strGateway = "";
             this.m_nUsePPPoE = 0;
-            m_strPPPoEID = str;
-            m_strPPPoEPwd = str;
+            m_strPPPoEID = "";
+            m_strPPPoEPwd = "";
             m_nUseDNS = 0;
-            m_strFirstDNS = str;
-            m_strSecondDNS = str;
+            m_strFirstDNS = "";
+            m_strSecondDNS = "";
 
             m_nBandwidth = BANDWIDTH_TYPE.BW_UNLIMITED;
         }
