@@ -12,7 +12,7 @@ namespace BackEnd.Tests
     public class CommonLibTests
     {
         [Fact]
-        public void J11_OidTextAndBytes()
+        public void OidTextAndBytes()
         {
             byte[] byteOID = { 0x00, 0x0A, 0x1B, 0xFF, 0x01, 0x02, 0x03, 0x04, 0x05, 0x80 };
             string strOID = "kept";
@@ -32,7 +32,7 @@ namespace BackEnd.Tests
 
         [Theory]
         [InlineData(int.MaxValue)]
-        public void J11_TimeTRoundTrip(int tTime)
+        public void TimeTRoundTrip(int tTime)
         {
             DateTime dt = NVRUtil.ConvertTimeTToDateTime(tTime);
             Assert.Equal(DateTimeKind.Local, dt.Kind);
@@ -42,7 +42,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public unsafe void J11_FileNamesAndNativeStrings()
+        public unsafe void FileNamesAndNativeStrings()
         {
             Assert.Equal("rec_0001.dat", NVRUtil.ExtractFileName(@"D:\Record\Cam1\rec_0001.dat"));
             Assert.Equal("rec_0001.dat", NVRUtil.ExtractFileName("rec_0001.dat"));
@@ -56,7 +56,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_SnmpDeviceInfoCenterByUid()
+        public void SnmpDeviceInfoCenterByUid()
         {
             SnmpDeviceInfoCenter center = new SnmpDeviceInfoCenter();
             SnmpDeviceInfo first = new SnmpDeviceInfo { m_nUID = 7 }, second = new SnmpDeviceInfo { m_nUID = 7 };
@@ -93,7 +93,7 @@ namespace BackEnd.Tests
         [InlineData("dns2", true)]
         [InlineData("dhcp", true)]
         [InlineData("pppoe", true)]
-        public void J11_NicInfoIsDiff(string strChange, bool bDiff)
+        public void NicInfoIsDiff(string strChange, bool bDiff)
         {
             NicInfo nic = StaticNic();
             NicInfo other = nic.Copy();
@@ -110,7 +110,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_CopyOfNetworkAndConfigObjects()
+        public void CopyOfNetworkAndConfigObjects()
         {
             // Value fields are the copy's own; lists are shared with the original.
             NetworkInfo network = new NetworkInfo { m_lstNicInfo = new List<NicInfo> { StaticNic() }, m_nRecordControlPort = 4501 };
@@ -140,7 +140,7 @@ namespace BackEnd.Tests
     public class CommonLibSettingsTests
     {
         [Fact]
-        public void J11_NetworkInfoInitializeReadsIni()
+        public void NetworkInfoInitializeReadsIni()
         {
             string strRoot = Directory.CreateTempSubdirectory("netinfo_").FullName + "/";
             MSInfoManager.Path = strRoot;
@@ -170,7 +170,7 @@ namespace BackEnd.Tests
         [InlineData("Europe/Berlin", 1704067200, true, "2023-12-31T22:00:00")]
         [InlineData("America/New_York", 1720000000, true, "2024-07-03T13:46:40")]
         [InlineData("Asia/Seoul", 0, true, "1969-12-31T15:00:00")]
-        public void J11_CameraTimeWithDst(string strZone, int tTime, bool bIsDSTOn, string strExpected)
+        public void CameraTimeWithDst(string strZone, int tTime, bool bIsDSTOn, string strExpected)
         {
             string strOldZone = Environment.GetEnvironmentVariable("TZ");
             Environment.SetEnvironmentVariable("TZ", strZone);

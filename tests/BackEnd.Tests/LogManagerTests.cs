@@ -99,7 +99,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J2_TcpLinesLandInRollingFile_CutAtEnd_ConfigXmlWhenPresent()
+        public void TcpLinesLandInRollingFile_CutAtEnd_ConfigXmlWhenPresent()
         {
             MSInfoManager.Path = s_strRoot;
             DllLogManager logManager = s_LogManager.Value;
@@ -148,7 +148,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J3_FilesPastLogSaveDays_OverMaxSize_OnLowDiskDeleted()
+        public void FilesPastLogSaveDays_OverMaxSize_OnLowDiskDeleted()
         {
             MSInfoManager.Path = s_strRoot;
             DllLogManager logManager = s_LogManager.Value;

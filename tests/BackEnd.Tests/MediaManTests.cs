@@ -57,7 +57,7 @@ public class MediaManTests
     static double Now(int offset = 0) => NVRUtil.ConvertDateTimeToTimeT(DateTime.UtcNow) + offset;
 
     [Fact]
-    public void J9_FramesComeOutAsMediaObjWithRecordingTimes_MetadataWaitsForVideo()
+    public void FramesComeOutAsMediaObjWithRecordingTimes_MetadataWaitsForVideo()
     {
         uint mid = Connect(1, c => { c.m_nFrameInterval = 10; c.m_nGOPSize = 10; c.m_nIFrameInterval = 10; c.m_nMetaDataInterval = 4; });
         try
@@ -86,7 +86,7 @@ public class MediaManTests
     [Theory]
     [InlineData(true, 0)]       // timestamp mode: the time the frames came in
     [InlineData(false, 3600)]   // camera-clock mode: the camera's clock, an hour ahead
-    public void J9_TimestampAndCameraClockModes(bool timestampMode, int expectedOffset)
+    public void TimestampAndCameraClockModes(bool timestampMode, int expectedOffset)
     {
         uint mid = Connect(2, c => { c.m_nFrameInterval = 10; c.m_bTimestampMode = timestampMode; c.m_nClockOffset = 3600; });
         try
@@ -100,7 +100,7 @@ public class MediaManTests
     [Theory]
     [InlineData(12, 0, new uint[] { 11, 12 })]             // P-frames past the announced GOP of 10
     [InlineData(10, 5, new uint[] { 5, 6, 7, 8, 9, 10 })]  // frame 5 lost: the P-frames after the gap go too
-    public void J9_BadFrameSequencesAreDropped(uint iFrameInterval, uint lost, uint[] dropped)
+    public void BadFrameSequencesAreDropped(uint iFrameInterval, uint lost, uint[] dropped)
     {
         uint mid = Connect(3, c => { c.m_nFrameInterval = 5; c.m_nGOPSize = 10; c.m_nIFrameInterval = iFrameInterval; c.m_nLostSequence = lost; });
         try
@@ -113,7 +113,7 @@ public class MediaManTests
     }
 
     [Fact]
-    public void J9_MediaSessionsCloseOneAtATimeOrAll()
+    public void MediaSessionsCloseOneAtATimeOrAll()
     {
         XnsCamera cam1 = null, cam2 = null;
         uint mid1 = Connect(4, c => cam1 = c), mid2 = Connect(5, c => cam2 = c);

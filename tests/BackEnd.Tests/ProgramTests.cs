@@ -55,7 +55,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J1_StorageAndMasterStartRunAndStop()
+        public void StorageAndMasterStartRunAndStop()
         {
             string strStorage = Run("storage");
             Assert.True(File.Exists(strStorage + "system/MS_STORAGE.mdb"));

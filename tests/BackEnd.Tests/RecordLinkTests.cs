@@ -45,7 +45,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_FirstInfoAnsweredAndControlObjectsReachTheManager()
+        public void FirstInfoAnsweredAndControlObjectsReachTheManager()
         {
             m_Server.Command("req MEDIA_OPEN 7");
             m_RecMan.StartService();
@@ -70,7 +70,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_MediaSessionsAnnounceTheirTypeAndCarryMediaBothWays()
+        public void MediaSessionsAnnounceTheirTypeAndCarryMediaBothWays()
         {
             m_RecMan.StartService();
             Assert.True(Hub.Wait(() => m_Server.Sessions().Count(s => s.m_nMediaSessType != ObjectConvert.MEDIA_SESSION_TYPE.NONE) == 3));
@@ -109,7 +109,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_ReconnectsAfterTheServiceDropsTheLink()
+        public void ReconnectsAfterTheServiceDropsTheLink()
         {
             m_Server.Command("req MEDIA_OPEN 7");
             m_RecMan.StartService();
@@ -126,7 +126,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J8_SilentLinkExpiresAndReconnects()
+        public void SilentLinkExpiresAndReconnects()
         {
             m_RecMan.StartService();
             m_Hub.Response(REQ_TYPE.REC_FIRST_INFO);
@@ -220,7 +220,7 @@ namespace BackEnd.Tests
         [InlineData(true, "VNQ", 110, false, 0)]
         [InlineData(true, "VNP", 60, false, 0)]
         [InlineData(true, "VNP", 130, true, 110)]
-        public void J12_FrameIsHeaderPlusPayloadLength(bool bMedia, string strDelimiter, int nRecv, bool bDone, int nPacketLength)
+        public void FrameIsHeaderPlusPayloadLength(bool bMedia, string strDelimiter, int nRecv, bool bDone, int nPacketLength)
         {
             byte[] bytes = Frame(strDelimiter, 2, new byte[100]).Concat(new byte[20]).ToArray();
             RecvPacket packet = new RecvPacket(64);
@@ -240,7 +240,7 @@ namespace BackEnd.Tests
         [Theory]
         [InlineData(false)]
         [InlineData(true)]
-        public void J12_PayloadOverTheMaximumIsNotFramed(bool bMedia)
+        public void PayloadOverTheMaximumIsNotFramed(bool bMedia)
         {
             byte[] header = Frame("VNP", 2, new byte[0]);
             BitConverter.GetBytes(VNP_HEADER.MAX_PAYLOAD + 1).CopyTo(header, 6);
@@ -256,7 +256,7 @@ namespace BackEnd.Tests
         [InlineData(11, 0, false)]  // frame length past the frame
         [InlineData(6, 5, false)]   // metadata past the frame
         [InlineData(-1, 0, false)]
-        public void J12_MediaHeaderLengthsMustFitTheFrame(int nFrameLength, int nMetadataLength, bool bDelivered)
+        public void MediaHeaderLengthsMustFitTheFrame(int nFrameLength, int nMetadataLength, bool bDelivered)
         {
             StrgRecordMan recMan = new StrgRecordMan();
             RecordLinkTests.Hub hub = new RecordLinkTests.Hub();
@@ -282,7 +282,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J12_SessionConnectsSendsReceivesSplitFramesAndReportsTheDrop()
+        public void SessionConnectsSendsReceivesSplitFramesAndReportsTheDrop()
         {
             TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
