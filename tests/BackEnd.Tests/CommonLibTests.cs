@@ -8,7 +8,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J11: the shared library's conversions, SNMP registry and Copy/IsDiff rules.</summary>
+    /// <summary>The shared library's conversions, SNMP registry and Copy/IsDiff rules.</summary>
     public class CommonLibTests
     {
         [Fact]
@@ -135,7 +135,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J11 parts that read MSInfoManager.Path or switch the local time zone.</summary>
+    /// <summary>The shared library's parts that read MSInfoManager.Path or switch the local time zone.</summary>
     [Collection("Settings")]
     public class CommonLibSettingsTests
     {

@@ -99,7 +99,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J4: the configuration database through DBManager.Request.</summary>
+    /// <summary>The configuration database through DBManager.Request.</summary>
     [Collection("Settings")]
     public class DBManagerTests
     {

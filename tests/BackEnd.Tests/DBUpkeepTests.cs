@@ -9,7 +9,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J6: the hourly backup and prune, repair from a backup, compaction.</summary>
+    /// <summary>The hourly backup and prune, repair from a backup, compaction.</summary>
     [Collection("Settings")]
     public class DBUpkeepTests
     {

@@ -14,7 +14,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J2 and J3: the log manager binds DEFAULT_LOG_PORT for the life of the process, so it is
+    /// The log manager binds DEFAULT_LOG_PORT for the life of the process, so it is
     /// started once, on a temp install folder: LogSaveDays 7, LogSaveMaxSize 4 GB, LogSaveMinSize
     /// 3 GB, LogSaveDiskMinSize 0; Log/Repository holds old.log (10 days old) and gb1..gb5 (1.25 GB
     /// sparse, 1..5 days old).

@@ -14,7 +14,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J10: the master (MstrSysManager with the DB manager, as BackEnd master wires them) connects
+    /// The master (MstrSysManager with the DB manager, as BackEnd master wires them) connects
     /// storage 1 of its database, here the storage-server stand-in. The database holds disk D (in
     /// use), F (ADDING) and G (REMOVED); the storage reports D and E.
     /// </summary>

@@ -11,7 +11,7 @@ using CommonLib.Units;
 using DllMediaMan;
 using Xunit;
 
-// J9: camera frames through the SDK stand-in's camera, DeviceCenter and MediaCenter out of MediaMan to its hub input.
+// Camera frames through the SDK stand-in's camera, DeviceCenter and MediaCenter out of MediaMan to its hub input.
 [Collection("Settings")]
 public class MediaManTests
 {

@@ -23,7 +23,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J1: both programs start from an install folder, wire and start their managers, run until stopped.</summary>
+    /// <summary>Both programs start from an install folder, wire and start their managers, run until stopped.</summary>
     [Collection("Start")]
     public class ProgramTests
     {

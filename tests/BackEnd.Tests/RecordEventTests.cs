@@ -7,7 +7,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J5: RecEvent rows in the per-recording-file database the request names.</summary>
+    /// <summary>RecEvent rows in the per-recording-file database the request names.</summary>
     [Collection("Settings")]
     public class RecordEventTests
     {

@@ -17,7 +17,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J8: the storage's record manager linked to the record service stand-in over loopback.</summary>
+    /// <summary>The storage's record manager linked to the record service stand-in over loopback.</summary>
     [Collection("Settings")]
     public class RecordLinkTests : IDisposable
     {
@@ -175,7 +175,7 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J12: VNP framing and the MEDIA_OBJECT_HEADER layout, as the sessions read them.</summary>
+    /// <summary>VNP framing and the MEDIA_OBJECT_HEADER layout, as the sessions read them.</summary>
     public class VnpFramingTests
     {
         private class ControlProbe : ControlSession

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J7: the storage hub's requests reach the database through the DB manager's input.</summary>
+    /// <summary>The storage hub's requests reach the database through the DB manager's input.</summary>
     [Collection("Settings")]
     public class StrgSystemManTests
     {
