@@ -49,7 +49,7 @@ namespace BackEnd.Tests
 
         private static string Line(string strMsg)
         {
-            return MSLib.Diagnostics.SOLRALIXDebug.FormatLine(strMsg, "Test", "J2", 3);
+            return MSLib.Diagnostics.SOLRALIXDebug.FormatLine(strMsg, "Test", "Test", 3);
         }
 
         private static void Send(string strText)

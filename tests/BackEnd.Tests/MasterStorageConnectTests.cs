@@ -29,7 +29,7 @@ namespace BackEnd.Tests
 
         public MasterStorageConnectTests()
         {
-            m_strDir = Path.Combine(Path.GetTempPath(), "j10_" + Guid.NewGuid().ToString("N")) + "/";
+            m_strDir = Path.Combine(Path.GetTempPath(), "master_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(m_strDir + "system");
             MSInfoManager.Path = m_strDir;
             File.WriteAllText(m_strDir + "MSInfo.ini", "[Common]\nDBVersion=MS_MASTER\nDiskDefaultSetting=N\nSSLEnable=Y\n");

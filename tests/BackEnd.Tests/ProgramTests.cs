@@ -30,7 +30,7 @@ namespace BackEnd.Tests
         /// <summary>Starts the program on a copy of the sample install folder, stops it with SIGINT; returns the folder.</summary>
         private static string Run(string strProgram)
         {
-            string strInstall = Path.Combine(Path.GetTempPath(), "j1_" + Guid.NewGuid().ToString("N")) + "/";
+            string strInstall = Path.Combine(Path.GetTempPath(), "install_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(strInstall);
             File.Copy(AppContext.BaseDirectory + "Install/MSInfo.ini", strInstall + "MSInfo.ini");
             ProcessStartInfo psi = new ProcessStartInfo("dotnet", string.Format("\"{0}BackEnd.dll\" {1} \"{2}\"", AppContext.BaseDirectory, strProgram, strInstall));
