@@ -99,7 +99,7 @@ namespace BackEnd.Tests
             NicInfo other = nic.Copy();
             switch (strChange)
             {
-                case "name": other.m_strNIC = "eth1"; other.m_strMACAddress = "00:11:22:33:44:55"; other.m_strPPPoEID = "id"; other.m_nBandwidth = (BANDWIDTH_TYPE)1; break;
+                case "name": other.m_strNIC = "eth1"; other.m_strMACAddress = "00:11:22:33:44:55"; other.m_strPPPoEID = "id"; other.m_nBandwidth = BANDWIDTH_TYPE.BW_128K; break;
                 case "ip": other.m_strIPAddress = "127.0.0.2"; break;
                 case "dns2": other.m_strSecondDNS = "127.0.0.53"; break;
                 case "dhcp": other.m_nUseDHCP = (int)NIC_DHCP.ON; break;
