@@ -8,11 +8,11 @@ using Xunit;
 
 namespace BackEnd.Tests
 {
-    /// <summary>J11: the shared library's conversions, SNMP registry and Copy/IsDiff rules.</summary>
+    /// <summary>The shared library's conversions, SNMP registry and Copy/IsDiff rules.</summary>
     public class CommonLibTests
     {
         [Fact]
-        public void J11_OidTextAndBytes()
+        public void OidTextAndBytes()
         {
             byte[] byteOID = { 0x00, 0x0A, 0x1B, 0xFF, 0x01, 0x02, 0x03, 0x04, 0x05, 0x80 };
             string strOID = "kept";
@@ -32,7 +32,7 @@ namespace BackEnd.Tests
 
         [Theory]
         [InlineData(int.MaxValue)]
-        public void J11_TimeTRoundTrip(int tTime)
+        public void TimeTRoundTrip(int tTime)
         {
             DateTime dt = NVRUtil.ConvertTimeTToDateTime(tTime);
             Assert.Equal(DateTimeKind.Local, dt.Kind);
@@ -42,7 +42,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public unsafe void J11_FileNamesAndNativeStrings()
+        public unsafe void FileNamesAndNativeStrings()
         {
             Assert.Equal("rec_0001.dat", NVRUtil.ExtractFileName(@"D:\Record\Cam1\rec_0001.dat"));
             Assert.Equal("rec_0001.dat", NVRUtil.ExtractFileName("rec_0001.dat"));
@@ -56,7 +56,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_SnmpDeviceInfoCenterByUid()
+        public void SnmpDeviceInfoCenterByUid()
         {
             SnmpDeviceInfoCenter center = new SnmpDeviceInfoCenter();
             SnmpDeviceInfo first = new SnmpDeviceInfo { m_nUID = 7 }, second = new SnmpDeviceInfo { m_nUID = 7 };
@@ -93,13 +93,13 @@ namespace BackEnd.Tests
         [InlineData("dns2", true)]
         [InlineData("dhcp", true)]
         [InlineData("pppoe", true)]
-        public void J11_NicInfoIsDiff(string strChange, bool bDiff)
+        public void NicInfoIsDiff(string strChange, bool bDiff)
         {
             NicInfo nic = StaticNic();
             NicInfo other = nic.Copy();
             switch (strChange)
             {
-                case "name": other.m_strNIC = "eth1"; other.m_strMACAddress = "00:11:22:33:44:55"; other.m_strPPPoEID = "id"; other.m_nBandwidth = (BANDWIDTH_TYPE)1; break;
+                case "name": other.m_strNIC = "eth1"; other.m_strMACAddress = "00:11:22:33:44:55"; other.m_strPPPoEID = "id"; other.m_nBandwidth = BANDWIDTH_TYPE.BW_128K; break;
                 case "ip": other.m_strIPAddress = "127.0.0.2"; break;
                 case "dns2": other.m_strSecondDNS = "127.0.0.53"; break;
                 case "dhcp": other.m_nUseDHCP = (int)NIC_DHCP.ON; break;
@@ -110,7 +110,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J11_CopyOfNetworkAndConfigObjects()
+        public void CopyOfNetworkAndConfigObjects()
         {
             // Value fields are the copy's own; lists are shared with the original.
             NetworkInfo network = new NetworkInfo { m_lstNicInfo = new List<NicInfo> { StaticNic() }, m_nRecordControlPort = 4501 };
@@ -135,12 +135,12 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J11 parts that read MSInfoManager.Path or switch the local time zone.</summary>
+    /// <summary>The shared library's parts that read MSInfoManager.Path or switch the local time zone.</summary>
     [Collection("Settings")]
     public class CommonLibSettingsTests
     {
         [Fact]
-        public void J11_NetworkInfoInitializeReadsIni()
+        public void NetworkInfoInitializeReadsIni()
         {
             string strRoot = Directory.CreateTempSubdirectory("netinfo_").FullName + "/";
             MSInfoManager.Path = strRoot;
@@ -170,7 +170,7 @@ namespace BackEnd.Tests
         [InlineData("Europe/Berlin", 1704067200, true, "2023-12-31T22:00:00")]
         [InlineData("America/New_York", 1720000000, true, "2024-07-03T13:46:40")]
         [InlineData("Asia/Seoul", 0, true, "1969-12-31T15:00:00")]
-        public void J11_CameraTimeWithDst(string strZone, int tTime, bool bIsDSTOn, string strExpected)
+        public void CameraTimeWithDst(string strZone, int tTime, bool bIsDSTOn, string strExpected)
         {
             string strOldZone = Environment.GetEnvironmentVariable("TZ");
             Environment.SetEnvironmentVariable("TZ", strZone);

@@ -14,7 +14,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J2 and J3: the log manager binds DEFAULT_LOG_PORT for the life of the process, so it is
+    /// The log manager binds DEFAULT_LOG_PORT for the life of the process, so it is
     /// started once, on a temp install folder: LogSaveDays 7, LogSaveMaxSize 4 GB, LogSaveMinSize
     /// 3 GB, LogSaveDiskMinSize 0; Log/Repository holds old.log (10 days old) and gb1..gb5 (1.25 GB
     /// sparse, 1..5 days old).
@@ -49,7 +49,7 @@ namespace BackEnd.Tests
 
         private static string Line(string strMsg)
         {
-            return MSLib.Diagnostics.SOLRALIXDebug.FormatLine(strMsg, "Test", "J2", 3);
+            return MSLib.Diagnostics.SOLRALIXDebug.FormatLine(strMsg, "Test", "Test", 3);
         }
 
         private static void Send(string strText)
@@ -99,7 +99,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J2_TcpLinesLandInRollingFile_CutAtEnd_ConfigXmlWhenPresent()
+        public void TcpLinesLandInRollingFile_CutAtEnd_ConfigXmlWhenPresent()
         {
             MSInfoManager.Path = s_strRoot;
             DllLogManager logManager = s_LogManager.Value;
@@ -148,7 +148,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J3_FilesPastLogSaveDays_OverMaxSize_OnLowDiskDeleted()
+        public void FilesPastLogSaveDays_OverMaxSize_OnLowDiskDeleted()
         {
             MSInfoManager.Path = s_strRoot;
             DllLogManager logManager = s_LogManager.Value;

@@ -14,7 +14,7 @@ using Xunit;
 namespace BackEnd.Tests
 {
     /// <summary>
-    /// J10: the master (MstrSysManager with the DB manager, as BackEnd master wires them) connects
+    /// The master (MstrSysManager with the DB manager, as BackEnd master wires them) connects
     /// storage 1 of its database, here the storage-server stand-in. The database holds disk D (in
     /// use), F (ADDING) and G (REMOVED); the storage reports D and E.
     /// </summary>
@@ -29,7 +29,7 @@ namespace BackEnd.Tests
 
         public MasterStorageConnectTests()
         {
-            m_strDir = Path.Combine(Path.GetTempPath(), "j10_" + Guid.NewGuid().ToString("N")) + "/";
+            m_strDir = Path.Combine(Path.GetTempPath(), "master_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(m_strDir + "system");
             MSInfoManager.Path = m_strDir;
             File.WriteAllText(m_strDir + "MSInfo.ini", "[Common]\nDBVersion=MS_MASTER\nDiskDefaultSetting=N\nSSLEnable=Y\n");

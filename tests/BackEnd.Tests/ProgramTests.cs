@@ -23,14 +23,14 @@ namespace BackEnd.Tests
         }
     }
 
-    /// <summary>J1: both programs start from an install folder, wire and start their managers, run until stopped.</summary>
+    /// <summary>Both programs start from an install folder, wire and start their managers, run until stopped.</summary>
     [Collection("Start")]
     public class ProgramTests
     {
         /// <summary>Starts the program on a copy of the sample install folder, stops it with SIGINT; returns the folder.</summary>
         private static string Run(string strProgram)
         {
-            string strInstall = Path.Combine(Path.GetTempPath(), "j1_" + Guid.NewGuid().ToString("N")) + "/";
+            string strInstall = Path.Combine(Path.GetTempPath(), "install_" + Guid.NewGuid().ToString("N")) + "/";
             Directory.CreateDirectory(strInstall);
             File.Copy(AppContext.BaseDirectory + "Install/MSInfo.ini", strInstall + "MSInfo.ini");
             ProcessStartInfo psi = new ProcessStartInfo("dotnet", string.Format("\"{0}BackEnd.dll\" {1} \"{2}\"", AppContext.BaseDirectory, strProgram, strInstall));
@@ -55,7 +55,7 @@ namespace BackEnd.Tests
         }
 
         [Fact]
-        public void J1_StorageAndMasterStartRunAndStop()
+        public void StorageAndMasterStartRunAndStop()
         {
             string strStorage = Run("storage");
             Assert.True(File.Exists(strStorage + "system/MS_STORAGE.mdb"));
