@@ -38,8 +38,7 @@ namespace DllMstrSysMan
                 reqObj.m_nCommand = REQ_TYPE.CONNECT_STORAGE;
                 reqObj.m_nStorageUID = unit.m_nUID;
                 // A copy is sent, so the request is separate from the unit in the object list.
-                StorageServer storageTemp = unit.Copy();
-                reqObj.m_lstData.Add(storageTemp);
+                reqObj.m_lstData.Add(unit.Copy());
 
                 if (RequestToRemoting(reqObj) != RET_TYPE.RET_SUCCESS)
                 {
@@ -99,7 +98,7 @@ namespace DllMstrSysMan
                     return RET_TYPE.ERROR;
                 }
 
-                OutputDebugString(2, "GetActivatedCameraInfo-OnConnectStorage", "");
+                OutputDebugString(TRACE_LEVEL.ERROR, "GetActivatedCameraInfo-OnConnectStorage", "");
                 int nCameraCount = GetActivatedCameraInfo(storageReq);
                 GetActivatedAlarmOutInfo(storageReq);
 
@@ -199,11 +198,11 @@ namespace DllMstrSysMan
 
             // Both arrays have 26 slots, one for each drive letter. ConvertDiskIndexToInt must
             // return a value from 0 to 25, or the fill loops below throw IndexOutOfRangeException.
-            DiskInfo[] diskRes = new DiskInfo[26];
-            DiskInfo[] diskDB = new DiskInfo[26];
+            DiskInfo[] diskFromDB = new DiskInfo[26];
+            DiskInfo[] diskFromStorage = new DiskInfo[26];
 
-            Array.Clear(diskRes, 0, 26);
-            Array.Clear(diskDB, 0, 26);
+            Array.Clear(diskFromDB, 0, 26);
+            Array.Clear(diskFromStorage, 0, 26);
 
             if (GetDiskInfoFromDB(ref lstDiskInfo, storage) != RET_TYPE.RET_SUCCESS)
             {
@@ -219,8 +218,8 @@ namespace DllMstrSysMan
                 DRIVE_INDEX diskIdx = ConvertDiskNameToDriveIndex(diskTmp.m_strName.Substring(0, 1));
                 int nIdx = ConvertDiskIndexToInt(diskIdx);
 
-                // diskRes holds the database entries, keyed by drive letter.
-                diskRes[nIdx] = diskTmp;
+                // The database entries, keyed by drive letter.
+                diskFromDB[nIdx] = diskTmp;
             }
             #endregion
 
@@ -230,9 +229,9 @@ namespace DllMstrSysMan
                 DRIVE_INDEX diskIdx = ConvertDiskNameToDriveIndex(diskTmp.m_strName.Substring(0, 1));
                 int nIdx = ConvertDiskIndexToInt(diskIdx);
 
-                // diskDB holds the disks the storage server reported, keyed the same way. The loop
-                // below compares these two arrays slot by slot.
-                diskDB[nIdx] = diskTmp;
+                // The disks the storage server reported, keyed the same way. The loop below
+                // compares these two arrays slot by slot.
+                diskFromStorage[nIdx] = diskTmp;
             }
             #endregion
 
@@ -243,21 +242,21 @@ namespace DllMstrSysMan
                     bool bReconnectCam = false;
                     // The disk is in both lists. The reported object takes the database status, so
                     // the stored status wins for disks that are still present.
-                    if (diskRes[dskCnt] != null && diskDB[dskCnt] != null)
+                    if (diskFromDB[dskCnt] != null && diskFromStorage[dskCnt] != null)
                     {
-                        if (diskRes[dskCnt].m_nDiskStatus != diskDB[dskCnt].m_nDiskStatus)
+                        if (diskFromDB[dskCnt].m_nDiskStatus != diskFromStorage[dskCnt].m_nDiskStatus)
                         {
-                            diskDB[dskCnt].m_nDiskStatus = diskRes[dskCnt].m_nDiskStatus;
+                            diskFromStorage[dskCnt].m_nDiskStatus = diskFromDB[dskCnt].m_nDiskStatus;
                         }
 
-                        DRIVE_INDEX addedDriveIdx = ConvertDiskNameToDriveIndex(diskDB[dskCnt].m_strName.Substring(0, 1));
+                        DRIVE_INDEX addedDriveIdx = ConvertDiskNameToDriveIndex(diskFromStorage[dskCnt].m_strName.Substring(0, 1));
                         UpdateCameraDiskWithAddedDisk(addedDriveIdx);
                     }
-                    else if (diskRes[dskCnt] != null)
+                    else if (diskFromDB[dskCnt] != null)
                     {
-                        DRIVE_INDEX removedDriveIdx = ConvertDiskNameToDriveIndex(diskRes[dskCnt].m_strName.Substring(0, 1));
+                        DRIVE_INDEX removedDriveIdx = ConvertDiskNameToDriveIndex(diskFromDB[dskCnt].m_strName.Substring(0, 1));
 
-                        if (diskRes[dskCnt].m_nDiskStatus == DISK_STATUS.ADDING)
+                        if (diskFromDB[dskCnt].m_nDiskStatus == DISK_STATUS.ADDING)
                         {
                             // The masks are combined with OR, so running this again for the same
                             // disk does not change the result.
@@ -266,7 +265,7 @@ namespace DllMstrSysMan
                             bReconnectCam = true;
                         }
 
-                        if (diskRes[dskCnt].m_nDiskStatus == DISK_STATUS.REMOVED)
+                        if (diskFromDB[dskCnt].m_nDiskStatus == DISK_STATUS.REMOVED)
                         {
                             storage.m_RemovedRestoreDisk |= removedDriveIdx;
                             NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, String.Format("#### SyncStorageDiskInfoFromDB - because of removed disk [{0}] / apply storage.m_RemovedRestoreDisk[{1}]", removedDriveIdx, storage.m_RemovedRestoreDisk));
@@ -279,11 +278,11 @@ namespace DllMstrSysMan
                             UpdateCameraDiskWhenDiskRemoved(removedDriveIdx);
                         }
                     }
-                    else if (diskDB[dskCnt] != null)
+                    else if (diskFromStorage[dskCnt] != null)
                     {
                         // "m_removedAllocationDisk". Because this disk is already removed to the list of "m_removedAllocationDisk", it may be did not change the status as ADDING. 
                         // So, if found it, remove it, and change the status.
-                        DRIVE_INDEX addedDriveIdx = ConvertDiskNameToDriveIndex(diskDB[dskCnt].m_strName.Substring(0, 1));
+                        DRIVE_INDEX addedDriveIdx = ConvertDiskNameToDriveIndex(diskFromStorage[dskCnt].m_strName.Substring(0, 1));
 
                         // The test needs every bit of addedDriveIdx to be set, not just one of
                         // them.
@@ -293,7 +292,7 @@ namespace DllMstrSysMan
                             // they are.
                             storage.m_RemovedAllocateDisk &= ~addedDriveIdx;
                             NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, String.Format("#### SyncStorageDiskInfoFromDB - because of added disk [{0}] / apply storage.m_RemovedAllocateDisk[{1}]", addedDriveIdx, storage.m_RemovedAllocateDisk));
-                            diskDB[dskCnt].m_nDiskStatus = DISK_STATUS.ADDING;
+                            diskFromStorage[dskCnt].m_nDiskStatus = DISK_STATUS.ADDING;
                         }
 
                         if ((storage.m_RemovedRestoreDisk & addedDriveIdx) == addedDriveIdx)
@@ -427,7 +426,7 @@ namespace DllMstrSysMan
                     return RET_TYPE.ERROR;
                 }
 
-                OutputDebugString(2, "GetActivatedCameraInfo-OnEventConnectStorage", "");
+                OutputDebugString(TRACE_LEVEL.ERROR, "GetActivatedCameraInfo-OnEventConnectStorage", "");
                 int nCameraCount = GetActivatedCameraInfo(storageReq);
                 GetActivatedAlarmOutInfo(storageReq);
 
@@ -669,12 +668,10 @@ namespace DllMstrSysMan
             GetUnitListFromObjlist(ref lstDevices, UNIT_TYPE.DIDO);
             GetUnitListFromObjlist(ref lstDevices, UNIT_TYPE.SENSOR_CAMERA);
 
-            uint uStorageUID = storageUID;
-
             foreach (Unit device in lstDevices)
             {
                 // The cast to Device throws if any of the listed units is not a Device.
-                if (device.m_nParentPID == uStorageUID && ((Device)device).m_nActivateCameraCount > 0)
+                if (device.m_nParentPID == storageUID && ((Device)device).m_nActivateCameraCount > 0)
                 {
                     ((Device)device).m_bReconnect = true;
 
