@@ -181,14 +181,14 @@ namespace DllStrgRecordMan
         public bool IsExpiredHeartBeat()
         {
             UInt32 tCurMSec = GetTickCount();
-            UInt32 t = Win32API.GetTickDiff(m_tHeartbeat, tCurMSec);
+            UInt32 tGap = Win32API.GetTickDiff(m_tHeartbeat, tCurMSec);
 
             if (this.IsConnected &&
-                (UInt32)Win32API.GetTickDiff(m_tHeartbeat, tCurMSec) > (UInt32)DEF_NETWORK.HEARTBEAT_TIME * 10)
+                tGap > (UInt32)DEF_NETWORK.HEARTBEAT_TIME * 10)
             {
                 NVRUtil.OutputDebugString(1,
                         this, String.Format("[ERROR] RecordServiceHeartBeat is EXPIRED. Gap[{0}] HeartBeat[{1}] Cur[{2}]",
-                        t, m_tHeartbeat, tCurMSec));
+                        tGap, m_tHeartbeat, tCurMSec));
 
                 return true;
             }

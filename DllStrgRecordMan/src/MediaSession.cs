@@ -19,7 +19,7 @@ namespace DllStrgRecordMan
     /// </summary>
     public class MediaSession : RecordSession
     {
-        private ObjectConvert.MEDIA_SESSION_TYPE m_sessType = 0;
+        private ObjectConvert.MEDIA_SESSION_TYPE m_sessType = ObjectConvert.MEDIA_SESSION_TYPE.NONE;
         public ObjectConvert.MEDIA_SESSION_TYPE MediaSessType
         {
             get { return m_sessType; }
@@ -33,7 +33,7 @@ namespace DllStrgRecordMan
         {
             // A session type of zero means none, so construction fails rather than sending an
             // unusable type to the server.
-            if (type == 0)
+            if (type == ObjectConvert.MEDIA_SESSION_TYPE.NONE)
             {
                 throw new MediaTypeException(String.Format("MediaSessType is None. Please set another value."));
             }
@@ -93,8 +93,8 @@ namespace DllStrgRecordMan
                 MEDIA_OBJECT_HEADER objHeader = (MEDIA_OBJECT_HEADER)Marshal.PtrToStructure(pMediaHeader, typeof(MEDIA_OBJECT_HEADER));
                 Marshal.FreeHGlobal(pMediaHeader);
 
-                long nFrameLength = (long)objHeader.m_nFrameLength;
-                long nMetadataLength = (long)objHeader.m_nMetadataLength;
+                long nFrameLength = objHeader.m_nFrameLength;
+                long nMetadataLength = objHeader.m_nMetadataLength;
                 // Both lengths come from the wire. Each must be non-negative and together fit
                 // within the available bytes, otherwise the copies below would read past the
                 // frame. For example, with 100 bytes available, a frame length of 80 and metadata
@@ -363,14 +363,14 @@ namespace DllStrgRecordMan
         public bool IsExpiredHeartBeat()
         {
             UInt32 tCurMSec = GetTickCount();
-            UInt32 t = Win32API.GetTickDiff(m_tHeartbeat, tCurMSec);
+            UInt32 tGap = Win32API.GetTickDiff(m_tHeartbeat, tCurMSec);
 
             if (this.IsConnected &&
-                (UInt32)Win32API.GetTickDiff(m_tHeartbeat, tCurMSec) > (UInt32)DEF_NETWORK.HEARTBEAT_TIME * 10)
+                tGap > (UInt32)DEF_NETWORK.HEARTBEAT_TIME * 10)
             {
                 NVRUtil.OutputDebugString(1,
                         this, String.Format("[ERROR] RecordServiceHeartBeat is EXPIRED. Gap[{0}] HeartBeat[{1}] Cur[{2}]",
-                        t, m_tHeartbeat, tCurMSec));
+                        tGap, m_tHeartbeat, tCurMSec));
 
                 return true;
             }

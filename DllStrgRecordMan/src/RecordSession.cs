@@ -55,7 +55,7 @@ namespace DllStrgRecordMan
             NVRUtil.OutputDebugString(4,
                 this, "--------------------- RecordSession Connecting.");
 
-            return Connect(RecordNetInfo.m_lstNicInfo[0].m_strIPAddress, m_nPort, (object)RecordNetInfo);
+            return Connect(RecordNetInfo.m_lstNicInfo[0].m_strIPAddress, m_nPort, RecordNetInfo);
         }
 
         public int ReConnect()
@@ -73,7 +73,7 @@ namespace DllStrgRecordMan
             NVRUtil.OutputDebugString(4,
                 this, "--------------------- RecordSession ReConnecting.");
 
-            return Connect(m_RecordNetInfo.m_lstNicInfo[0].m_strIPAddress, m_nPort, (object)m_RecordNetInfo);
+            return Connect(m_RecordNetInfo.m_lstNicInfo[0].m_strIPAddress, m_nPort, m_RecordNetInfo);
         }
 
         /// <summary>
