@@ -191,7 +191,7 @@ namespace DllStrgSystemMan
         /// </summary>
         public int OnEvent(EventObj evtObj)
         {
-            NVRUtil.OutputDebugString(3, this, string.Format("[OnEvent] {0}", evtObj.m_nEventType));
+            NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, string.Format("[OnEvent] {0}", evtObj.m_nEventType));
             if (evtObj.m_nEventType != EVENT_TYPE.MEDIA_CLOSE)
                 return 0;
 

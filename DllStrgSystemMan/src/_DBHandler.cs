@@ -304,8 +304,7 @@ namespace DllStrgSystemMan
             reqDBObj.m_nQryMode = QUERY_MODE.StorageServer_SELECT;
 
             IManager.IManInput pInput = StrgSystemMan.GetInstance().GetInput(MAN_TYPE.DBMS);
-            int iRet = pInput.Request(reqDBObj);
-            if (iRet != 0)
+            if (pInput.Request(reqDBObj) != 0)
             {
                 return null;
             }
@@ -458,12 +457,11 @@ namespace DllStrgSystemMan
                 // Reusing reqDBObj keeps m_nCommand as it was; only the mode switches to repair.
                 reqDBObj.m_nQryMode = QUERY_MODE.COMPACT_DB_REPAIR;
                 IManager.IManInput pInput = StrgSystemMan.GetInstance().GetInput(MAN_TYPE.DBMS);
-                int rep = -1;
+                ret = -1;
                 if (pInput.Request(reqDBObj) == 0)
                 {
-                    rep = 0;
+                    ret = 0;
                 }
-                ret = rep;
             }
 
             return ret;
