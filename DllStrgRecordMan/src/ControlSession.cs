@@ -53,7 +53,7 @@ namespace DllStrgRecordMan
         }
 
         /// <summary>
-        /// Same framing rule as the media channel: header plus HeaderCRC payload bytes, with the
+        /// Same framing rule as the media channel: header plus PayloadLength payload bytes, with the
         /// buffer grown when the frame is incomplete.
         /// </summary>
         protected override bool IsDoneRecvPacket(RecvPacket packet)
@@ -81,19 +81,19 @@ namespace DllStrgRecordMan
                     return false;
                 }
 
-                if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+                if (header.PayloadLength > VNP_HEADER.MAX_PAYLOAD)
                     return false;
 
-                if (packet.RecvLength < (nHeaderSize + (int)header.HeaderCRC))
+                if (packet.RecvLength < (nHeaderSize + (int)header.PayloadLength))
                 {
-                    if(packet.Length < (nHeaderSize + (int)header.HeaderCRC))
-                        packet.Length = nHeaderSize + (int)header.HeaderCRC;
+                    if(packet.Length < (nHeaderSize + (int)header.PayloadLength))
+                        packet.Length = nHeaderSize + (int)header.PayloadLength;
 
                     //-- Not enough OBJECT
                     return false;
                 }
 
-                packet.PacketLength = nHeaderSize + (int)header.HeaderCRC; //-- DONE
+                packet.PacketLength = nHeaderSize + (int)header.PayloadLength; //-- DONE
                 return true;
             }
             catch (Exception)
@@ -149,7 +149,7 @@ namespace DllStrgRecordMan
             byte[] sendBuffer = ObjectConvert.ObjectToBytes(baseObj);
             
             header.type = 2;
-            header.HeaderCRC = (UInt32)sendBuffer.Length;
+            header.PayloadLength = (UInt32)sendBuffer.Length;
 
             pBuffer = new byte[nHeaderSize + sendBuffer.Length];
 

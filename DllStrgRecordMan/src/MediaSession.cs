@@ -191,7 +191,7 @@ namespace DllStrgRecordMan
         }
 
         /// <summary>
-        /// Frame boundary check: a frame is the header plus HeaderCRC payload bytes. Returns false
+        /// Frame boundary check: a frame is the header plus PayloadLength payload bytes. Returns false
         /// to keep receiving more data.
         /// </summary>
         protected override bool IsDoneRecvPacket(RecvPacket packet)
@@ -219,22 +219,22 @@ namespace DllStrgRecordMan
                     return false;
                 }
 
-                // HeaderCRC holds the payload length, not a checksum. The receive buffer is grown
-                // to fit the whole frame before waiting for more bytes, up to MAX_PAYLOAD; a longer
-                // one is not framed, and the session ends the link once its buffer is full.
-                if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+                // The receive buffer is grown to fit the whole frame before waiting for more bytes,
+                // up to MAX_PAYLOAD; a longer one is not framed, and the session ends the link once
+                // its buffer is full.
+                if (header.PayloadLength > VNP_HEADER.MAX_PAYLOAD)
                     return false;
 
-                if (packet.RecvLength < (nHeaderSize + (int)header.HeaderCRC))
+                if (packet.RecvLength < (nHeaderSize + (int)header.PayloadLength))
                 {
-                    if (packet.Length < (nHeaderSize + (int)header.HeaderCRC))
-                        packet.Length = nHeaderSize + (int)header.HeaderCRC;
+                    if (packet.Length < (nHeaderSize + (int)header.PayloadLength))
+                        packet.Length = nHeaderSize + (int)header.PayloadLength;
 
                     //-- Not enough OBJECT
                     return false;
                 }
 
-                packet.PacketLength = nHeaderSize + (int)header.HeaderCRC; //-- DONE
+                packet.PacketLength = nHeaderSize + (int)header.PayloadLength; //-- DONE
                 return true;
             }
             catch (Exception)
@@ -300,9 +300,9 @@ namespace DllStrgRecordMan
                 header.type = 4;
                 // Payload length counts the media header, the frame and the metadata, matching the
                 // receive-side layout.
-                header.HeaderCRC = (UInt32)(nMediaHeaderSize + objHeader.m_nFrameLength + objHeader.m_nMetadataLength);
+                header.PayloadLength = (UInt32)(nMediaHeaderSize + objHeader.m_nFrameLength + objHeader.m_nMetadataLength);
 
-                pBuffer = new byte[nHeaderSize + header.HeaderCRC];
+                pBuffer = new byte[nHeaderSize + header.PayloadLength];
 
                 IntPtr pHeaderPtr = Marshal.AllocHGlobal(nHeaderSize);
                 Marshal.StructureToPtr(header, pHeaderPtr, false);
@@ -333,7 +333,7 @@ namespace DllStrgRecordMan
                 byte[] sendBuffer = ObjectConvert.ObjectToBytes(baseObj);
                 
                 header.type = 2;
-                header.HeaderCRC = (UInt32)sendBuffer.Length;
+                header.PayloadLength = (UInt32)sendBuffer.Length;
 
                 pBuffer = new byte[nHeaderSize + sendBuffer.Length];
 

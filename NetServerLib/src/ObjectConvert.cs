@@ -48,7 +48,7 @@ namespace NetServerLib
         }
 
         /// <summary>
-        /// A frame is a VNP_HEADER plus HeaderCRC payload bytes. False while the header is short,
+        /// A frame is a VNP_HEADER plus PayloadLength payload bytes. False while the header is short,
         /// the delimiter is wrong, the payload is over MAX_PAYLOAD or not all in (the buffer is
         /// grown to hold it);
         /// true with PacketLength set when the whole frame is in.
@@ -72,10 +72,10 @@ namespace NetServerLib
                 return false;
             }
 
-            if (header.HeaderCRC > VNP_HEADER.MAX_PAYLOAD)
+            if (header.PayloadLength > VNP_HEADER.MAX_PAYLOAD)
                 return false;
 
-            int nFrameLength = nHeaderSize + (int)header.HeaderCRC;
+            int nFrameLength = nHeaderSize + (int)header.PayloadLength;
             if (packet.RecvLength < nFrameLength)
             {
                 if (packet.Length < nFrameLength)

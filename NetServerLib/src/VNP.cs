@@ -14,8 +14,8 @@ namespace NetServerLib
     }
 
     /// <summary>
-    /// Frame header: "VNP", versions, frame type (2 serialized object, 4 media) and, in HeaderCRC,
-    /// the length of the payload that follows. Pack = 1: 10 bytes on the wire.
+    /// Frame header: "VNP", versions, frame type (2 serialized object, 4 media) and the length of the
+    /// payload that follows. Pack = 1: 10 bytes on the wire.
     /// </summary>
     [StructLayout(LayoutKind.Sequential, Pack = 1)]
     public struct VNP_HEADER
@@ -28,7 +28,7 @@ namespace NetServerLib
         public byte majorversion;
         public byte minorversion;
         public byte type;
-        public UInt32 HeaderCRC;
+        public UInt32 PayloadLength;
 
         public VNP_HEADER()
         {
@@ -36,7 +36,7 @@ namespace NetServerLib
             majorversion = 0;
             minorversion = 0;
             type = 0;
-            HeaderCRC = 0;
+            PayloadLength = 0;
         }
     }
 

@@ -89,7 +89,7 @@ namespace RecordService
             header.majorversion = 1;
             header.minorversion = 0;
             header.type = type;
-            header.HeaderCRC = (UInt32)payload.Length;
+            header.PayloadLength = (UInt32)payload.Length;
 
             byte[] btHeader = StructToBytes(header);
             byte[] buffer = new byte[btHeader.Length + payload.Length];
