@@ -750,7 +750,7 @@ namespace DllDBMan
         public override RET_TYPE InsertBookmark(ref BaseObj qryObj)
         {
             uint nUID = 0;
-            SelectBookmarNextkUID(out nUID);
+            SelectBookmarkNextUID(out nUID);
             ((Bookmark) qryObj).m_nUID = nUID;
             return this.InsertUnit(ref qryObj, QUERY_MODE.INSERT_BOOKMARK);
         }

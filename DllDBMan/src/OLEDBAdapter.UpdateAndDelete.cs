@@ -14,7 +14,7 @@ namespace DllDBMan
         /// SUCCESS with nUID filled in, ERR_DB_QUERY on a database error, or FAIL when the
         /// connection cannot be opened.
         /// </summary>
-        private RET_TYPE SelectBookmarNextkUID(out uint nUID)
+        private RET_TYPE SelectBookmarkNextUID(out uint nUID)
         {
             RET_TYPE ret = RET_TYPE.FAIL;
             nUID = 0;
