@@ -20,9 +20,8 @@ namespace DllDBMan
                 NIWOLEDBCommand command = new NIWOLEDBCommand(this.m_OleDbConnection, CommandType.Text);
                 try
                 {
-                    NIWOLEDBCommand command2 = command;
-                    command2.CommandText = string.Format("SELECT * FROM Bookmark;", new object[0]);
-                    OleDbDataReader reader = command2.ExecuteReader();
+                    command.CommandText = "SELECT * FROM Bookmark;";
+                    OleDbDataReader reader = command.ExecuteReader();
                     while (reader.Read())
                     {
                         // The column ordinals follow the Bookmark table's column order, since the
@@ -133,10 +132,10 @@ namespace DllDBMan
                     OleDbDataReader reader = command.ExecuteReader();
                     while (reader.Read())
                     {
-                        int num = 0;
+                        int ordinal = 0;
                         // The pre-increment reads column 1, the second column of the procedure
                         // result, not column 0.
-                        uint item = (uint) reader.GetInt32(++num);
+                        uint item = (uint) reader.GetInt32(++ordinal);
                         aCameraUIDList.Add(item);
                     }
                     reader.Close();
@@ -172,10 +171,10 @@ namespace DllDBMan
                     OleDbDataReader reader = command.ExecuteReader();
                     while (reader.Read())
                     {
-                        int num = 0;
+                        int ordinal = 0;
                         // The pre-increment reads column 1, the second column of the procedure
                         // result, not column 0.
-                        uint item = (uint) reader.GetInt32(++num);
+                        uint item = (uint) reader.GetInt32(++ordinal);
                         aTaskUIDList.Add(item);
                     }
                     reader.Close();
@@ -289,10 +288,10 @@ namespace DllDBMan
             // the UID already set on the object. A failed lookup fails the insert.
             if (((qryObj is Unit) && (mode == QUERY_MODE.INSERT)) && (base.DBName == "MS_DB"))
             {
-                RET_TYPE nextUID = SelectNextUID(out ((Unit) qryObj).m_nUID);
-                if (nextUID != RET_TYPE.RET_SUCCESS)
+                RET_TYPE nextUIDResult = SelectNextUID(out ((Unit) qryObj).m_nUID);
+                if (nextUIDResult != RET_TYPE.RET_SUCCESS)
                 {
-                    return nextUID;
+                    return nextUIDResult;
                 }
             }
             if (ConnectDB(this.m_OleDbConnection) == RET_TYPE.RET_SUCCESS)
@@ -341,8 +340,7 @@ namespace DllDBMan
                     // insert.
                     command.CommandText = "SELECT @@Identity";
                     command.CommandType = CommandType.Text;
-                    int num = Convert.ToInt32(command.ExecuteScalar());
-                    ((ARBInfo) qryObj).m_nID = num;
+                    ((ARBInfo) qryObj).m_nID = Convert.ToInt32(command.ExecuteScalar());
                     error = RET_TYPE.RET_SUCCESS;
                 }
                 catch (Exception exception)
@@ -381,22 +379,22 @@ namespace DllDBMan
                 // The key parameters are added before the two arrays because @CamOID, @Date and
                 // @FileName come first in the VALUES list and binding is positional.
                 AddRecordEventKeyParameters(command, recordEvent, true);
-                OleDbParameter parameterValue = new OleDbParameter {
+                OleDbParameter eventParameter = new OleDbParameter {
                     ParameterName = "@EventArray",
                     Direction = ParameterDirection.Input,
                     SourceColumn = "EventArray",
                     Size = recordEvent.m_btEvent.Length,
                     Value = recordEvent.m_btEvent
                 };
-                command.Parameters.Add(parameterValue);
-                OleDbParameter parameter2 = new OleDbParameter {
+                command.Parameters.Add(eventParameter);
+                OleDbParameter userEventParameter = new OleDbParameter {
                     ParameterName = "@UserEventArray",
                     Direction = ParameterDirection.Input,
                     SourceColumn = "UserEventArray",
                     Size = recordEvent.m_btUserEvent.Length,
                     Value = recordEvent.m_btUserEvent
                 };
-                command.Parameters.Add(parameter2);
+                command.Parameters.Add(userEventParameter);
                 command.ExecuteNonQuery();
                 // The parameters are cleared after execution. Nothing else reuses this command.
                 command.Parameters.Clear();
@@ -421,32 +419,32 @@ namespace DllDBMan
         {
             RET_TYPE success = RET_TYPE.RET_ERROR;
             List<BaseObj> lstData = reqDBObj.m_lstData;
-            foreach (BaseObj obj2 in reqDBObj.m_lstQryObj)
+            foreach (BaseObj qryObj in reqDBObj.m_lstQryObj)
             {
                 OleDbCommand command = new OleDbCommand {
                     Connection = this.m_OleDbConnection.Connection
                 };
                 DataSet dataSet = new DataSet();
-                RecordEvent event2 = (RecordEvent) obj2;
+                RecordEvent recordEvent = (RecordEvent) qryObj;
                 try
                 {
                     string selectCommand;
                     // An empty file name selects the whole camera/day, so FileName is left out of
                     // both the SQL and the parameters. An hour of 0 means every hour of the file.
-                    if (event2.m_sFileName == "")
+                    if (recordEvent.m_sFileName == "")
                     {
                         selectCommand = "SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date";
-                        AddRecordEventKeyParameters(command, event2, false);
+                        AddRecordEventKeyParameters(command, recordEvent, false);
                     }
-                    else if (event2.m_nHour == 0)
+                    else if (recordEvent.m_nHour == 0)
                     {
                         selectCommand = "SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName";
-                        AddRecordEventKeyParameters(command, event2, true);
+                        AddRecordEventKeyParameters(command, recordEvent, true);
                     }
                     else
                     {
-                        selectCommand = string.Format("SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName AND Hour={0}", event2.m_nHour);
-                        AddRecordEventKeyParameters(command, event2, true);
+                        selectCommand = string.Format("SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName AND Hour={0}", recordEvent.m_nHour);
+                        AddRecordEventKeyParameters(command, recordEvent, true);
                     }
                     command.CommandText = selectCommand;
                     OleDbDataAdapter adapter = new OleDbDataAdapter(command);
@@ -468,13 +466,13 @@ namespace DllDBMan
                             m_nUserEventCnt = (int) dataSet.Tables[0].Rows[i]["UserEventCnt"],
                             m_btUserEvent = (byte[]) dataSet.Tables[0].Rows[i]["UserEventArray"],
                             m_nDrive = (int) dataSet.Tables[0].Rows[i]["Drive"],
-                            m_nYear = event2.m_nYear,
-                            m_nMonth = event2.m_nMonth,
-                            m_nDay = event2.m_nDay
+                            m_nYear = recordEvent.m_nYear,
+                            m_nMonth = recordEvent.m_nMonth,
+                            m_nDay = recordEvent.m_nDay
                         };
                         lstData.Add(item);
                     }
-                    event2.m_nResCode = 0;
+                    recordEvent.m_nResCode = 0;
                     success = RET_TYPE.RET_SUCCESS;
                     continue;
                 }
@@ -482,7 +480,7 @@ namespace DllDBMan
                 {
                     string functionName = string.Format("SelectRecordEvent [{0}]", QUERY_MODE.SELECT_RECORD_EVENT);
                     base.OutputDebugString(2, functionName, exception.ToString());
-                    event2.m_nResCode = -2;
+                    recordEvent.m_nResCode = -2;
                     continue;
                 }
             }
@@ -503,19 +501,19 @@ namespace DllDBMan
             DataSet dataSet = new DataSet();
             try
             {
-                string str;
-                RecordEvent event2 = (RecordEvent) qryObj;
+                string selectCommand;
+                RecordEvent recordEvent = (RecordEvent) qryObj;
                 // An hour of 0 selects all hours of the given file.
-                if (event2.m_nHour == 0)
+                if (recordEvent.m_nHour == 0)
                 {
-                    str = "SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName";
+                    selectCommand = "SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName";
                 }
                 else
                 {
-                    str = string.Format("SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName AND Hour={0}", event2.m_nHour);
+                    selectCommand = string.Format("SELECT * FROM RecEvent WHERE CamOID=@CamOID AND Date=@Date AND FileName=@FileName AND Hour={0}", recordEvent.m_nHour);
                 }
-                command.CommandText = str;
-                AddRecordEventKeyParameters(command, event2, true);
+                command.CommandText = selectCommand;
+                AddRecordEventKeyParameters(command, recordEvent, true);
                 OleDbDataAdapter adapter = new OleDbDataAdapter(command);
                 adapter.Fill(dataSet, "RecEvent");
                 for (int i = 0; i < dataSet.Tables[0].Rows.Count; i++)
@@ -566,28 +564,28 @@ namespace DllDBMan
             };
             try
             {
-                RecordEvent event2 = (RecordEvent) qryObj;
-                string cmdText = string.Format("UPDATE [RecEvent] SET [Min]={0}, [Sec]={1}, [MSec]={2}, [EventStartIdx]={3}, [EventCnt]={4}, [EventArray]=@EventArray, [UserEventStartIdx]={5}, [UserEventCnt]={6}, [UserEventArray]=@UserEventArray, [Drive]={7} WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName AND [Hour]={8}", new object[] { event2.m_nMin, event2.m_nSec, event2.m_nMSec, event2.m_nEventStartIdx, event2.m_nEventCnt, event2.m_nUserEventStartIdx, event2.m_nUserEventCnt, event2.m_nDrive, event2.m_nHour });
+                RecordEvent recordEvent = (RecordEvent) qryObj;
+                string cmdText = string.Format("UPDATE [RecEvent] SET [Min]={0}, [Sec]={1}, [MSec]={2}, [EventStartIdx]={3}, [EventCnt]={4}, [EventArray]=@EventArray, [UserEventStartIdx]={5}, [UserEventCnt]={6}, [UserEventArray]=@UserEventArray, [Drive]={7} WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName AND [Hour]={8}", new object[] { recordEvent.m_nMin, recordEvent.m_nSec, recordEvent.m_nMSec, recordEvent.m_nEventStartIdx, recordEvent.m_nEventCnt, recordEvent.m_nUserEventStartIdx, recordEvent.m_nUserEventCnt, recordEvent.m_nDrive, recordEvent.m_nHour });
                 command.CommandText = cmdText;
-                OleDbParameter parameterValue = new OleDbParameter {
+                OleDbParameter eventParameter = new OleDbParameter {
                     ParameterName = "@EventArray",
                     Direction = ParameterDirection.Input,
                     SourceColumn = "EventArray",
-                    Size = event2.m_btEvent.Length,
-                    Value = event2.m_btEvent
+                    Size = recordEvent.m_btEvent.Length,
+                    Value = recordEvent.m_btEvent
                 };
-                command.Parameters.Add(parameterValue);
-                OleDbParameter parameter2 = new OleDbParameter {
+                command.Parameters.Add(eventParameter);
+                OleDbParameter userEventParameter = new OleDbParameter {
                     ParameterName = "@UserEventArray",
                     Direction = ParameterDirection.Input,
                     SourceColumn = "UserEventArray",
-                    Size = event2.m_btUserEvent.Length,
-                    Value = event2.m_btUserEvent
+                    Size = recordEvent.m_btUserEvent.Length,
+                    Value = recordEvent.m_btUserEvent
                 };
-                command.Parameters.Add(parameter2);
+                command.Parameters.Add(userEventParameter);
                 // The keys are added after the two arrays here, because in this UPDATE text
                 // @EventArray and @UserEventArray appear before the WHERE keys.
-                AddRecordEventKeyParameters(command, event2, true);
+                AddRecordEventKeyParameters(command, recordEvent, true);
                 // nCount receives the number of rows updated. A value of 0 means no row matched
                 // the key and hour, yet the method still returns success.
                 nCount = command.ExecuteNonQuery();
@@ -611,26 +609,26 @@ namespace DllDBMan
             };
             try
             {
-                string str;
-                RecordEvent event2 = (RecordEvent) qryObj;
+                string deleteCommand;
+                RecordEvent recordEvent = (RecordEvent) qryObj;
                 // A nonzero drive with no camera OID deletes every record-event row on that drive.
                 // Otherwise the row is deleted by key, and an hour of 0 means all hours of the
                 // file.
-                if ((event2.m_nDrive != 0) && (event2.m_sCamOID == null))
+                if ((recordEvent.m_nDrive != 0) && (recordEvent.m_sCamOID == null))
                 {
-                    str = string.Format("DELETE FROM [RecEvent] WHERE [Drive]={0}", event2.m_nDrive);
+                    deleteCommand = string.Format("DELETE FROM [RecEvent] WHERE [Drive]={0}", recordEvent.m_nDrive);
                 }
-                else if (event2.m_nHour == 0)
+                else if (recordEvent.m_nHour == 0)
                 {
-                    str = "DELETE FROM [RecEvent] WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName";
-                    AddRecordEventKeyParameters(command, event2, true);
+                    deleteCommand = "DELETE FROM [RecEvent] WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName";
+                    AddRecordEventKeyParameters(command, recordEvent, true);
                 }
                 else
                 {
-                    str = string.Format("DELETE FROM [RecEvent] WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName AND [Hour]={0}", event2.m_nHour);
-                    AddRecordEventKeyParameters(command, event2, true);
+                    deleteCommand = string.Format("DELETE FROM [RecEvent] WHERE [CamOID]=@CamOID AND [Date]=@Date AND [FileName]=@FileName AND [Hour]={0}", recordEvent.m_nHour);
+                    AddRecordEventKeyParameters(command, recordEvent, true);
                 }
-                command.CommandText = str;
+                command.CommandText = deleteCommand;
                 command.ExecuteNonQuery();
                 success = RET_TYPE.RET_SUCCESS;
             }
@@ -688,39 +686,39 @@ namespace DllDBMan
                     command.CommandText = "SELECT COUNT(UID) FROM Unit";
                     OleDbDataReader reader = command.ExecuteReader();
                     reader.Read();
-                    int num = reader.GetInt32(0);
+                    int nCount = reader.GetInt32(0);
                     reader.Close();
                     // MAX(UID) is only queried when rows exist, so an empty table never yields a
                     // null to GetInt32.
-                    int @int = 0;
-                    if (num > 0)
+                    int nMax = 0;
+                    if (nCount > 0)
                     {
                         command.CommandText = "SELECT MAX(UID) FROM Unit";
                         reader = command.ExecuteReader();
                         reader.Read();
-                        @int = reader.GetInt32(0);
+                        nMax = reader.GetInt32(0);
                         reader.Close();
                     }
-                    if (num == @int)
+                    if (nCount == nMax)
                     {
-                        nUID = (uint) (@int + 1);
+                        nUID = (uint) (nMax + 1);
                     }
-                    else if (num < @int)
+                    else if (nCount < nMax)
                     {
-                        List<uint> list = new List<uint>();
+                        List<uint> uidList = new List<uint>();
                         command.CommandText = "SELECT UID FROM Unit ORDER BY UID";
                         reader = command.ExecuteReader();
                         while (reader.Read())
                         {
-                            list.Add((uint) reader.GetInt32(0));
+                            uidList.Add((uint) reader.GetInt32(0));
                         }
                         reader.Close();
                         // With the list sorted, position i holds i + 1 until the first gap. The
                         // first mismatch is therefore the smallest missing UID.
-                        for (int i = 0; i < list.Count; i++)
+                        for (int i = 0; i < uidList.Count; i++)
                         {
-                            uint num4 = list[i];
-                            if (num4 != (i + 1))
+                            uint uid = uidList[i];
+                            if (uid != (i + 1))
                             {
                                 nUID = (uint) (i + 1);
                                 break;
@@ -775,9 +773,9 @@ namespace DllDBMan
                         command.Parameters.Add(CreateTextParameter("@CameraOID", bookmark.m_strCameraOID));
                         OleDbDataReader reader = command.ExecuteReader();
                         reader.Read();
-                        int @int = reader.GetInt32(0);
+                        int nCount = reader.GetInt32(0);
                         reader.Close();
-                        if (@int <= 0)
+                        if (nCount <= 0)
                         {
                             success = RET_TYPE.RET_SUCCESS;
                         }
