@@ -200,13 +200,13 @@ namespace DllDBMan
                     // "20240105" gives 240105. A name shorter than 18 characters throws here and
                     // aborts the whole restore.
                     string tempDate = fInfo.Name.Substring(12, 6);
-                    int num = int.Parse(tempDate);
+                    int backupDate = int.Parse(tempDate);
 
                     // Keeps the newest date seen so far. Files are visited in name order, so
                     // an older backup met after a newer one is skipped.
-                    if (currentRepaired < num)
+                    if (currentRepaired < backupDate)
                     {
-                        currentRepaired = num;
+                        currentRepaired = backupDate;
                         // The full 8-digit date is used to rebuild the file name, so the prefix is
                         // fixed to MS_MASTER_ whatever the file found was called.
                         tempDate = fInfo.Name.Substring(10, 8);
@@ -233,11 +233,11 @@ namespace DllDBMan
                     // one character longer: the date starts at 11, yyMMdd at 13. The master
                     // database's backups in the same folder are passed over.
                     string tempDate = fInfo.Name.Substring(13, 6);
-                    int num = int.Parse(tempDate);
+                    int backupDate = int.Parse(tempDate);
 
-                    if (currentRepaired < num)
+                    if (currentRepaired < backupDate)
                     {
-                        currentRepaired = num;
+                        currentRepaired = backupDate;
                         tempDate = fInfo.Name.Substring(11, 8);
                         strBackupPath = backupPath + "MS_STORAGE_" + tempDate + ".mdb";
                         RET_TYPE ret = Connect(strBackupPath);
