@@ -37,7 +37,7 @@ namespace DllDBMan
             }
             catch (Exception ex)
             {
-                NVRUtil.OutputDebugString(2, "DBManager", string.Format("### DllDBMan::DBManager::DBManager [{0}] ###\n",ex.Message));
+                NVRUtil.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "DBManager", string.Format("### DllDBMan::DBManager::DBManager [{0}] ###\n",ex.Message));
             }
         }
 

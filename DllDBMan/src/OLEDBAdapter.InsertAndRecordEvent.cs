@@ -48,7 +48,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectAllBookmarkList", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectAllBookmarkList", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -104,7 +104,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectALLArchivingSchedule::", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectALLArchivingSchedule::", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -143,7 +143,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectArchivingScheduleCamera::", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectArchivingScheduleCamera::", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -182,7 +182,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectArchivingScheduleTask::", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectArchivingScheduleTask::", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -241,7 +241,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectAllArchivingTaskList::", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectAllArchivingTaskList::", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -270,7 +270,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "Initialize", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "Initialize", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -308,7 +308,7 @@ namespace DllDBMan
                     // The mode is included in the log name so that failures of the different
                     // insert kinds sharing this path can be told apart.
                     string functionName = string.Format("InsertUnit [{0}]", mode);
-                    base.OutputDebugString(2, functionName, exception.ToString());
+                    base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                     error = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -346,7 +346,7 @@ namespace DllDBMan
                 catch (Exception exception)
                 {
                     string functionName = string.Format("InsertUnit [{0}]", QUERY_MODE.INSERT_ARB);
-                    base.OutputDebugString(2, functionName, exception.ToString());
+                    base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                     error = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -403,7 +403,7 @@ namespace DllDBMan
             catch (Exception exception)
             {
                 string functionName = string.Format("InsertRecordEvent [{0}]", QUERY_MODE.INSERT_RECORD_EVENT);
-                base.OutputDebugString(2, functionName, exception.ToString());
+                base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                 success = RET_TYPE.RET_ERROR;
             }
             return success;
@@ -479,7 +479,7 @@ namespace DllDBMan
                 catch (Exception exception)
                 {
                     string functionName = string.Format("SelectRecordEvent [{0}]", QUERY_MODE.SELECT_RECORD_EVENT);
-                    base.OutputDebugString(2, functionName, exception.ToString());
+                    base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                     recordEvent.m_nResCode = -2;
                     continue;
                 }
@@ -550,7 +550,7 @@ namespace DllDBMan
             catch (Exception exception)
             {
                 string functionName = string.Format("SelectRecordEvent [{0}]", QUERY_MODE.SELECT_RECORD_EVENT);
-                base.OutputDebugString(2, functionName, exception.ToString());
+                base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                 success = RET_TYPE.RET_ERROR;
             }
             return success;
@@ -595,7 +595,7 @@ namespace DllDBMan
             catch (Exception exception)
             {
                 string functionName = string.Format("UpdateRecordEvent [{0}]", QUERY_MODE.UPDATE_RECORD_EVENT);
-                base.OutputDebugString(2, functionName, exception.ToString());
+                base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                 success = RET_TYPE.RET_ERROR;
             }
             return success;
@@ -635,7 +635,7 @@ namespace DllDBMan
             catch (Exception exception)
             {
                 string functionName = string.Format("DeleteRecordEvent [{0}]", QUERY_MODE.DELETE_RECORD_EVENT);
-                base.OutputDebugString(2, functionName, exception.ToString());
+                base.OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, functionName, exception.ToString());
                 success = RET_TYPE.RET_ERROR;
             }
             return success;
@@ -729,7 +729,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "SelectNextUID", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "SelectNextUID", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally
@@ -783,7 +783,7 @@ namespace DllDBMan
                 }
                 catch (Exception exception)
                 {
-                    OutputDebugString(2, "ExistBookmark", exception.ToString());
+                    OutputDebugString(DEFDebug.DEBUG_LEVEL_ERR, "ExistBookmark", exception.ToString());
                     success = RET_TYPE.RET_ERROR;
                 }
                 finally

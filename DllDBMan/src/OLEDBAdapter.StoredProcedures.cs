@@ -16,7 +16,7 @@ namespace DllDBMan
         {
             CommonLib.RET_TYPE retVal = CommonLib.RET_TYPE.RESULT_ERROR;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == CommonLib.RET_TYPE.RESULT_SUCCESS)
             {
                 NIWOLEDBCommand oleDbCommand = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
 
@@ -56,7 +56,7 @@ namespace DllDBMan
         public override CommonLib.RET_TYPE AutoDeleteBookmark(CommonLib.BaseObj qryObj)
         {
             CommonLib.RET_TYPE retVal = CommonLib.RET_TYPE.RESULT_ERROR;
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == CommonLib.RET_TYPE.RESULT_SUCCESS)
             {
                 NIWOLEDBCommand oleDbCommand = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
 
@@ -105,7 +105,7 @@ namespace DllDBMan
         {
             CommonLib.RET_TYPE retVal = CommonLib.RET_TYPE.RESULT_ERROR;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == CommonLib.RET_TYPE.RESULT_SUCCESS)
             {
                 NIWOLEDBCommand oleDbCommand = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
 
@@ -141,7 +141,7 @@ namespace DllDBMan
         {
             CommonLib.RET_TYPE retVal = CommonLib.RET_TYPE.RESULT_ERROR;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == CommonLib.RET_TYPE.RESULT_SUCCESS)
             {
                 NIWOLEDBCommand oleDbCommand = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
 
@@ -176,7 +176,7 @@ namespace DllDBMan
         {
             CommonLib.RET_TYPE retVal = CommonLib.RET_TYPE.RESULT_ERROR;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == CommonLib.RET_TYPE.RESULT_SUCCESS)
             {
                 NIWOLEDBCommand oleDbCommand = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
 

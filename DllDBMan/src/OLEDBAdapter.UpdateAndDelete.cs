@@ -19,7 +19,7 @@ namespace DllDBMan
             RET_TYPE ret = RET_TYPE.FAIL;
             nUID = 0;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -113,7 +113,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.StoredProcedure);
                 try
@@ -158,7 +158,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.StoredProcedure);
                 try
@@ -200,7 +200,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.StoredProcedure);
                 try
@@ -233,7 +233,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.StoredProcedure);
                 try
@@ -268,7 +268,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -324,7 +324,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -529,7 +529,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -687,7 +687,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -733,7 +733,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -780,7 +780,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -822,7 +822,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -859,7 +859,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -897,7 +897,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -935,7 +935,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
@@ -977,7 +977,7 @@ namespace DllDBMan
         {
             RET_TYPE ret = RET_TYPE.FAIL;
 
-            if (ConnectDB(m_OleDbConnection) == 0)
+            if (ConnectDB(m_OleDbConnection) == RET_TYPE.SUCCESS)
             {
                 NIWOLEDBCommand cmd = new NIWOLEDBCommand(m_OleDbConnection, CommandType.Text);
                 try
