@@ -523,7 +523,7 @@ namespace DllDBMan
            if (byteTTable != null)
            {
                StringBuilder strBuilder = new StringBuilder();
-               for(int i=0;i<336; ++i)
+               for(int i=0;i<(int)UNIT_LEN.RECORD_TIMETABLE; ++i)
                {
                    string strTmp = string.Format("{0:X}", byteTTable[i]);
                    strBuilder.Append(strTmp);
@@ -544,7 +544,7 @@ namespace DllDBMan
         {
             if (strTTable != null)
             {
-                for (int i = 0; i < 336; ++i)
+                for (int i = 0; i < (int)UNIT_LEN.RECORD_TIMETABLE; ++i)
                 {
                     byteTTable[i] = byte.Parse(strTTable.Substring(i,1), System.Globalization.NumberStyles.HexNumber);
                 }

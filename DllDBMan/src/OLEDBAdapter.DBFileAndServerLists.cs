@@ -235,7 +235,7 @@ namespace DllDBMan
                         server.m_EventSound.m_strRecordEventSound = reader.GetString(i++);
                         server.m_EventSound.m_UseEventSoundType = (EVENT_SOUND_TYPE)reader.GetInt32(i++);
                         server.m_SystemCfg.m_nUseIPFilter = reader.GetInt32(i++);
-                        for (int nAllowed = 0; nAllowed < 10; nAllowed++)
+                        for (int nAllowed = 0; nAllowed < (int)UNIT_LEN.ALLOWED_IP_COUNT; nAllowed++)
                         {
                             string strAllowedIP = reader.GetString(i++);
                             if (strAllowedIP != "")

@@ -240,8 +240,8 @@ namespace DllDBMan
             // The peer-address counter is reused here, so it must be reset to zero before counting
             // allowed IPs.
             nIndex = 0;
-            // Allowed IPs follow the same fixed-slot scheme as peer addresses, but with a literal
-            // limit of 10. This limit must agree with the procedure's argument count.
+            // Allowed IPs follow the same fixed-slot scheme as peer addresses, but with a limit of
+            // ALLOWED_IP_COUNT (10). This limit must agree with the procedure's argument count.
             foreach (string strAllowedIP in server.m_SystemCfg.m_lstAllowedIP)
             {
                 // The names are unpadded, @AllowedIP1 through @AllowedIP10.
@@ -251,12 +251,12 @@ namespace DllDBMan
                 oleDbCommand.Parameters.Add(oleDbParameter);
                 nIndex++;
                 // Entries past the tenth are dropped.
-                if (nIndex == 10)
+                if (nIndex == (int)UNIT_LEN.ALLOWED_IP_COUNT)
                     break;
             }
             // Unused slots are sent as empty strings. For example, 3 allowed IPs give 3 real
             // values and 7 blanks.
-            for (int i = nIndex; i < 10; i++)
+            for (int i = nIndex; i < (int)UNIT_LEN.ALLOWED_IP_COUNT; i++)
             {
                 oleDbParameter = new OleDbParameter(String.Format("@AllowedIP{0}", i + 1),
                     OleDbType.VarChar, 128);

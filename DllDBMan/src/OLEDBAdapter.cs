@@ -295,7 +295,7 @@ namespace DllDBMan
             string strBackupPath = "";
 
             // 1DB  2SS
-            if (selectDB == 1)
+            if (selectDB == (int)DB_TYPE.DB_TYPE_MASTER)
             {
                 strVersion = MSInfoManager.IniReadValue(MSInfoManager.CommonSession, "DBVersion");
             }

@@ -110,8 +110,8 @@ namespace DllDBMan
                 // The time is reset before the checks run, so the next hour is measured from this
                 // tick and not from when the checks finish.
                 m_CompactTime = DateTime.Now;
-                m_ADOMan.IsDBFiles(1);
-                m_ADOMan.IsDBFiles(2);
+                m_ADOMan.IsDBFiles((int)DB_TYPE.DB_TYPE_MASTER);
+                m_ADOMan.IsDBFiles((int)DB_TYPE.DB_TYPE_STORAGE);
             }
         }
 
@@ -531,7 +531,7 @@ namespace DllDBMan
             if (schedule != null)
             {
                 schedule.m_aScheduleLineList.Initialize();
-                for (int nIndex = 0; nIndex < 8; nIndex++)
+                for (int nIndex = 0; nIndex < (int)UNIT_LEN.SCHEDULE_DAY_COUNT; nIndex++)
                 {
                     List<BaseObj> lstScheduleLine = new List<BaseObj>();
                     ScheduleLine pObj = new ScheduleLine();
@@ -762,7 +762,7 @@ namespace DllDBMan
                 ScheduleRecord schedule = reqDBObj.m_qryObj as ScheduleRecord;
                 if (schedule != null)
                 {
-                    for (int Index = 0; Index < 8; Index++)
+                    for (int Index = 0; Index < (int)UNIT_LEN.SCHEDULE_DAY_COUNT; Index++)
                     {
                         List<ScheduleLine> lstScheduleLine = schedule.m_aScheduleLineList[Index];
                         for (int nSLIndex = 0; nSLIndex < lstScheduleLine.Count; nSLIndex++)
@@ -1023,7 +1023,7 @@ namespace DllDBMan
                     ScheduleRecord schedule = reqDBObj.m_qryObj as ScheduleRecord;
                     if (schedule != null)
                     {
-                        for (int Index = 0 ; Index < 8 ; Index++)
+                        for (int Index = 0 ; Index < (int)UNIT_LEN.SCHEDULE_DAY_COUNT ; Index++)
                         {
                             List<ScheduleLine> lstScheduleLine = schedule.m_aScheduleLineList[Index];
                             for (int nSLIndex = 0; nSLIndex < lstScheduleLine.Count; nSLIndex++)
