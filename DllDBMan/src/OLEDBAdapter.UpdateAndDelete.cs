@@ -337,20 +337,20 @@ namespace DllDBMan
 
                     Unit p = qryObj as Unit;
 
-                    string columnListString = "";
-                    // Picks the type table to clear. A type with no case leaves columnListString
+                    string deleteQuery = "";
+                    // Picks the type table to clear. A type with no case leaves deleteQuery
                     // empty.
                     switch (p.m_nType)
                     {
                         case UNIT_TYPE.MASTER_SERVER:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [MasterServer] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.STORAGE_SERVER:
                             // For a storage server, this first statement clears its disks. The
                             // server row itself is deleted just after the switch.
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [StorageDisk] WHERE [StorageUID] = {0};", p.m_nUID);
                             break;
 
@@ -359,94 +359,94 @@ namespace DllDBMan
                         case UNIT_TYPE.DEV_REMOTE_STORAGE_SERVER:
                         case UNIT_TYPE.DEV_ANALOG_RECORDER:
                         case UNIT_TYPE.DEV_NVR:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Device] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.CAM_LOCAL:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Camera] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.VIDEO_CHANNEL:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Video] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.LAYOUT:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Layout] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.SITE:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Site] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.ALARM_INPUT:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [AlarmIn] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.ALARM_OUTPUT:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [AlarmOut] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.SCHEDULE_RECORD:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [ScheduleRecord] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.HOLIDAY:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Holiday] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.EMAIL:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [Email] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.BACKUP_SCHEDULE:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [BackupSchedule] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.BACKUP_REMOTE:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [BackupRemote] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         // Users and user groups share the [User] table, keyed by UID.
                         case UNIT_TYPE.USER:
                         case UNIT_TYPE.USER_GROUP:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [User] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.EVENT_SOUND_FILE:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [EventSoundFile] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.SCHEDULE_REMOTE_BACKUP:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [ScheduleRemoteBackup] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.ARCHIVING_TASK:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [ArchivingTask] WHERE [UID] = {0};", p.m_nUID);
                             break;
 
                         case UNIT_TYPE.ARCHIVING_SCHEDULE:
-                            columnListString =
+                            deleteQuery =
                                 string.Format("DELETE FROM [ArchivingSchedule] WHERE [UID] = {0};", p.m_nUID);
                             break;
                     }
 
-                    cmd.CommandTextExecuteNonQuery(columnListString);
+                    cmd.CommandTextExecuteNonQuery(deleteQuery);
                     // This runs after the StorageDisk delete, so the disks go before the server
                     // row they belong to.
                     if (p.m_nType == UNIT_TYPE.STORAGE_SERVER)
@@ -573,16 +573,16 @@ namespace DllDBMan
                         // Starting from the SELECT text means a type with no case below just
                         // re-runs that lookup, which deletes nothing. Only the [Unit] row is then
                         // removed.
-                        string columnListString = query;
+                        string deleteQuery = query;
                         switch (type)
                         {
                             case UNIT_TYPE.MASTER_SERVER:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [MasterServer] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.STORAGE_SERVER:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [StorageServer] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
@@ -591,56 +591,56 @@ namespace DllDBMan
                             case UNIT_TYPE.DEV_REMOTE_STORAGE_SERVER:
                             case UNIT_TYPE.DEV_ANALOG_RECORDER:
                             case UNIT_TYPE.DEV_NVR:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Device] WHERE [UID] = {0};", uidList[i]);
                                 break;
                             case UNIT_TYPE.CAM_LOCAL:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Camera] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.VIDEO_CHANNEL:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Video] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.LAYOUT:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Layout] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.SITE:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Site] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.ALARM_INPUT:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [AlarmIn] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.ALARM_OUTPUT:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [AlarmOut] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.HOLIDAY:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [Holiday] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.USER:
                             case UNIT_TYPE.USER_GROUP:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [User] WHERE [UID] = {0};", uidList[i]);
                                 break;
 
                             case UNIT_TYPE.EVENT_SOUND_FILE:
-                                columnListString =
+                                deleteQuery =
                                     string.Format("DELETE FROM [EventSoundFile] WHERE [UID] = {0};", uidList[i]);
                                 break;
                         }
-                        cmd.CommandTextExecuteNonQuery(columnListString);
+                        cmd.CommandTextExecuteNonQuery(deleteQuery);
 
                         // A storage server's disks go with it, as in DeleteUnitWithUID.
                         if (type == UNIT_TYPE.STORAGE_SERVER)
