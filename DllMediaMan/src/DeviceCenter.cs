@@ -94,7 +94,7 @@ namespace DllMediaMan
             XnsClient client = new XnsClient(OnVideo, OnAudio, OnMetaData);
             if (client.Connect(device.m_strAddress, device.m_nDevicePort) != 0)
             {
-                NVRUtil.OutputDebugString(2, this, string.Format("DeviceCenter::Connect() : device {0} at {1}:{2} failed", device.m_nUID, device.m_strAddress, device.m_nDevicePort));
+                NVRUtil.OutputDebugString(TRACE_LEVEL.ERROR, this, string.Format("DeviceCenter::Connect() : device {0} at {1}:{2} failed", device.m_nUID, device.m_strAddress, device.m_nDevicePort));
                 return -1;
             }
             session.nStatus = (uint)UNIT_STATUS.CONNECT;
@@ -126,7 +126,7 @@ namespace DllMediaMan
             req.m_nSeqID = GetNextSeqID();
             req.m_lstData.Add(media_req);
             int nRet = Req_MediaOpen(req);
-            NVRUtil.OutputDebugString(3, this, string.Format("DeviceCenter::Connect() : device {0} at {1}:{2} connected, live media {3}", device.m_nUID, device.m_strAddress, device.m_nDevicePort, media_req.m_nAgentMID));
+            NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, string.Format("DeviceCenter::Connect() : device {0} at {1}:{2} connected, live media {3}", device.m_nUID, device.m_strAddress, device.m_nDevicePort, media_req.m_nAgentMID));
             return nRet;
         }
 

@@ -66,7 +66,7 @@ namespace DllMediaMan
             }
             catch (Exception ex)
             {
-                NVRUtil.OutputDebugString(2, this, string.Format("[EXCEPTION] MediaCenter::OnVideo() : {0}", ex.Message));
+                NVRUtil.OutputDebugString(TRACE_LEVEL.ERROR, this, string.Format("[EXCEPTION] MediaCenter::OnVideo() : {0}", ex.Message));
             }
             return -1;
         }
@@ -80,7 +80,7 @@ namespace DllMediaMan
             }
             catch (Exception ex)
             {
-                NVRUtil.OutputDebugString(2, this, string.Format("[EXCEPTION] MediaCenter::OnAudio() : {0}", ex.Message));
+                NVRUtil.OutputDebugString(TRACE_LEVEL.ERROR, this, string.Format("[EXCEPTION] MediaCenter::OnAudio() : {0}", ex.Message));
             }
             return -1;
         }
@@ -94,7 +94,7 @@ namespace DllMediaMan
             }
             catch (Exception ex)
             {
-                NVRUtil.OutputDebugString(2, this, string.Format("[EXCEPTION] MediaCenter::OnMetaData() : {0}", ex.Message));
+                NVRUtil.OutputDebugString(TRACE_LEVEL.ERROR, this, string.Format("[EXCEPTION] MediaCenter::OnMetaData() : {0}", ex.Message));
             }
             return -1;
         }

@@ -183,7 +183,7 @@ namespace DllMediaMan
                 int tCurTime = NVRUtil.ConvertDateTimeToTimeT(DateTime.UtcNow);
                 if (m_tCurTimePre != 0 && Math.Abs((long)tCurTime - m_tCurTimePre - nElapsed / 1000) > 2)
                 {
-                    NVRUtil.OutputDebugString(3, this, string.Format("MediaCenter::OnTimer() : time changed by {0} s", (long)tCurTime - m_tCurTimePre - nElapsed / 1000));
+                    NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, string.Format("MediaCenter::OnTimer() : time changed by {0} s", (long)tCurTime - m_tCurTimePre - nElapsed / 1000));
                     Monitor.Enter(m_lstMedia);
                     foreach (MediaSession session in m_lstMedia)
                     {
