@@ -468,9 +468,9 @@ namespace DllMediaMan
 				return 0;
 			}
 		}
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (t)
+            if (disposing)
             {
 				m_aOID = null;
 				m_lstUnit = null;					

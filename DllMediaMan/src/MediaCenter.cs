@@ -286,9 +286,9 @@ namespace DllMediaMan
             }
         }
 
-        protected virtual void Dispose(bool t)
+        protected virtual void Dispose(bool disposing)
         {
-            if (t)
+            if (disposing)
             {
                 Release();
             }

@@ -48,9 +48,9 @@ namespace DllMediaMan
             m_pMetaData = null;
         }
 
-        protected virtual void Dispose(bool t)
+        protected virtual void Dispose(bool disposing)
         {
-            if (t)
+            if (disposing)
             {
                 Clear();
             }

@@ -410,9 +410,9 @@ namespace DllMediaMan
 
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool t)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (!t)
+            if (!disposing)
             {
                 Finalize();
             }
