@@ -229,7 +229,7 @@ namespace DllMediaMan
             // read as time since the Unix epoch.
             DateTime receivedTime = new DateTime(RsTimeTick);
             TimeSpan incomingTimestamp = (receivedTime - TIME_EPOCH);
-            uint cameraTimestamp = (uint)pVideo->m_nCameraTimestamp;
+            uint cameraTimestamp = pVideo->m_nCameraTimestamp;
             TimeSpan adjustedTime = new TimeSpan();
 
             // In timestamp mode the recording time steps by camera timestamp deltas in ms. It is
@@ -284,9 +284,7 @@ namespace DllMediaMan
                         // adjuster becomes -5, and -10 from 1500. At -1000 or less it becomes 5,
                         // and 10 from -1500. Within ±200 it returns to 0, and between those bands
                         // it keeps its value.
-                        TimeSpan errorRate = (adjustedTime - incomingTimestamp);
-
-                        Double error = errorRate.TotalMilliseconds;
+                        Double error = (adjustedTime - incomingTimestamp).TotalMilliseconds;
                         if (error >= 1000)
                         {
                             m_timeAdjuster = -5;
