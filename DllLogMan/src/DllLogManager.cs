@@ -123,15 +123,14 @@ namespace DllLogMan
                 if (communicationSocket.Connected && e.BytesTransferred > 0)
                 {
                     
-                    byte[] data = e.Buffer as byte[];
-                    string strData = Encoding.Unicode.GetString(data);
+                    string strData = Encoding.Unicode.GetString(e.Buffer);
                     string strLogQueue = (e.UserToken as string) + strData.Trim('\0');
                     while (true)
                     {
                         int nIdx = strLogQueue.IndexOf("-End.");
-                        int nIdx2 = strLogQueue.LastIndexOf("-End.");
+                        int nLastIdx = strLogQueue.LastIndexOf("-End.");
                         const string titleStr = "-End.";
-                        if (nIdx == nIdx2)
+                        if (nIdx == nLastIdx)
                         {
                             if (nIdx == -1)
                             {
@@ -299,7 +298,7 @@ namespace DllLogMan
                     foreach (FileInfo fi in fileList)
                     {
                         sortFileList.Add(fi);
-                        remainLogSizeGB += (double)((float)fi.Length / 1024.0f / 1024.0f / 1024.0f);
+                        remainLogSizeGB += ((float)fi.Length / 1024.0f / 1024.0f / 1024.0f);
                     }
                     EnqueueLog(string.Format("### {0} LogManager::LogEnoughTimer() remainLogSizeGB[{1}]", DateTime.Now, remainLogSizeGB));
                     sortFileList.Sort(CompareLogCreated);
