@@ -145,9 +145,9 @@ namespace DllDBMan
        *************************************************************/
         public override int StopService()
         {
-            NVRUtil.OutputDebugString(3, this, string.Format("[Stop Service - Start]"));
+            NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, string.Format("[Stop Service - Start]"));
             m_sysCtrl.StopService();
-            NVRUtil.OutputDebugString(3, this, string.Format("[Stop Service - End]"));
+            NVRUtil.OutputDebugString(TRACE_LEVEL.SUCCESS, this, string.Format("[Stop Service - End]"));
             
             return 0;
         }
