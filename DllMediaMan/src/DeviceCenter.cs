@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.InteropServices;
 using System.Threading;
 
 using CommonLib;
@@ -247,7 +248,7 @@ namespace DllMediaMan
         {
             if (MediaCenter.GetInstance().OnVideo(nMID, pVideo) != 0)
             {
-                global::Module1.delete(pVideo);
+                NativeMemory.Free(pVideo);
             }
             return 0;
         }
@@ -256,7 +257,7 @@ namespace DllMediaMan
         {
             if (MediaCenter.GetInstance().OnAudio(nMID, pAudio) != 0)
             {
-                global::Module1.delete(pAudio);
+                NativeMemory.Free(pAudio);
             }
             return 0;
         }
@@ -265,7 +266,7 @@ namespace DllMediaMan
         {
             if (MediaCenter.GetInstance().OnMetaData(nMID, pMetaData) != 0)
             {
-                global::Module1.delete(pMetaData);
+                NativeMemory.Free(pMetaData);
             }
             return 0;
         }

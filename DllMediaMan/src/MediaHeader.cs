@@ -1,4 +1,5 @@
 using System;
+using System.Runtime.InteropServices;
 
 using CommonLib;
 
@@ -33,17 +34,17 @@ namespace DllMediaMan
         {
             if (m_pVideo != null)
             {
-                global::Module1.delete(m_pVideo);
+                NativeMemory.Free(m_pVideo);
             }
             m_pVideo = null;
             if (m_pAudio != null)
             {
-                global::Module1.delete(m_pAudio);
+                NativeMemory.Free(m_pAudio);
             }
             m_pAudio = null;
             if (m_pMetaData != null)
             {
-                global::Module1.delete(m_pMetaData);
+                NativeMemory.Free(m_pMetaData);
             }
             m_pMetaData = null;
         }

@@ -1,6 +1,6 @@
 // Stand-in for the camera SDK's device connection (XnsClient) and the camera at the other end
 // (XnsCamera). A frame goes to the callbacks in a header the SDK allocated (the receiver frees it
-// with Module1.delete); its bytes are valid only during the callback.
+// with NativeMemory.Free); its bytes are valid only during the callback.
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

@@ -1,5 +1,5 @@
 // Stand-in for the camera SDK's native types that DllMediaMan reads: the object and frame
-// headers (xns_*), their enums and Module1.delete, which frees a header the SDK handed out.
+// headers (xns_*) and their enums.
 // Only the fields DllMediaMan reads are here; a header and its frame are native memory.
 using System.Runtime.InteropServices;
 
@@ -112,23 +112,4 @@ public unsafe struct xns_metadata_header_tag
     public uint m_nCameraTimestamp;
     public uint m_nDataSize;
     public byte* m_pData;
-}
-
-/// <summary>Frees the headers the SDK hands to its frame callbacks; the receiver owns them.</summary>
-public static unsafe class Module1
-{
-    public static void delete(xns_video_header2_tag* p)
-    {
-        NativeMemory.Free(p);
-    }
-
-    public static void delete(xns_audio_header2_tag* p)
-    {
-        NativeMemory.Free(p);
-    }
-
-    public static void delete(xns_metadata_header_tag* p)
-    {
-        NativeMemory.Free(p);
-    }
 }
