@@ -356,7 +356,6 @@ namespace DllMediaMan
 		/// falls back to this session's m_nUID. False comes back when neither lookup finds a unit
 		/// or there are no entries.
 		/// </summary>
-		[return: MarshalAs(UnmanagedType.U1)]
 		unsafe public bool IsIpcam(xns_objects_tag* pXnsObjs)
 		{
 			unsafe{
@@ -468,7 +467,7 @@ namespace DllMediaMan
 				return 0;
 			}
 		}
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (disposing)
             {

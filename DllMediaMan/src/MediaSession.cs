@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Threading;
 using System.Collections.Concurrent;
-using System.Runtime.InteropServices;
 using CommonLib;
 using CommonUtil;
 using MSLib;
@@ -124,7 +123,6 @@ namespace DllMediaMan
         /// subtraction wraps, so a sequence lower than the last accepted one is rejected. Only
         /// accepted frames move m_nLastXnsVideoSequence.
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool IsValidFrameSequence(ushort nFrameType, ushort nGOPSize, ushort nPGroupCount,uint nSequence)
         {
             switch (nFrameType)
@@ -166,13 +164,11 @@ namespace DllMediaMan
         }
 
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool CalibrateRecTime(uint nRecTime, uint nTimeStamp, ref uint nRecTimeHigh, ref uint nRecTimeLow, uint uid, MEDIA_TYPE mediaType, uint replaySequencePre, uint replaySequence)
         {
             return this.CalibrateRecTime(nRecTime, nTimeStamp, ref nRecTimeHigh, ref nRecTimeLow, uid, mediaType, replaySequencePre, replaySequence, false);
         }
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public bool CalibrateRecTimeMeta(uint nTimeStamp, ref uint nRecTimeHigh, ref uint nRecTimeLow, uint uid)
         {
 
@@ -219,7 +215,6 @@ namespace DllMediaMan
         private uint m_lastCameraTimestamp = 0;
         private int m_timeAdjuster = 0;
 
-        [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool CalculateVideoRecordingTime(xns_video_header2_tag* pVideo, long RsTimeTick, ref uint nRecTimeHigh,
             ref uint nRecTimeLow)
         {
@@ -408,7 +403,7 @@ namespace DllMediaMan
 
         }
 
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+        protected virtual void Dispose(bool disposing)
         {
             if (!disposing)
             {

@@ -1,6 +1,5 @@
 using System;
 using System.Threading;
-using System.Runtime.InteropServices;
 using CommonLib;
 using CommonLib.Control;
 
@@ -14,8 +13,7 @@ namespace DllMediaMan
         /// in), corrected for drift every DIFF_CHECK_PERIOD seconds. A frame of an older replay
         /// sequence is dropped (false).
         /// </summary>
-        [return: MarshalAs(UnmanagedType.U1)]
-        public bool CalibrateRecTime(uint nRecTime, uint nTimeStamp, ref uint nRecTimeHigh, ref uint nRecTimeLow, uint uid, MEDIA_TYPE mediaType, uint replaySequencePre, uint replaySequence, [MarshalAs(UnmanagedType.U1)] bool bReset)
+        public bool CalibrateRecTime(uint nRecTime, uint nTimeStamp, ref uint nRecTimeHigh, ref uint nRecTimeLow, uint uid, MEDIA_TYPE mediaType, uint replaySequencePre, uint replaySequence, bool bReset)
         {
             Monitor.Enter(this);
 
