@@ -265,7 +265,7 @@ namespace DllLogMan
             }
             catch (Exception ex)
             {
-                EnqueueLog(string.Format("### LogManager::LogRollingTimer() - " + ex.Message, new object[] { }));
+                EnqueueLog(string.Format("### LogManager::LogRollingTimer() - " + ex.Message));
                 checkTimer.Change(CHECK_PERIOD, 60 * 1000 * 60 * 12);
             }
         }
@@ -332,7 +332,7 @@ namespace DllLogMan
                     //Check whether the size of disk is enough
                     if (driveInfo == null)
                     {
-                        EnqueueLog(string.Format("### LogManager::LogEnoughTimer() - [Exception] driveInfo is null", new object[] { }));
+                        EnqueueLog(string.Format("### LogManager::LogEnoughTimer() - [Exception] driveInfo is null"));
                     }
                     else if (IsEnoughSpace(logDiskMinSizeGB) == false)
                     {
@@ -363,7 +363,7 @@ namespace DllLogMan
             }
             catch (Exception ex)
             {
-                EnqueueLog(string.Format("### LogManager :: LogEnoughTimer() - " + ex.Message, new object[] { }));
+                EnqueueLog(string.Format("### LogManager :: LogEnoughTimer() - " + ex.Message));
                 flushTimer.Change(FLUSH_PERIOD, 60 * 1000 * 60 * 12);
             }
         }
