@@ -23,7 +23,7 @@ namespace DllDBMan
         /// One hour in milliseconds: 1000 * 60 * 60 = 3,600,000. The long casts keep the whole
         /// product in 64 bits.
         /// </summary>
-        private static long i64HOUR = (long)1000 * (long)60 * (long)60;
+        private static long i64HOUR = 1000L * 60 * 60;
 
         private DateTime m_RequestTime;
         private Timer m_Timer;
